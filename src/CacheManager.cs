@@ -1,0 +1,346 @@
+using UnityEngine; 
+using System.Collections; 
+using System.Collections.Generic;
+using System.IO; 
+/// <summary> 
+///缓存数据处理 
+/// </summary> 
+public class CacheManager { 
+	//单例模式 
+	private static CacheManager _CacheMabager; 
+
+	public Texture2D CacheTexture; 
+	public string CacheText; 
+	public AudioClip CacheAudio; 
+
+	public CacheManager(){ 
+
+	} 
+
+	public static CacheManager GetInstance(){ 
+		if(_CacheMabager==null) 
+		{ 
+            _CacheMabager = new CacheManager();
+		} 
+		return _CacheMabager; 
+	} 
+
+	void Start () {
+		Debug.Log (Config.ImageAssestPath);
+	}
+	/// <summary> 
+	/// 使用资源管理器处理器获取图片 
+	/// </summary> 
+	/// <param name="filePath">手机上的路径</param> 
+	/// <param name="URL">网络路径</param> 
+	/// <param name="Text">需要替换的贴图</param> 
+	/// <param name="mono">脚本</param>
+	/// <param name="contrast">是否使用缓存</param>
+	public Texture LoadImage(string filePath,string URL,UITexture Text,MonoBehaviour mono, bool contrast = true){ 
+		try {
+			if(URL == string.Empty){
+				Debug.LogError("错误地址" + filePath);
+				return null;
+			}
+
+            //判断是否使用缓存
+            if (contrast)
+            {
+                if (File.Exists(filePath)) 
+				{ 
+					//如果存在开启携程使用本地 
+					mono.StartCoroutine(GetFileImage(filePath,Text));
+				} 
+				else 
+				{ 
+					//如果不存在开启携程重新下载图片 
+					mono.StartCoroutine(GetURLImage(filePath,URL,Text));
+				} 
+            }
+            else
+            {
+                mono.StartCoroutine(GetURLImage(filePath, URL, Text));
+
+            }
+        }
+		catch {
+			
+		}
+		return CacheTexture; 
+	} 
+
+	public Texture LoadImage(string filePath,string URL,Texture Text,MonoBehaviour mono){ 
+		try {
+			if(URL == string.Empty){
+				Debug.LogError("错误地址" + filePath);
+			}
+			if (File.Exists(filePath)) 
+			{ 
+				//如果存在开启携程使用本地 
+				mono.StartCoroutine(GetFileImage(filePath,Text));
+			} 
+			else 
+			{ 
+				//如果不存在开启携程重新下载图片 
+				mono.StartCoroutine(GetURLImage(filePath,URL,Text));
+			} 
+
+		}
+		catch {
+			
+		}
+		return CacheTexture; 
+	} 
+
+	//使用协程获取本地图片 
+	IEnumerator GetFileImage(string filePath,UITexture Text){ 
+		//创建www对象 
+		WWW www = new WWW("file:///"+filePath); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if(www.isDone){
+			//设置贴图的属性 
+			www.texture.wrapMode  = TextureWrapMode.Repeat;
+			www.texture.filterMode = FilterMode.Trilinear;
+			www.texture.anisoLevel = 9;  
+
+			//赋值图片 
+			CacheTexture = www.texture; 
+
+			if(Text!=null){ 
+				Text.mainTexture = CacheTexture; 
+			} 
+			//释放www对象 
+			www.Dispose(); 
+		} 
+
+	} 
+
+	//使用协程获取本地图片 
+	IEnumerator GetFileImage(string filePath,Texture Text){ 
+		//创建www对象 
+		WWW www = new WWW("file:///"+filePath); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if(www.isDone){
+			//设置贴图的属性 
+			www.texture.wrapMode  = TextureWrapMode.Repeat;
+			www.texture.filterMode = FilterMode.Trilinear;
+			www.texture.anisoLevel = 9;  
+
+			//赋值图片 
+			CacheTexture = www.texture; 
+
+			if(Text!=null){ 
+				Text = CacheTexture; 
+			} 
+			//释放www对象 
+			www.Dispose(); 
+		} 
+
+	}
+
+	//使用协程获取网络图片 
+	IEnumerator GetURLImage(string filePath,string URL,UITexture Text){ 
+		//创建www对象 
+		WWW www = new WWW(URL); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if (www.isDone){ 
+			//设置贴图的属性 
+			www.texture.wrapMode  = TextureWrapMode.Repeat;
+			www.texture.filterMode = FilterMode.Trilinear;
+			www.texture.anisoLevel = 9; 
+			Debug.Log ("完成");
+
+			//赋值图片 
+			CacheTexture = www.texture; 
+
+			Debug.Log ("URL"+URL);
+
+            if (Text != null)
+            {
+                Text.mainTexture = CacheTexture;
+            }
+
+			//创建一个2D图片转化成字节 
+			byte[] Data = CacheTexture.EncodeToPNG(); 
+			//写入数据 
+			File.WriteAllBytes(filePath,Data); 
+			//释放 
+			www.Dispose(); 
+		} 
+
+	} 
+
+	//使用协程获取网络图片 
+	IEnumerator GetURLImage(string filePath,string URL,Texture Text){ 
+		//创建www对象 
+		WWW www = new WWW(URL); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if (www.isDone){ 
+			//设置贴图的属性 
+			www.texture.wrapMode  = TextureWrapMode.Repeat;
+			www.texture.filterMode = FilterMode.Trilinear;
+			www.texture.anisoLevel = 9; 
+			Debug.Log ("完成");
+
+			//赋值图片 
+			CacheTexture = www.texture; 
+
+			Debug.Log ("URL"+URL);
+
+			if(Text!=null){ 
+				Text = CacheTexture; 
+			} 
+
+			//创建一个2D图片转化成字节 
+			byte[] Data = CacheTexture.EncodeToPNG(); 
+			//写入数据 
+			File.WriteAllBytes(filePath,Data); 
+			//释放 
+			www.Dispose(); 
+		} 
+
+	}
+
+	/// <summary> 
+	/// 使用资源管理器处理器获取文本 
+	/// </summary> 
+	/// <param name="filePath">手机上的路径</param> 
+	/// <param name="URL">网络路径</param> 
+	/// <param name="Text">需要接收的内容</param> 
+	/// <param name="mono">脚本</param> 
+	public string LoadText(string filePath,string URL,string Text,MonoBehaviour mono){ 
+		if (File.Exists(filePath)) 
+		{ 
+			//输出文件路径 
+			Debug.Log("文件已存在"); 
+			//如果存在开启携程使用本地 
+			mono.StartCoroutine(GetFileText(filePath,Text));
+		} 
+		else 
+		{ 
+			//输出文件路径 
+			Debug.Log("文件开始下载"); 
+			//如果不存在开启携程重新下载文本 
+			mono.StartCoroutine(GetURLText(filePath,URL,Text));
+		} 
+
+		return CacheText; 
+	} 
+
+	//使用协程获取网络文本 
+	IEnumerator GetURLText(string filePath,string URL,string Text){ 
+		//创建www对象 
+		WWW www = new WWW(URL); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if (www.isDone){ 
+
+
+			Debug.Log ("完成");
+
+			//赋值文本 
+			CacheText = www.text; 
+			Text = www.text;
+
+			//文本转化成字节 
+			byte[] Data = System.Text.Encoding.Default.GetBytes(CacheText); 
+			//写入数据 
+			File.WriteAllBytes(filePath,Data); 
+		} 
+
+	}
+
+	//使用协程获取本地文本 
+	IEnumerator GetFileText(string filePath,string Text){ 
+		//创建www对象 
+		WWW www = new WWW("file:"+filePath); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if(www.isDone){ 
+			Debug.Log("完成");
+
+			//赋值文本 
+			CacheText = www.text; 
+			Text = www.text;
+
+		} 
+	}
+
+	/// <summary> 
+	/// 使用资源管理器处理器获取音频 
+	/// </summary> 
+	/// <param name="filePath">手机上的路径</param> 
+	/// <param name="URL">网络路径</param> 
+	/// <param name="Text">需要替换的音频</param> 
+	/// <param name="mono">脚本</param> 
+	public AudioClip LoadAudio(string filePath,string URL,AudioClip Text,MonoBehaviour mono){ 
+		if (File.Exists(filePath)) 
+		{ 
+			//输出文件路径 
+			Debug.Log("文件已存在"); 
+			//如果存在开启携程使用本地 
+			mono.StartCoroutine(GetFileAudio(filePath,Text));
+		} 
+		else 
+		{ 
+			//输出文件路径 
+			Debug.Log("文件开始下载"); 
+			//如果不存在开启携程重新下载音频 
+			mono.StartCoroutine(GetURLAudio(filePath,URL,Text));
+		} 
+
+		return CacheAudio; 
+	} 
+
+	//使用协程获取网络音频 
+	IEnumerator GetURLAudio(string filePath,string URL,AudioClip Text){ 
+		//创建www对象 
+		WWW www = new WWW(URL); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if (www.isDone){ 
+
+
+			Debug.Log ("完成");
+
+			//赋值音频 
+			CacheAudio = www.audioClip; 
+			Text = www.audioClip;
+
+			//获取音频字节 
+			byte[] Data = www.bytes; 
+			//写入数据 
+			File.WriteAllBytes(filePath,Data); 
+		} 
+
+	}
+
+	//使用协程获取本地音频 
+	IEnumerator GetFileAudio(string filePath,AudioClip Text){ 
+		//创建www对象 
+		WWW www = new WWW("file:"+filePath); 
+		//开启携程返回 
+		yield return www; 
+		//如果获取完成 
+		if(www.isDone){ 
+			Debug.Log("完成");
+
+			//赋值音频 
+			CacheAudio = www.audioClip; 
+			Text = www.audioClip;
+
+		} 
+	}
+
+} 

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Test : MonoBehaviour {
+    static Test _instance;
+
+    public static Test instance
+    {
+        get
+        {
+            if (_instance == null )
+            {
+                _instance = new Test();
+            }
+            return _instance;
+        }
+    }
+    public void s()
+    {
+        Debug.Log("ssss");
+    }
+	
+     void Awake()
+     {
+         if (instance)
+         {
+             DontDestroyOnLoad(gameObject);
+         }
+         else
+         {
+             _instance = this;
+             DontDestroyOnLoad(gameObject);
+         }
+
+     }
+}
