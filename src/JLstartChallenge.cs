@@ -459,7 +459,7 @@ public class JLstartChallenge : MonoBehaviour {
         Get_Unlabeled_Num(_know.noSolveErrProblem);
         Get_Title_Attained(_know.level);
         Get_Attained(_know.level, _know.taskNum);
-        Get_Forget_Speed(_know.forgetLevel);
+        Get_Forget_Speed((float)_know.forgetLevel);
         Get_Initial_Tips(_know.taskNum);
     }
 

@@ -169,11 +169,11 @@ public class KnowledgeManager : MonoBehaviour
 		string url=String.Empty;
 		if(Config.test==1)
 		{
-			url = "http://test.apiv4.studyhelper.example/index.php?r=bookinfo/info&type=t" ;
+			url = Config.ServerUrl + "/index.php?r=bookinfo/info&type=t" ;
 		}
 		else if(Config.test==0)
 		{
-			url = "http://apiv4.studyhelper.example/index.php?r=bookinfo/info&type=o" ;
+			url = Config.ServerUrl + "/index.php?r=bookinfo/info&type=o" ;
 		}
 		WWW www = new WWW(url);
 		yield return www;

@@ -1,6 +1,7 @@
 public enum CurrentWindow
 {
     DOANSWER,
+    CHECK = DOANSWER,
     TASKFINISH,
     WRONGTITLE,
     UNITTEST,

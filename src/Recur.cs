@@ -492,7 +492,7 @@ public class Recur : MonoBehaviour {
         }
     }
     void createInput(FillBlanksRectModel _model, Transform _parent, TopicChild _topicChild,int _indexI,int _indexJ,byte _type) {
-        UIInputCanXieBaiXian input = Tools.AddInput(_parent, _model);
+        UILabel input = Tools.AddInput(_parent, _model);
         Transform trans = input.transform.parent;
         // All inputs share toggle group 11, so only one input is selected at a time.
         trans.GetComponent<UIToggle>().group = 11;

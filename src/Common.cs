@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Common
+{
+	public static void setActive(GameObject go, bool active)
+	{
+		go.SetActive(active);
+	}
+}

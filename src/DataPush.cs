@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>Runs DataPushALL's push for the logged-in user on its own object, which goes when done.</summary>
+public class DataPush : MonoBehaviour
+{
+	public void DataUpdateApi()
+	{
+		StartCoroutine(new DataPushALL().DataPush(int.Parse(ShareData.getInstance().UesrInfoLoginModel.uid), Done));
+	}
+
+	void Done()
+	{
+		Destroy(gameObject);
+	}
+}
