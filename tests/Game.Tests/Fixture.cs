@@ -13,8 +13,15 @@ namespace Game.Tests
         protected readonly Server.ServerHost ServerHost;
         protected Player.Game Game;
 
+        // The server's port is fixed by src/Resources/ServerConfig.txt: test runs on one machine take turns.
+        static readonly string LockFile = Path.Combine(Path.GetTempPath(), "game-tests.lock");
+        readonly FileStream turn;
+
         protected PlayerTest()
         {
+            while (turn == null)
+                try { turn = new FileStream(LockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+                catch (IOException) { System.Threading.Thread.Sleep(200); }
             ServerHost = Server.ServerHost.Start(8760, Path.Combine(Root, "server"));
         }
 
@@ -37,6 +44,7 @@ namespace Game.Tests
         {
             ServerHost.Stop();
             try { Directory.Delete(Root, true); } catch (IOException) { }
+            turn.Dispose();
         }
     }
 }
