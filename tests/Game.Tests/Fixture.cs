@@ -10,7 +10,7 @@ namespace Game.Tests
     public abstract class PlayerTest : IDisposable
     {
         protected readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-        protected readonly Server.ServerHost ServerHost;
+        protected Server.ServerHost ServerHost;
         protected Player.Game Game;
 
         // The server's port is fixed by src/Resources/ServerConfig.txt: test runs on one machine take turns.
@@ -22,7 +22,41 @@ namespace Game.Tests
             while (turn == null)
                 try { turn = new FileStream(LockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
                 catch (IOException) { System.Threading.Thread.Sleep(200); }
-            ServerHost = Server.ServerHost.Start(8760, Path.Combine(Root, "server"));
+            ServerHost = Server.ServerHost.Start(8760, ServerDir);
+        }
+
+        protected string ServerDir => Path.Combine(Root, "server");
+
+        /// <summary>The server's state as it keeps it (state.json in its data folder).</summary>
+        protected LitJson.JsonData ServerState => LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(ServerDir, "state.json")));
+
+        /// <summary>Restarts the server after changing its state file.</summary>
+        protected void EditServerState(Func<string, string> edit)
+        {
+            ServerHost.Stop();
+            string file = Path.Combine(ServerDir, "state.json");
+            File.WriteAllText(file, edit(File.ReadAllText(file)));
+            ServerHost = Server.ServerHost.Start(8760, ServerDir);
+        }
+
+        /// <summary>The first column of the first row of a query on the app's user database.</summary>
+        protected static object UserDb(string sql)
+        {
+            using (var c = new Mono.Data.Sqlite.SqliteConnection("URI=file:" + Config.UserDbFile))
+            {
+                c.Open();
+                var cmd = c.CreateCommand();
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>Stores the seed account's login, as a former login would have.</summary>
+        protected static void StoreLogin(string phone = "13800000001", string password = "abc123")
+        {
+            Local.SetPhoneValue(phone);
+            Local.SetPasswordValue(password);
+            Local.SetAutoLogin(true);
         }
 
         protected Player.Game StartGame(bool offline = false)

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -13,6 +14,78 @@ namespace Game.Tests
             Assert.True(Scene == "LoginPage", string.Join("\n", Game.Log));
             Assert.True(File.Exists(Config.UserDbFile));
             Assert.NotEmpty(Directory.GetFiles(Config.AwardAssestPath));
+            Assert.Equal(2, Directory.GetFiles(Config.ImageAssestPath).Length);
+        }
+
+        [Fact]
+        public void OfflineShowsTheAlertAndItsRetryGoesOnOnceOnline()
+        {
+            StartGame(offline: true);
+            Run("wait 1");
+            Assert.Contains("暂无网络", Run("tree"));
+            Run("click iknowLabel", "wait 4");
+            Assert.Equal("HomePage", Scene);
+            Run("online", "click iknowLabel", "wait 5");
+            Assert.Equal("LoginPage", Scene);
+        }
+
+        [Fact]
+        public void ForcedUpdateShowsThePromptAndStopsThere()
+        {
+            EditServerState(s => s.Replace("\"version\":\"1.0.0\"", "\"version\":\"2.0.0\""));
+            StartGame();
+            Run("wait 5");
+            string tree = Run("tree");
+            Assert.Contains("立即更新", tree);
+            Assert.Equal("HomePage", Scene);
+            Assert.False(File.Exists(Config.UserDbFile));
+        }
+
+        [Fact]
+        public void AutoLoginStoresCookieAndOcodeAndOpensStartPage()
+        {
+            StartGame();
+            StoreLogin();
+            Run("wait 6");
+            Assert.True(Scene == "StartPage", string.Join("\n", Game.Log));
+            Assert.NotEqual("", Config.COOK);
+            Assert.NotNull(Config.Ocode);
+            Assert.True(Local.GetAutoLogin());
+        }
+
+        [Fact]
+        public void AutoLoginWithAWrongStoredPasswordOpensLoginPage()
+        {
+            StartGame();
+            StoreLogin(password: "wrong");
+            Run("wait 6");
+            Assert.Equal("LoginPage", Scene);
+            Assert.False(Local.GetAutoLogin());
+        }
+
+        [Fact]
+        public void PushUploadsLocalLogsAndClearsThem()
+        {
+            StartGame();
+            Run("wait 5");
+            DataApi.getInstance().AddUselog(1, 1, 30, "1.0.0", "test", "dev", "127.0.0.1", "2026-12-01 10:00:00", "2026-12-01 10:00:30");
+            StoreLogin();
+            StartGame();
+            Run("wait 6");
+            Assert.Equal("StartPage", Scene);
+            var user = ServerState["users"].Cast<LitJson.JsonData>().First(u => (int)u["uid"] == 1);
+            Assert.Equal(30, (int)user["USELOG"][0]["consume"]);
+            Assert.Equal(0L, UserDb("select count(*) from use_log"));
+        }
+
+        [Fact]
+        public void PauseSendsTheUsageRecord()
+        {
+            StartGame();
+            StoreLogin();
+            Run("wait 6", "pause", "resume");
+            var notes = ServerState["notes"].Cast<LitJson.JsonData>().Where(n => (string)n["kind"] == "use").Select(n => (string)n["text"]);
+            Assert.Equal(new[] { "1", "2" }, notes.ToArray());
         }
     }
 }
