@@ -290,6 +290,7 @@ public class KnowGeneralize : MonoBehaviour
 		Meta model = metaInfoList[index];
 		KnowledgeManager.EselfClass.Background.SetActive(true);
 		KnowledgeManager.EselfClass.StartChallenge.SetActive(true);
+		KnowledgeManager.meta = model;
 		KnowledgeManager.EselfClass.StartChallenge.GetComponent<JLstartChallenge>().SetMeta(model);
 	}
 

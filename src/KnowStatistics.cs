@@ -257,6 +257,7 @@ public class KnowStatistics : MonoBehaviour {
 		DataModel.Meta meta = metaInfoList[index];
 		KnowledgeManager.EselfClass.Background.SetActive(true);
 		KnowledgeManager.EselfClass.StartChallenge.SetActive(true);
+		KnowledgeManager.meta = meta;
 		KnowledgeManager.EselfClass.StartChallenge.GetComponent<JLstartChallenge>().SetMeta(meta);
 	}
 	

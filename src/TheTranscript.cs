@@ -88,8 +88,9 @@ public class TheTranscript : MonoBehaviour
     IEnumerator Delay_LoadScenes(float _time)
     {
         yield return new WaitForSeconds(_time);
-        // Writes the final level and time, then pushes data, before leaving for the start page.
-        DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), new string[] { "level", "last_great_time" }, new string[] { metaTask.finsh_level, metaTask.ctime });
+        // Writes the final level and, unless the task failed, its time, then pushes data, before
+        // leaving for the start page.
+        DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), _RawarDstatus == RewardStatus._UnComplete ? new string[] { "level" } : new string[] { "level", "last_great_time" }, _RawarDstatus == RewardStatus._UnComplete ? new string[] { metaTask.finsh_level } : new string[] { metaTask.finsh_level, metaTask.ctime });
         // A new object is created only to host the DataPush component.
         GameObject _dataPushGameobj = new GameObject();
         _dataPushGameobj.AddComponent<DataPush>().DataUpdateApi();//数据推送
@@ -192,12 +193,12 @@ public class TheTranscript : MonoBehaviour
         //写入数据库
 
         int _creakMarkID = 0;
-        // The finish level is passed for two arguments; the returned id links each question log
-        // below.
+        // The start level is the point's level before this task; the returned id links each
+        // question log below.
         _creakMarkID = DataApi.getInstance().AddMetaTask(KnowledgeManager.UID,
                                                KnowledgeManager.BookID,
                                                int.Parse(KnowledgeManager.meta.id),
-                                               int.Parse(metaTask.finsh_level),
+                                               KnowledgeManager.meta.level,
                                                int.Parse(metaTask.finsh_level),
                                                int.Parse(metaTask.consume));
         // Assumes showQuestionModel is at least as long as questionModel, with matching indexes.
@@ -217,7 +218,8 @@ public class TheTranscript : MonoBehaviour
                 string answerData = metaTask.showQuestionModel[i].answerData;
                 metaTask.showQuestionModel[i].creakMarkID = DataApi.getInstance().AddQuestionlog(UID, BookID, BaseType, _creakMarkID, QID, consume, right, answer, answerData);
 
-                DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), new string[] { "level", "last_great_time" }, new string[] { metaTask.finsh_level, metaTask.ctime });
+                // A failed task keeps the last great time.
+                DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), _trueFalse ? new string[] { "level", "last_great_time" } : new string[] { "level" }, _trueFalse ? new string[] { metaTask.finsh_level, metaTask.ctime } : new string[] { metaTask.finsh_level });
             }
             catch(System.Exception _e)
             {

@@ -46,7 +46,7 @@ public class UIDragDropItem : MonoBehaviour
 
 public class UIDragDropContainer : MonoBehaviour
 {
-    public Transform reparentTarget { get; set; }
+    public Transform reparentTarget;
 }
 
 public class UIDragDropRoot : MonoBehaviour

@@ -28,6 +28,12 @@ namespace UnityEngine
         public static GameObject[] Roots() { return SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
 
         /// <summary>Makes a blank object (DESIGN.md): it stands for scene content and answers lookups.</summary>
+        // a script with no parameterless constructor (SingleFish) is made as Unity does, without one
+        static object New(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
+        }
         public static GameObject Blank(string name) { return new GameObject(name) { blank = true }; }
         internal static GameObject BlankChild(GameObject parent, string name)
         {
@@ -48,7 +54,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in all) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-            all.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear(); filling.Clear();
+            all.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear(); filling.Clear(); held.Clear(); adding = 0;
             levelToLoad = null;
             Application.loadedLevelName = null; Application.openedUrls.Clear();
             Time.Reset();
@@ -109,13 +115,20 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
                 if (g.comps.All(c => !r.m_Type0.IsInstanceOfType(c))) Add(g, r.m_Type0);
-            var comp = (Component)Activator.CreateInstance(t, true);
+            var comp = (Component)New(t);
             comp.go = g;
             g.comps.Add(comp);
-            if (fill) Fill(comp, comp, 0);
-            if (g.activeInHierarchy) Awaken(comp);
+            adding++;
+            try { if (fill) Fill(comp, comp, 0); } finally { adding--; }
+            // parts made while filling another wake after it, as a prefab's parts wake parent first
+            if (adding > 0) { held.Add(comp); return comp; }
+            var woken = new List<Component> { comp };
+            woken.AddRange(held); held.Clear();
+            foreach (var c in woken) if (c.go.activeInHierarchy) Awaken(c);
             return comp;
         }
+        static int adding;
+        static readonly List<Component> held = new List<Component>();
         static void Awaken(Component c)
         {
             var b = c as Behaviour;
@@ -277,7 +290,7 @@ namespace UnityEngine
             foreach (var c in src.comps)
             {
                 if (c is Transform) continue;
-                var n = (Component)Activator.CreateInstance(c.GetType(), true);
+                var n = (Component)New(c.GetType());
                 n.go = g;
                 if (c is Behaviour) ((Behaviour)n).enabledF = ((Behaviour)c).enabledF;
                 g.comps.Add(n);
@@ -390,6 +403,33 @@ namespace UnityEngine
                 }
             return set;
         }
+        /// <summary>A game script the scripts add themselves (AddComponent&lt;T&gt;) is not content a lookup on blank content makes.</summary>
+        internal static bool AddedByScripts(Type t)
+        {
+            if (t.Assembly.GetName().Name != "Assembly-CSharp") return false;
+            if (addedTypes == null)
+            {
+                addedTypes = new HashSet<Type>();
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (var m in t.Assembly.GetTypes().SelectMany(x => x.GetMethods(all).Cast<MethodBase>().Concat(x.GetConstructors(all))))
+                {
+                    var il = m.GetMethodBody()?.GetILAsByteArray();
+                    if (il == null) continue;
+                    for (int i = 0; i + 4 < il.Length; i++)
+                    {
+                        if ((il[i] != 0x28 && il[i] != 0x6F) || il[i + 4] != 0x2B) continue;   // call/callvirt of a generic method instance
+                        try
+                        {
+                            var called = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null);
+                            if (called.Name == "AddComponent" && called.IsGenericMethod) addedTypes.Add(called.GetGenericArguments()[0]);
+                        }
+                        catch (Exception) { }
+                    }
+                }
+            }
+            return addedTypes.Contains(t);
+        }
+        static HashSet<Type> addedTypes;
         static object BlankValue(GameObject g, string name, Type ft)
         {
             if (typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly.GetName().Name == "Assembly-CSharp")

@@ -92,7 +92,7 @@ namespace UnityEngine
         public Component GetComponent(Type t)
         {
             foreach (var c in comps) if (t.IsInstanceOfType(c)) return c;
-            return blank && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract ? AddComponent(t) : null;
+            return blank && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !Engine.AddedByScripts(t) ? AddComponent(t) : null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
