@@ -441,9 +441,11 @@ namespace UnityEngine
                     ?? (inPrefab ? null : SceneObjects().SelectMany(o => o.comps).FirstOrDefault(ft.IsInstanceOfType));
                 if (found != null) return found;
             }
-            if (ft == typeof(GameObject)) return BlankChild(g, name);
-            if (ft == typeof(Transform)) return BlankChild(g, name).transform;
-            if (typeof(Component).IsAssignableFrom(ft)) return ft.IsAbstract ? null : BlankChild(g, name).AddComponent(ft);
+            // a child of that name the content already has (a scene part the start made there) is the one meant
+            var child = g.transform.children.Select(c => c.gameObject).FirstOrDefault(c => c.name == name) ?? BlankChild(g, name);
+            if (ft == typeof(GameObject)) return child;
+            if (ft == typeof(Transform)) return child.transform;
+            if (typeof(Component).IsAssignableFrom(ft)) return ft.IsAbstract ? null : child.GetComponents<Component>().FirstOrDefault(ft.IsInstanceOfType) ?? child.AddComponent(ft);
             if (ft.IsAbstract || ft.GetConstructor(Type.EmptyTypes) == null) return null;
             var a = (Object)Activator.CreateInstance(ft);
             a.name = name;

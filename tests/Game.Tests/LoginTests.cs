@@ -11,6 +11,7 @@ namespace Game.Tests
         {
             // A static of SetAuthenticationcode: a code is texted once per app run, and tests share one process.
             SetAuthenticationcode.SendMessage = false;
+            Request.instanceList.Clear();       // reply handlers of a former test's screens
         }
 
         string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
