@@ -11,15 +11,6 @@ namespace Game.Tests
     /// 5025 A1 (A), 5027 A2 (1, 3), 5029 A2 (1, 3), and on a second challenge 5022 (A), 5024 (1 3/4), 5026 (B), 5028 (1, 2), 5030 (1, 3).</summary>
     public abstract class ChallengeTest : PlayerTest
     {
-        protected ChallengeTest()
-        {
-            // statics of the game that a former test of this process leaves behind
-            KnowledgeManager.Landing = true;
-            QuickReview.quickType = QuickReview.QuickType.XUESHEN;
-            Recur.isRecur = false;
-            ShareData.getInstance().metaTaskBack = null;
-        }
-
         /// <summary>Seed account and book 1; test mode first is the phone box's "-13011" (the app restarts at HomePage).</summary>
         protected void LogIn(bool testMode = false)
         {
@@ -66,7 +57,6 @@ namespace Game.Tests
         }
 
         protected string Sprite(string path) { return Game.Find(path).GetComponent<UISprite>().spriteName; }
-        protected string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
     }
 
     public class AnswerTests : ChallengeTest

@@ -9,17 +9,6 @@ namespace Game.Tests
     /// the map (ItemKnowGroup.showTabsWindow(0) indexes tabsWindow) cannot run.</summary>
     public class EvaluationTests : PlayerTest
     {
-        public EvaluationTests() { KnowledgeManager.Landing = true; }
-
-        /// <summary>Auto-login of the seed account and the sample book chosen in the picker.</summary>
-        void EnterWithBook()
-        {
-            StartGame();
-            StoreLogin();
-            Run("wait 6", "click 上册", "wait 3");
-        }
-
-        string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
         void Toggle2() { Game.Find("topGroup").GetComponent<ItemKnowGroup>().showTabsWindow("Toggle2"); }
 
         [Fact]

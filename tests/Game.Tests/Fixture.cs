@@ -61,6 +61,13 @@ namespace Game.Tests
 
         protected Player.Game StartGame(bool offline = false)
         {
+            // statics of the game start as a new process has them: tests share one process
+            KnowledgeManager.Landing = true;
+            QuickReview.quickType = QuickReview.QuickType.XUESHEN;
+            Recur.isRecur = false;
+            SetAuthenticationcode.SendMessage = false;
+            Request.instanceList.Clear();
+            ShareData.getInstance().metaTaskBack = null;
             Game = Player.Game.Start(Path.Combine(Root, "player"), offline);
             return Game;
         }
@@ -71,6 +78,16 @@ namespace Game.Tests
             foreach (var c in commands) output += Game.Command(c) + "\n";
             return output;
         }
+
+        /// <summary>Auto-login of the seed account and the sample book chosen in the picker.</summary>
+        protected void EnterWithBook()
+        {
+            StartGame();
+            StoreLogin();
+            Run("wait 6", "click 上册", "wait 3");
+        }
+
+        protected string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
 
         protected string Scene => Game.Command("scene").Trim();
 

@@ -7,14 +7,6 @@ namespace Game.Tests
     /// <summary>LoginPage (issue 4): seed accounts 13800000001 (pictures 010203, text abc123) and 13800000002 (old, text abc123).</summary>
     public class LoginTests : PlayerTest
     {
-        public LoginTests()
-        {
-            // A static of SetAuthenticationcode: a code is texted once per app run, and tests share one process.
-            SetAuthenticationcode.SendMessage = false;
-            Request.instanceList.Clear();       // reply handlers of a former test's screens
-        }
-
-        string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
         string Alert { get { return Text("Alert/AlertText"); } }
 
         void Pick(string screen, string pictures)

@@ -8,14 +8,6 @@ namespace Game.Tests
     /// The sample book 1 has units 11 (points 101 p.2, 102 p.7) and 12 (point 103 p.14), 30 pages.</summary>
     public class MapTests : PlayerTest
     {
-        public MapTests()
-        {
-            // Statics of the game that a former test of this process leaves behind.
-            KnowledgeManager.Landing = true;
-            QuickReview.quickType = QuickReview.QuickType.XUESHEN;
-            Request.instanceList.Clear();
-        }
-
         /// <summary>The seed account logs in by itself (stored login); the book picker opens on StartPage.</summary>
         void LogIn()
         {
@@ -53,7 +45,6 @@ namespace Game.Tests
             Assert.True(Active("VersionsCase"));
 
             EditServerState(state => state.Replace("\"nversion\":{\"1\":1}", "\"nversion\":{\"1\":2}"));
-            KnowledgeManager.Landing = true;
             StartGame();            // auto-login again; this run's version check sees nversion 2
             Run("wait 6");
             Assert.True(Active("VersionsCase"));

@@ -8,16 +8,6 @@ namespace Game.Tests
     /// <summary>StartPage's settings, logout, daily sign-in, feedback and guide (issue 6, jobs 2–6).</summary>
     public class SettingsTests : PlayerTest
     {
-        public SettingsTests() { KnowledgeManager.Landing = true; }
-
-        void EnterWithBook()
-        {
-            StartGame();
-            StoreLogin();
-            Run("wait 6", "click 上册", "wait 3");
-        }
-
-        string Text(string path) { return Game.Find(path).GetComponent<UILabel>().text; }
         LitJson.JsonData Seed => ServerState["accounts"].Cast<LitJson.JsonData>().First(a => (string)a["phone"] == "13800000001");
         int Notes(string kind) => ServerState["notes"].Cast<LitJson.JsonData>().Count(n => (string)n["kind"] == kind);
 
