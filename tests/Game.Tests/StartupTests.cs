@@ -79,13 +79,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PauseSendsTheUsageRecord()
+        public void PauseAndQuitLogTheUsage()
         {
-            StartGame();
-            StoreLogin();
-            Run("wait 6", "pause", "resume");
+            EnterWithBook();
+            Run("pause", "resume");
             var notes = ServerState["notes"].Cast<LitJson.JsonData>().Where(n => (string)n["kind"] == "use").Select(n => (string)n["text"]);
             Assert.Equal(new[] { "1", "2" }, notes.ToArray());
+            Assert.Equal(1L, UserDb("select count(*) from use_log"));
+            Run("quit");
+            Assert.Equal(2L, UserDb("select count(*) from use_log"));
         }
     }
 }
