@@ -11,7 +11,7 @@ namespace Player
             { "HomePage", new[] { "HmoePage", "Significance_Thread_CleanRam_Don't destroy=Test+Statistical+ApplicationFocus+MusicManager", "DebugProject=Test+FPS" } },
             { "LoginPage", new[] { "UI Root/Camera/Anchor/SlideBackgroundMain/Login=Login" } },
             // the map (Setting.cs finds it as its window's sibling KnowledgeWindow), the daily sign-in and the feedback bus shown at start;
-            // the tabs (ItemKnowGroup "topGroup": Toggle1 the map, Toggle2 the learning evaluation, which starts hidden)
+            // the tabs (ItemKnowGroup "topGroup": Toggle1 the map, Toggle2 the learning evaluation with its three scripts)
             { "StartPage", new[] { "UI Root/Camera/Anchor/KnowledgeWindow=KnowledgeManager", "UI Root/Camera/Anchor/Sign=Sign", "UI Root/Camera/Anchor/FeedBackground=FeedBackground", "UI Root/Camera/Anchor/topGroup=ItemKnowGroup",
                 "UI Root/Camera/Anchor/topGroup/Evaluation/KnowStatistics=KnowStatistics", "UI Root/Camera/Anchor/topGroup/Evaluation/KnowGeneralize=KnowGeneralize", "UI Root/Camera/Anchor/topGroup/Evaluation/KnowTime=KnowTime",
                 // test mode's question browsing on the map (KnowledgeManager.BrowseQuestionGroup): the id box and its button
