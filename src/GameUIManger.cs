@@ -90,6 +90,7 @@ public class GameUIManger : MonoBehaviour
 		window<Transform>(show, ref VersionsObj, "Prefabs/Versions/VersionsCase");
 		if (opening)
 		{
+			// the picker's script, asked for so that the window carries it (it draws itself in Start)
 			VersionsObj.transform.FindChild("VersionCase").GetComponent<JLSelectVersion>();
 			startTweenPositionX(VersionsObj, -2048, -258, 0.8f);
 		}
@@ -179,6 +180,7 @@ public class GameUIManger : MonoBehaviour
 	public void showWhiteBoard(bool show)
 	{
 		OnSereenFuntion board = window<OnSereenFuntion>(show, ref WhiteBoard, "Prefabs/DoAnswer/WhiteBoard");
+		// the board's drawing script, asked for so that the window carries it beside OnSereenFuntion
 		if (board != null)
 			board.GetComponent<OnScreenDrawing>();
 	}
