@@ -142,8 +142,11 @@ public class GameUIManger : MonoBehaviour
 	{
 		window<FeedBoxMange>(show, ref feedboxMange, "Prefabs/Feedback/FeedBoxMange");
 	}
+	/// <summary>The feedback bus that the scene holds (a prefab copy only where the scene has none).</summary>
 	public void showFeedBackgroundbox(bool show, string pid)
 	{
+		if (feedBackground == null && FindObjectOfType<FeedBackground>() != null)
+			feedBackground = FindObjectOfType<FeedBackground>().gameObject;
 		window<FeedBackground>(show, ref feedBackground, "Prefabs/Feedback/FeedBackground");
 	}
 
@@ -159,10 +162,12 @@ public class GameUIManger : MonoBehaviour
 		if (!show && DoAnswer != null)
 			DoAnswer.SetActive(true);
 	}
-	/// <summary>Closing the wrong-question list goes back to the answer window under it.</summary>
+	/// <summary>The wrong-question list, with the point's content in its header when given; closing it goes back to the answer window under it.</summary>
 	public void ShowWrongListWindow(bool show, Wrong_Topic_Guide_Tips.WrongContent content)
 	{
-		window<WrongTopicTutoring>(show, ref WrongTopic, "Prefabs/WrongTopic/WrongTopic");
+		WrongTopicTutoring list = window<WrongTopicTutoring>(show, ref WrongTopic, "Prefabs/WrongTopic/WrongTopic");
+		if (show && content != null)
+			list.setData(content);
 		if (!show && DoAnswer != null)
 			DoAnswer.SetActive(true);
 	}

@@ -11,6 +11,8 @@ public class WrongTopicTutoring : MonoBehaviour
 {
     public UIGrid grid;
     public UIEventListener closeBtn;
+    public UITexture icoTexture, medalTexture;
+    public UILabel errorLabel;
 
     void Start()
     {
@@ -21,6 +23,14 @@ public class WrongTopicTutoring : MonoBehaviour
     void CloseBtnOnClick(GameObject go)
     {
         Application.LoadLevel("StartPage");
+    }
+
+    /// <summary>The header: the point's icon, medal and wrong-question count, as the coach's guide showed them.</summary>
+    public void setData(Wrong_Topic_Guide_Tips.WrongContent content)
+    {
+        icoTexture.mainTexture = content._ICO;
+        medalTexture.mainTexture = content._Medal;
+        errorLabel.text = content._Error;
     }
 
     //重新读取错题列表

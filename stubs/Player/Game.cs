@@ -57,9 +57,11 @@ namespace Player
             if (!Scenes.Roots.TryGetValue(scene, out entries)) { Debug.LogWarning("Scene " + scene + " is not in the start's table"); entries = new string[0]; }
             var made = new Dictionary<string, GameObject> { { ui.name, ui } };
             var parts = new List<KeyValuePair<GameObject, Type>>();
-            foreach (var entry in entries)
+            var hidden = new List<GameObject>();
+            foreach (var line in entries)
             {
-                // "Script", or "Root/path/Name=ScriptA+ScriptB": one blank object at that path holding those scripts
+                // "Script", or "Root/path/Name=ScriptA+ScriptB": one blank object at that path holding those scripts; "-" first: it starts hidden
+                var entry = line.TrimStart('-');
                 var eq = entry.IndexOf('=');
                 var path = eq < 0 ? entry : entry.Substring(0, eq);
                 var types = new List<Type>();
@@ -80,9 +82,10 @@ namespace Player
                     go.transform.SetParent(parent, false);
                 }
                 go.SetActive(false);
+                if (line != entry) hidden.Add(go);
                 foreach (var t in types) parts.Add(new KeyValuePair<GameObject, Type>(go, t));
             }
-            Engine.MakeScene(parts);
+            Engine.MakeScene(parts, hidden);
         }
 
         // ---- lookup ----
@@ -145,6 +148,8 @@ namespace Player
                     if ((go = Find(rest.Substring(0, i))) != null && (onto = Find(rest.Substring(i + 1))) != null) break;
             if ((cmd == "click" || cmd == "type" || cmd == "slide" || cmd == "drag" || cmd == "tree" && rest != "") && (go == null || cmd == "drag" && onto == null))
                 return "error: " + (error ?? "no active object(s) in: " + rest);
+            // as NGUI's UICamera: an object whose collider is off takes no touch
+            if ((cmd == "click" || cmd == "drag") && ColliderOff(go)) return "error: " + PathOf(go.transform) + " takes no input: its collider is off";
             switch (cmd)
             {
                 case "": return "";
@@ -176,6 +181,8 @@ namespace Player
                 default: return "error: commands are tree [PATH], click PATH, type PATH TEXT, key KEYCODE, slide PATH VALUE, drag PATH ONTO_PATH, wait SECONDS, scene, offline, online, pause, resume, quit";
             }
         }
+
+        static bool ColliderOff(GameObject go) { var c = go.GetComponents<Collider>(); return c.Length > 0 && !c[0].enabled; }
 
         static void Click(GameObject go)
         {
@@ -250,6 +257,7 @@ namespace Player
             sb.Append(' ', depth * 2).Append(t.name);
             var comps = t.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
             if (comps.Count > 0) sb.Append(" [").Append(string.Join(", ", comps.Select(c => c.GetType().Name))).Append("]");
+            if (ColliderOff(t.gameObject)) sb.Append(" collider=off");
             foreach (var c in comps)
             {
                 var asm = c.GetType().Assembly.GetName().Name;

@@ -241,12 +241,12 @@ namespace Server
                 score = "", needGuide = a.guide == 1 ? 0 : 1 };
         }
 
-        // Minutes of use per day (from the pushed use_log rows of the book) for each month of this
+        // Minutes of use per day (from the pushed use_log rows of the book, in seconds) for each month of this
         // year, the user's average per day of use and the average of all users.
         object UseTime(int uid, int booksid)
         {
             Func<IEnumerable<UseRow>, Dictionary<string, double>> perDay = rows => rows.Where(r => r.booksid == booksid && r.ctime.Length >= 10)
-                .GroupBy(r => r.ctime.Substring(0, 10)).ToDictionary(g => g.Key, g => g.Sum(r => r.consume) / 60000.0);
+                .GroupBy(r => r.ctime.Substring(0, 10)).ToDictionary(g => g.Key, g => g.Sum(r => r.consume) / 60.0);
             Dictionary<string, double> mine = perDay(User(uid).USELOG);
             List<double> all = st.users.SelectMany(x => perDay(x.USELOG).Values).ToList();
             double userAvg = mine.Count == 0 ? 0 : Math.Round(mine.Values.Average(), 1), allAvg = all.Count == 0 ? 0 : Math.Round(all.Average(), 1);

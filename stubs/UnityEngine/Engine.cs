@@ -42,12 +42,12 @@ namespace UnityEngine
             return g;
         }
 
-        /// <summary>Builds scene content: adds each script to its (inactive, blank) object, fills their fields once all are there, then activates them (Awake/OnEnable).</summary>
-        public static void MakeScene(IList<KeyValuePair<GameObject, Type>> parts)
+        /// <summary>Builds scene content: adds each script to its (inactive, blank) object, fills their fields once all are there, then activates them (Awake/OnEnable) but the hidden ones.</summary>
+        public static void MakeScene(IList<KeyValuePair<GameObject, Type>> parts, ICollection<GameObject> hidden)
         {
             var comps = parts.Select(p => Add(p.Key, p.Value, false)).ToList();
             foreach (var c in comps) Fill(c, c, 0);
-            foreach (var g in parts.Select(p => p.Key).Distinct()) g.SetActive(true);
+            foreach (var g in parts.Select(p => p.Key).Distinct()) if (!hidden.Contains(g)) g.SetActive(true);
         }
 
         /// <summary>Forgets the running game: every object (DontDestroyOnLoad ones too), the clock, invokes, coroutines, the loaded level.</summary>

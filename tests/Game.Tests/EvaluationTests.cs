@@ -10,6 +10,12 @@ namespace Game.Tests
     public class EvaluationTests : PlayerTest
     {
         void Toggle2() { Game.Find("topGroup").GetComponent<ItemKnowGroup>().showTabsWindow("Toggle2"); }
+        /// <summary>The tab's window (tabsWindow[1]) shown as ItemKnowGroup.Toggle2 shows it: its three scripts start hidden.</summary>
+        void ShowEvaluation()
+        {
+            foreach (var n in new[] { "KnowStatistics", "KnowGeneralize", "KnowTime" })
+                Game.Find("topGroup").transform.Find("Evaluation/" + n).gameObject.SetActive(true);
+        }
 
         [Fact]
         public void EvaluationTabShowsTheServersFigures()
@@ -27,7 +33,7 @@ namespace Game.Tests
                 u.USERMETAINFO.Add(new Server.MetaRow { uid = 1, booksid = 1, metaid = 101, level = 3 });
                 u.USERQUESTIONLOG.Add(new Server.QLogRow { uid = 1, booksid = 1, metaid = 102, right = 0, reason = 1 });
                 u.USERQUESTIONLOG.Add(new Server.QLogRow { uid = 1, booksid = 1, metaid = 102, right = 0, reason = 3 });
-                u.USELOG.Add(new Server.UseRow { uid = 1, booksid = 1, consume = 600000, ctime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+                u.USELOG.Add(new Server.UseRow { uid = 1, booksid = 1, consume = 600, ctime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
                 return LitJson.JsonMapper.ToJson(st);
             });
             Toggle2();
@@ -41,9 +47,9 @@ namespace Game.Tests
             Assert.Equal(System.DateTime.DaysInMonth(now.Year, 2), share.staticTime.log[1].Length);
             Assert.Equal(40, (int)share.staticTime.log[now.Month - 1][now.Day - 1].height);
 
-            // the tab's window would start now; here its scripts start with the next load of the page, on what the requests stored
-            Application.LoadLevel("StartPage");
-            Run("wait 3");
+            Assert.Null(Game.Find("KnowStatistics"));
+            ShowEvaluation();
+            Run("wait 1");
             Assert.Equal("3", Text("KnowStatistics/qbzsdLabel"));
             Assert.Equal("本册共3个知识点, 其中达标1个", Text("KnowStatistics/LabelKnowSize"));
             Assert.Equal("达标:[666666]33%[-]", Text("KnowStatistics/dbLabel"));

@@ -24,6 +24,7 @@ namespace Game.Tests
         public void AllRightRaisesTheLevelLogsTheTaskShowsRowsAndCardsAndReturnsToTheMap()
         {
             OpenChallenge("1Point0");
+            string version = Value("SELECT version FROM user_version WHERE uid=1");
             AnswerPoint103();
             Assert.Equal("3", Value("SELECT level FROM user_meta_info WHERE uid=1 AND metaid=103"));
             Assert.Equal("0", Value("SELECT start_level FROM user_meta_task_log WHERE uid=1 AND metaid=103"));
@@ -37,7 +38,9 @@ namespace Game.Tests
             Assert.False(string.IsNullOrEmpty(Value("SELECT award FROM user_meta_info WHERE uid=1 AND metaid=103")));
             Run("click TaskFinish/NextButton", "wait 3");
             Assert.Equal("StartPage", Scene);
-            Assert.Equal(1, (int)Pushed(5023)["right"]);                 // pushed on the way out
+            Assert.Equal(1, (int)Pushed(5023)["right"]);                 // pushed on the way out, and its reply taken after the load
+            Assert.Equal("0", Value("SELECT count(*) FROM user_question_log WHERE uid=1"));
+            Assert.NotEqual(version, Value("SELECT version FROM user_version WHERE uid=1"));
             Assert.Equal(StateEnum._Uptostandard, Game.Find("1Point0").GetComponent<KnowPoint>().TheCurrentState);
             Run("click 1Point0", "wait 1");
             Assert.Equal("已挑战1次", Text("StartChallenge/Lable_Challenge_Num"));
@@ -100,10 +103,13 @@ namespace Game.Tests
             OpenCoach();
             Assert.Equal("DoAnswer", Scene);
             Assert.Equal(5, Game.Find("WrongTopic/grid").transform.childCount);
+            Assert.Equal("新增5道错题，共5道错题", Text("WrongTopic/errorLabel"));
             Run("click TopicCheck_Button#1", "wait 1");
             var toggle = Game.Find("topic0/ToggleA");
             Assert.True(toggle.GetComponent<UIToggle>().value);
-            Assert.False(toggle.GetComponent<BoxCollider>().enabled);
+            Assert.Contains("collider=off", Run("tree topic0/ToggleA"));
+            Assert.StartsWith("error", Run("click topic0/ToggleA"));
+            Assert.True(toggle.GetComponent<UIToggle>().value);
             Assert.Equal("题序号:5001", Text("DoAnswerWindow/topicNumber"));
         }
 

@@ -99,6 +99,8 @@ namespace Game.Tests
             Assert.Null(Game.Find("Feedback"));
             Run("wait 2");
             Assert.Equal(2, Notes("feedback"));
+            Run("click FeedBackground/CloseButton");
+            Assert.Null(Game.Find("FeedBackground"));
         }
 
         /// <summary>The pages are Guidance's array "number" (prefab content, empty here); its three buttons work.</summary>
