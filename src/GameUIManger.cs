@@ -145,8 +145,9 @@ public class GameUIManger : MonoBehaviour
 	/// <summary>The feedback bus that the scene holds (a prefab copy only where the scene has none).</summary>
 	public void showFeedBackgroundbox(bool show, string pid)
 	{
-		if (feedBackground == null && FindObjectOfType<FeedBackground>() != null)
-			feedBackground = FindObjectOfType<FeedBackground>().gameObject;
+		FeedBackground bus = feedBackground == null ? FindObjectOfType<FeedBackground>() : null;
+		if (bus != null)
+			feedBackground = bus.gameObject;
 		window<FeedBackground>(show, ref feedBackground, "Prefabs/Feedback/FeedBackground");
 	}
 

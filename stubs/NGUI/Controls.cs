@@ -85,7 +85,7 @@ public class UIToggle : MonoBehaviour
     void OnEnable() { list.Add(this); }
     void OnDisable() { list.Remove(this); }
     void Start() { mStarted = true; mIsActive = !startsActive; Set(startsActive); }
-    void OnClick() { var c = GetComponents<Collider>(); if (enabled && (c.Length == 0 || c[0].enabled)) value = !value; }
+    void OnClick() { if (enabled) value = !value; }
 
     void Set(bool state)
     {

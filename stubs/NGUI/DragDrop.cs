@@ -30,13 +30,11 @@ public class UIDragDropItem : MonoBehaviour
     /// <summary>
     /// The start's `drag ITEM ONTO TARGET`: a whole drag as a touch would do it (touch -1, start, move onto
     /// the target, release with the target as the surface under the touch). A target with no
-    /// UIDragDropContainer on it or above it gets one that reparents onto the target itself. An item whose
-    /// collider is off takes no touch.
+    /// UIDragDropContainer on it or above it gets one that reparents onto the target itself.
     /// </summary>
     public void DragTo(GameObject target)
     {
         if (mTrans == null) Start();
-        if (mCollider != null && !mCollider.enabled) return;
         if (target != null && NGUITools.FindInParents<UIDragDropContainer>(target) == null)
             target.AddComponent<UIDragDropContainer>().reparentTarget = target.transform;
         UICamera.currentTouchID = -1;
