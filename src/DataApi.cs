@@ -1667,9 +1667,10 @@ public class DataApi :MonoBehaviour
 		mid.Close();
 
 		// The stored counters from user_meta_info are increased by live counts from
-		// user_question_count. The result is the string "acount,ecount,ocount", for example
-		// "4,1,2".
-		string sql = "SELECT count(*) FROM user_question_count  WHERE right=0 AND   booksid="+booksid
+		// user_question_log, as in Home: all wrong answers, wrong answers with reason 0, and wrong
+		// answers with a reason above 0. The result is the string "acount,ecount,ocount", for
+		// example "4,1,2".
+		string sql = "SELECT count(*) FROM user_question_log  WHERE right=0 AND   booksid="+booksid
 			+" AND uid = "+uid+" AND metaid ="+metaid;
 		using (SqliteDataReader data0=overallManger.ExecuteQuery(sql)) {
 			while(data0.Read ()){
@@ -1678,7 +1679,7 @@ public class DataApi :MonoBehaviour
 			data0.Close ();
 		}
 
-		string sql1 = "SELECT count(*) FROM user_question_count  WHERE right > 0 AND reason=0 AND  booksid="+booksid
+		string sql1 = "SELECT count(*) FROM user_question_log  WHERE right=0 AND reason=0 AND  booksid="+booksid
 			+" AND uid = "+uid+" AND metaid ="+metaid;
 		using (SqliteDataReader data1=overallManger.ExecuteQuery(sql1)) {
 			while(data1.Read ()){
@@ -1687,7 +1688,7 @@ public class DataApi :MonoBehaviour
 			data1.Close ();
 		}
 
-		string sql2="SELECT count(*) FROM user_question_count  WHERE right=0 AND reason=0 AND  booksid="+booksid
+		string sql2="SELECT count(*) FROM user_question_log  WHERE right=0 AND reason > 0 AND  booksid="+booksid
 			+" AND uid = "+uid+" AND metaid ="+metaid;
 
 		using (SqliteDataReader data2=overallManger.ExecuteQuery(sql2)) {

@@ -83,6 +83,7 @@ namespace Game.Tests
             TagCause(3);
             Assert.Equal("jscw_M", Sprite("DoAnswerWindow/wrongTitle/wrongCauseBtn"));
             Assert.Equal("3", Value("SELECT reason FROM user_question_log WHERE qid=5021"));
+            Assert.Equal("1,0,1", DataApi.getInstance().GetqCount(1, 103, 1));     // wrong answers: all, reason 0, reason above 0
             Run("wait 2");      // then pushed
             Assert.Equal(3, (int)Pushed(5021)["reason"]);
         }
