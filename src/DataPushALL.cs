@@ -610,6 +610,17 @@ public class DataPushALL
         WWW www = new WWW(this.Url, form);
         yield return www;
 
+        // As in DataPush, a failed request replaces nothing (the rows stay for a later push) and
+        // the callback still runs.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            db.CloseSqlConnection();
+            if (onSuccess != null)
+            {
+                onSuccess();
+            }
+            yield break;
+        }
         JsonData jarr = JsonMapper.ToObject(www.text);
         int tmp = int.Parse(jarr["version"].ToString());
         // As in DataPush, only tables returned as arrays are cleared and refilled from the reply.

@@ -76,6 +76,15 @@ namespace Game.Tests
             var user = ServerState["users"].Cast<LitJson.JsonData>().First(u => (int)u["uid"] == 1);
             Assert.Equal(30, (int)user["USELOG"][0]["consume"]);
             Assert.Equal(0L, UserDb("select count(*) from use_log"));
+
+            // the SSO push with the server gone keeps the rows and still reports back
+            DataApi.getInstance().AddUselog(1, 1, 30, "1.0.0", "test", "dev", "127.0.0.1", "2026-12-02 10:00:00", "2026-12-02 10:00:30");
+            ServerHost.Stop();
+            bool done = false;
+            new UnityEngine.GameObject("sso").AddComponent<DataPush>().StartCoroutine(new DataPushALL().DataPush_sso(1, () => done = true));
+            Run("wait 1");
+            Assert.True(done, string.Join("\n", Game.Log));
+            Assert.Equal(1L, UserDb("select count(*) from use_log"));
         }
 
         [Fact]
