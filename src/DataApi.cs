@@ -291,6 +291,7 @@ public class DataApi :MonoBehaviour
 		}
 		bookManger.CloseSqlConnection();
 		userManger.CloseSqlConnection();
+		tkManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
 		// The JSON is a list of units, and each unit carries its knowledge points in metaData, in
 		// sort order.
@@ -597,6 +598,7 @@ public class DataApi :MonoBehaviour
 			data1.Close ();
 		}
 		tkManger.CloseSqlConnection ();
+		bookManger.CloseSqlConnection();
 		return task;
 	}
 
@@ -655,6 +657,7 @@ public class DataApi :MonoBehaviour
 		}
 
 		tkManger.CloseSqlConnection ();
+		bookManger.CloseSqlConnection();
 		String finaldata = JsonMapper.ToJson(QUESTIONLIST);
 		// QUESTIONLIST is shared by all question methods, so it is cleared after serialising to
 		// keep the next call from returning these entries again.
@@ -731,6 +734,8 @@ public class DataApi :MonoBehaviour
 			}
 			question1.Close();
 		}
+		tkManger.CloseSqlConnection();
+		bookManger.CloseSqlConnection();
 
 		return metaid;
 	}
@@ -994,6 +999,8 @@ public class DataApi :MonoBehaviour
 			question.Close();
 		}
 		tkManger.CloseSqlConnection ();
+		bookManger.CloseSqlConnection();
+		userManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
 		String finaldata = JsonMapper.ToJson(QUESTIONLIST);
 		QUESTIONLIST.Clear();
@@ -1371,7 +1378,7 @@ public class DataApi :MonoBehaviour
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		List<string> mHasGetAward =new List<string>();
 		string sql = String.Empty;
-		sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL ";
+		sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL AND award <> '' ";
 		Debug.Log (sql);
 		SqliteDataReader data = overallManger.ExecuteQuery(sql);
 		while(data.Read ())
@@ -1544,6 +1551,7 @@ public class DataApi :MonoBehaviour
 		// reason 1 is careless, 2 is unknown and 3 is a knowledge problem, as the summary says.
 		// Home counts rows with reason above 0 as handled.
 		overallManger.UpdateInto("user_question_log", new string[]{"reason"}, new string[]{reason.ToString()}, "id", id.ToString());
+		overallManger.CloseSqlConnection();
 	}
 
 	/// <summary>
@@ -1697,6 +1705,7 @@ public class DataApi :MonoBehaviour
 			}
 			data2.Close ();
 		}
+		overallManger.CloseSqlConnection();
 		String sCount = acount+","+ecount+","+ocount;
 		return sCount;
 	}

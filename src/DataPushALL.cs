@@ -428,9 +428,8 @@ public class DataPushALL
             {
                 db.UpdateInto("user_version", new string[] { "version" }, new string[] { tmp.ToString() }, "uid", uid.ToString());
             }
-            // The connection is closed only on the success path.
-            db.CloseSqlConnection();
         }
+        db.CloseSqlConnection();
         // Waits one frame before reporting back.
         yield return 0;
         Debug.Log(Time.time);
