@@ -1352,9 +1352,13 @@ public class DataApi :MonoBehaviour
 	private void AwardNameList(){
 		int  rcount=0;
 		AwardListsize.Clear();
-		// Every file name in the award folder counts as one available award image.
+		// Every file name in the award folder counts as one available award image, except the
+		// archive award.zip that HmoePage downloads and unpacks there.
 		DirectoryInfo folder = new DirectoryInfo(Config.AwardAssestPath);
 		foreach (FileInfo file in folder.GetFiles()) {
+			if (file.Name == "award.zip") {
+				continue;
+			}
 			AwardListsize.Add(file.Name);
 			rcount++;
 		}

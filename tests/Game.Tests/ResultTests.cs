@@ -44,6 +44,10 @@ namespace Game.Tests
             Assert.Equal(StateEnum._Uptostandard, Game.Find("1Point0").GetComponent<KnowPoint>().TheCurrentState);
             Run("click 1Point0", "wait 1");
             Assert.Equal("已挑战1次", Text("StartChallenge/Lable_Challenge_Num"));
+
+            // all six pictures held: one is given again, never the archive they came in
+            for (int i = 1; i <= 6; i++) UserDb("INSERT INTO user_meta_info (uid, booksid, metaid, award) VALUES (1, 1, " + (900 + i) + ", 'award0" + i + ".png')");
+            Assert.EndsWith(".png", DataApi.getInstance().Getaward(1, 1, 103));
         }
 
         [Fact]
