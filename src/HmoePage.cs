@@ -34,12 +34,12 @@ public class HmoePage : MonoBehaviour {
             if (!string.IsNullOrEmpty(Local.GetAwardValue())) {
                 // When the server's award version is newer, the old images are wiped and the
                 // archive fetched again; the return skips the loading step because LoadAward
-                // starts it after unzipping.
+                // starts it once the download ends.
                 if (int.Parse(Local.GetAwardValue()) < ShareData.getInstance().protModel.start.awardvs) {
                     Directory.Delete(Config.AwardAssestPath, true);
                     Directory.CreateDirectory(Config.AwardAssestPath);
-                    // The version is stored before the download finishes, so a failed download is
-                    // not retried on the next start.
+                    // The version is stored before the download finishes; a failed download leaves
+                    // the folder empty, so the next start fetches the archive again.
                     Local.SetAwardValue(ShareData.getInstance().protModel.start.awardvs.ToString());
                     StartCoroutine(LoadAward(ShareData.getInstance().protModel.start.awardzip));
                     return;
@@ -107,9 +107,9 @@ public class HmoePage : MonoBehaviour {
     IEnumerator LoadUserDB(string URL) {
         WWW www = new WWW(URL);
         yield return www;
-        if (www.isDone) {
-            // The bytes are written and the award step runs even when the request carried an
-            // error, and the error alert is shown as well.
+        if (www.isDone && string.IsNullOrEmpty(www.error)) {
+            // The bytes are written and the award step runs only when the request carried no
+            // error; otherwise the error alert is shown and no database file is made.
             File.WriteAllBytes(Config.UserDbFile, www.bytes);
             LoadLoadAward();
         }
@@ -121,22 +121,24 @@ public class HmoePage : MonoBehaviour {
     IEnumerator LoadAward(string URL) {
         WWW www = new WWW(URL);
         yield return www;
-        if (www.isDone) {
+        if (www.isDone && string.IsNullOrEmpty(www.error)) {
             // The archive is saved inside the award folder and unpacked in place, so the next
-            // start finds files there and skips the download.
+            // start finds files there and skips the download. A failed download saves nothing,
+            // so the folder stays empty and the next start fetches the archive again.
             File.WriteAllBytes(Config.AwardAssestPath + "/award.zip", www.bytes);
             ZipClass zip = new ZipClass();
             zip.UnZip(Config.AwardAssestPath + "/award.zip", (Config.AwardAssestPath + "/"));
-            StartCoroutine(LoadLoading());
         }
+        StartCoroutine(LoadLoading());
     }
 
     public void checkNet() {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             GameUIManger.getInstance().showAlert(true, "请您检查联网状态。", "暂无网络", "点击重试", null);
             Alert BOOKBOX = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
-            // The retry label's handler is added each time this alert is shown, so repeated
-            // offline checks stack handlers.
+            // The retry label's handler is removed before it is added, so repeated offline checks
+            // keep a single one.
+            UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick -= waitAndCheck;
             UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick += waitAndCheck;
         }else
             GetPortList();
@@ -159,8 +161,8 @@ public class HmoePage : MonoBehaviour {
     }
 
     public void GetPortList() {
-        // The handler is added with +=, so each call adds another PortListSuccess subscriber.
-        Request.getInstance(Config.NETWORT_PORTLIST).onSuccess += PortListSuccess;
+        // The handler is set, not added, so repeated calls still run PortListSuccess once.
+        Request.getInstance(Config.NETWORT_PORTLIST).onSuccess = PortListSuccess;
         RequestPort.getInstance().RequestApiPortList();
     }
 

@@ -27,6 +27,36 @@ namespace Game.Tests
             Assert.Equal("HomePage", Scene);
             Run("online", "click iknowLabel", "wait 5");
             Assert.Equal("LoginPage", Scene);
+            Assert.Single(Game.Log, l => l.EndsWith("r=NETWORT_PORTLIST"));     // one retry handler, one request
+        }
+
+        [Fact]
+        public void PortListAskedTwiceIsHandledOnce()
+        {
+            StartGame(offline: true);
+            Run("online");
+            HmoePage home = Game.Find("HmoePage").GetComponent<HmoePage>();
+            home.GetPortList();
+            home.GetPortList();
+            Run("wait 5");
+            Assert.Single(Game.Log, l => l == "type1");
+        }
+
+        [Fact]
+        public void FailedDownloadsSaveNothing()
+        {
+            File.Delete(Path.Combine(ServerDir, "files", "award.zip"));
+            StartGame();
+            Run("wait 5");
+            Assert.Equal("LoginPage", Scene);
+            Assert.Empty(Directory.GetFiles(Config.AwardAssestPath));
+            File.Delete(Path.Combine(ServerDir, "files", "userapi.db"));
+            File.Delete(Config.UserDbFile);
+            StartGame();
+            Run("wait 5");
+            Assert.Equal("HomePage", Scene);
+            Assert.False(File.Exists(Config.UserDbFile));
+            Assert.Equal(Config.E_SERVER, Text("Alert/AlertText"));
         }
 
         [Fact]
