@@ -38,6 +38,8 @@ public class LoadZip:MonoBehaviour {
         }
         if (GUILayout.Button("书本下载：" + BookName, GUILayout.MinWidth(200), GUILayout.MinHeight(100)))
         {
+            versionPath = Application.persistentDataPath + "/" + BookName;
+            CreatAssestPath(versionPath);
             LoadingBookPath = versionPath+"/"+ BookName+ ".zip";
             StartCoroutine(wwwload(url, LoadingBookPath));
         }
@@ -63,7 +65,7 @@ public class LoadZip:MonoBehaviour {
         {
             Debug.Log(www.error);
         }
-        if (www.isDone)
+        else if (www.isDone)
         {
             byte[] Data = www.bytes;
             File.WriteAllBytes(_versionPath, Data);
