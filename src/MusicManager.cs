@@ -75,8 +75,11 @@ public class MusicManager :MonoBehaviour
     {
         if (this.audioSource == null)
             this.audioSource = this.getAudioPlay();
-        // Always plays with type 0, so CallBack fires after the clip.
-        StartCoroutine(PlaySound(audioName, true, 0, playAudio));
+        this.audioSource.loop = isloop;
+        // Always plays with type 0, so CallBack fires after the clip. A load still running for an
+        // earlier play is stopped so that it cannot replace this clip or schedule CallBack again.
+        StopAllCoroutines();
+        StartCoroutine(PlaySound(path, audioName, true, 0));
 
     }
 
@@ -159,6 +162,8 @@ public class MusicManager :MonoBehaviour
     public void PlaySoundLocal(string filename, bool isplay, byte type, PlayAudio playAudio)
     {
         CancelInvoke();
+        if (this.audioSource == null)
+            this.audioSource = this.getAudioPlay();
 
         if (this.audioSource != null)
         {
@@ -229,6 +234,7 @@ public class MusicManager :MonoBehaviour
         if (this.audioSource == null)
             return;
         this.audioSource.Stop();
+        this.audioSource.loop = false;
         // Cleared so that the next PlayAudio fetches the source again through getAudioPlay.
         this.audioSource = null;
     }
