@@ -61,7 +61,7 @@ public class PlayAudio : MonoBehaviour
         yield return www;
         // The clip is only set once loading is done; if loading fails, _AudioClip stays null and
         // clicks are ignored.
-        if (www.isDone) 
+        if (www.isDone && string.IsNullOrEmpty(www.error)) 
         {
             Debug.Log("MP3名称+     " + Config.AudioAssestPath + KnowledgeManager.BookID + "/mp3/" + fileName + AudioConfig.layout);
             
