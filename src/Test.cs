@@ -9,7 +9,7 @@ public class Test : MonoBehaviour {
         {
             if (_instance == null )
             {
-                _instance = new Test();
+                _instance = new GameObject("Test").AddComponent<Test>();
             }
             return _instance;
         }
@@ -21,7 +21,7 @@ public class Test : MonoBehaviour {
 	
      void Awake()
      {
-         if (instance)
+         if (_instance)
          {
              DontDestroyOnLoad(gameObject);
          }
