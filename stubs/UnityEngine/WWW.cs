@@ -16,7 +16,6 @@ namespace UnityEngine
         volatile bool done;
         byte[] data = new byte[0];
         string err;
-        Texture2D tex;
         public string url { get; private set; }
 
         public WWW(string url) : this(url, null, null) { }
@@ -82,8 +81,8 @@ namespace UnityEngine
         public string error { get { return done ? err : null; } }
         public byte[] bytes { get { return done ? data : new byte[0]; } }
         public string text { get { var s = Encoding.UTF8.GetString(bytes); return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s; } }
-        /// <summary>The picture; what is not one gives Unity's 8x8 RGB24 error picture.</summary>
-        public Texture2D texture { get { if (tex == null) { tex = new Texture2D(); if (!tex.LoadImage(bytes)) tex = new Texture2D(8, 8, TextureFormat.RGB24, false); } return tex; } }
+        /// <summary>The picture, a new Texture2D at each read as in Unity; what is not one gives Unity's 8x8 RGB24 error picture.</summary>
+        public Texture2D texture { get { var tex = new Texture2D(); if (!tex.LoadImage(bytes)) tex = new Texture2D(8, 8, TextureFormat.RGB24, false); return tex; } }
         public AudioClip audioClip { get { return GetAudioClip(false); } }
         public AudioClip GetAudioClip(bool threeD) { return new AudioClip { name = Path.GetFileNameWithoutExtension(url), length = bytes.Length > 0 ? 1 : 0 }; }
         public void Dispose() { }
