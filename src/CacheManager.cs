@@ -100,13 +100,13 @@ public class CacheManager {
 		yield return www; 
 		//如果获取完成 
 		if(www.isDone){
-			//设置贴图的属性 
-			www.texture.wrapMode  = TextureWrapMode.Repeat;
-			www.texture.filterMode = FilterMode.Trilinear;
-			www.texture.anisoLevel = 9;  
-
-			//赋值图片 
+			//赋值图片 (read once: each read of www.texture makes a new texture)
 			CacheTexture = www.texture; 
+
+			//设置贴图的属性 
+			CacheTexture.wrapMode  = TextureWrapMode.Repeat;
+			CacheTexture.filterMode = FilterMode.Trilinear;
+			CacheTexture.anisoLevel = 9;  
 
 			if(Text!=null){ 
 				Text.mainTexture = CacheTexture; 
@@ -125,16 +125,17 @@ public class CacheManager {
 		yield return www; 
 		//如果获取完成 
 		if(www.isDone){
-			//设置贴图的属性 
-			www.texture.wrapMode  = TextureWrapMode.Repeat;
-			www.texture.filterMode = FilterMode.Trilinear;
-			www.texture.anisoLevel = 9;  
-
-			//赋值图片 
+			//赋值图片 (read once: each read of www.texture makes a new texture)
 			CacheTexture = www.texture; 
 
+			//设置贴图的属性 
+			CacheTexture.wrapMode  = TextureWrapMode.Repeat;
+			CacheTexture.filterMode = FilterMode.Trilinear;
+			CacheTexture.anisoLevel = 9;  
+
 			if(Text!=null){ 
-				Text = CacheTexture; 
+				// fills the caller's own texture: a coroutine cannot hand back a new one
+				((Texture2D)Text).LoadImage(www.bytes); 
 			} 
 			//释放www对象 
 			www.Dispose(); 
@@ -148,16 +149,18 @@ public class CacheManager {
 		WWW www = new WWW(URL); 
 		//开启携程返回 
 		yield return www; 
+		// A failed download is neither shown nor cached.
+		if (!string.IsNullOrEmpty(www.error)) { www.Dispose(); yield break; }
 		//如果获取完成 
 		if (www.isDone){ 
-			//设置贴图的属性 
-			www.texture.wrapMode  = TextureWrapMode.Repeat;
-			www.texture.filterMode = FilterMode.Trilinear;
-			www.texture.anisoLevel = 9; 
-			Debug.Log ("完成");
-
-			//赋值图片 
+			//赋值图片 (read once: each read of www.texture makes a new texture)
 			CacheTexture = www.texture; 
+
+			//设置贴图的属性 
+			CacheTexture.wrapMode  = TextureWrapMode.Repeat;
+			CacheTexture.filterMode = FilterMode.Trilinear;
+			CacheTexture.anisoLevel = 9; 
+			Debug.Log ("完成");
 
 			Debug.Log ("URL"+URL);
 
@@ -182,21 +185,24 @@ public class CacheManager {
 		WWW www = new WWW(URL); 
 		//开启携程返回 
 		yield return www; 
+		// A failed download is neither shown nor cached.
+		if (!string.IsNullOrEmpty(www.error)) { www.Dispose(); yield break; }
 		//如果获取完成 
 		if (www.isDone){ 
-			//设置贴图的属性 
-			www.texture.wrapMode  = TextureWrapMode.Repeat;
-			www.texture.filterMode = FilterMode.Trilinear;
-			www.texture.anisoLevel = 9; 
-			Debug.Log ("完成");
-
-			//赋值图片 
+			//赋值图片 (read once: each read of www.texture makes a new texture)
 			CacheTexture = www.texture; 
+
+			//设置贴图的属性 
+			CacheTexture.wrapMode  = TextureWrapMode.Repeat;
+			CacheTexture.filterMode = FilterMode.Trilinear;
+			CacheTexture.anisoLevel = 9; 
+			Debug.Log ("完成");
 
 			Debug.Log ("URL"+URL);
 
 			if(Text!=null){ 
-				Text = CacheTexture; 
+				// fills the caller's own texture: a coroutine cannot hand back a new one
+				((Texture2D)Text).LoadImage(www.bytes); 
 			} 
 
 			//创建一个2D图片转化成字节 

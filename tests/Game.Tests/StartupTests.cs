@@ -18,6 +18,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SplashPicturesAreCachedWithTheirSettingsAndAFailedOneIsNot()
+        {
+            File.Delete(Path.Combine(ServerDir, "files", "tipsBottom.png"));
+            StartGame();
+            Run("wait 1");
+            Assert.Equal(UnityEngine.FilterMode.Trilinear, Game.Find("BackDrop").GetComponent<UITexture>().mainTexture.filterMode);
+            Run("wait 4");
+            Assert.Equal("LoginPage", Scene);
+            Assert.Single(Directory.GetFiles(Config.ImageAssestPath));          // the failed download is not cached
+            StartGame();
+            Run("wait 1");
+            Assert.Equal(UnityEngine.FilterMode.Trilinear, Game.Find("BackDrop").GetComponent<UITexture>().mainTexture.filterMode);
+
+            // the overload for a plain texture fills the caller's texture, from the server and then from the cached file
+            GameUIManger host = GameUIManger.getInstance();
+            string file = Path.Combine(Config.ImageAssestPath, "plain"), url = Config.ServerUrl + "/files/";
+            UnityEngine.Texture2D first = new UnityEngine.Texture2D(), second = new UnityEngine.Texture2D();
+            new CacheManager().LoadImage(file + "0", url + "tipsBottom.png", first, host);
+            new CacheManager().LoadImage(file, url + "tipsTop.png", first, host);
+            Run("wait 1");
+            new CacheManager().LoadImage(file, url + "tipsTop.png", second, host);
+            Run("wait 1");
+            Assert.False(File.Exists(file + "0"));
+            Assert.Equal(1, first.width);
+            Assert.Equal(1, second.width);
+        }
+
+        [Fact]
         public void OfflineShowsTheAlertAndItsRetryGoesOnOnceOnline()
         {
             StartGame(offline: true);
