@@ -115,9 +115,9 @@ public class Tools : MonoBehaviour
                 else
                 {
                     if (type == 1 && QuickReview.Instance !=null)
-                        QuickReview.Instance.StartCoroutine(DownLoadLocalTexture(texture, _name, type));
+                        QuickReview.Instance.StartCoroutine(DownLoadLocalTexture(texture, _model.value, type));
                     if (type == 2 && AnswerManager.Instance != null)
-                        AnswerManager.Instance.StartCoroutine(DownLoadLocalTexture(texture, _name, type));
+                        AnswerManager.Instance.StartCoroutine(DownLoadLocalTexture(texture, _model.value, type));
                 }
                     
             }

@@ -118,6 +118,10 @@ namespace Game.Tests
             Run("click 0Point0", "wait 1", "click StartChallenge/Button_Review", "wait 1");
             Assert.Equal("认识秒", Game.Find("QuickReview/titleLabel").GetComponent<UILabel>().text);
             Assert.Equal("1分=60秒", Game.Find("QuickReview/content").transform.GetChild(2).GetComponent<UILabel>().text);
+            ContentModel byValue = new ContentModel { value = Config.ServerUrl + "/files/cover1.png", w = 160, h = 160 };
+            UITexture picture = Tools.AddTexture(Game.Find("QuickReview/content").transform, byValue, "", 5, 1);
+            Run("wait 1");
+            Assert.Equal(1, picture.mainTexture.width);                 // the model's picture, not the no-picture texture
             Run("click QuickReview/content/0", "wait 1");
             Assert.True(Active("QuickReview/content/0/topic0"));
             Assert.Equal(1, Count("SELECT is_review FROM user_meta_info WHERE uid=1 AND metaid=101"));
