@@ -197,11 +197,13 @@ public class Tools : MonoBehaviour
         {
             texture.mainTexture = www.texture;
             // An RGB24 result is taken as the no-picture case and swapped for the bundled no_image
-            // texture. This only happens if no_image exists in Resources.
-            if (www.texture.format == TextureFormat.RGB24)
+            // texture, and freed. This only happens if no_image exists in Resources. The check reads
+            // the texture assigned, since each read of www.texture makes a new one.
+            if (((Texture2D)texture.mainTexture).format == TextureFormat.RGB24)
             {
                 if (Resources.Load("Assets/Textures/no_image"))
                 {
+                    Destroy(texture.mainTexture);
                     texture.mainTexture = Resources.Load("Assets/Textures/no_image") as Texture;
                     texture.type = UIBasicSprite.Type.Simple;
                     texture.MakePixelPerfect();
