@@ -27,7 +27,8 @@ public class wwwLoadData {
 	public static IEnumerator LoadTexture(WWW www,UITexture texture,VoidDelegate onSuccess)
 	{
 		yield return www;
-		if(www.isDone)
+		// A failed load keeps the widget's texture and does not report success.
+		if(www.isDone && string.IsNullOrEmpty(www.error))
 		{
 			texture.mainTexture = www.texture;
 			onSuccess();
@@ -40,7 +41,7 @@ public class wwwLoadData {
 	public static IEnumerator LoadTexture(WWW www,UITexture texture)
 	{
 		yield return www;
-		if(www.isDone)
+		if(www.isDone && string.IsNullOrEmpty(www.error))
 		{
 			texture.mainTexture = www.texture;
 		}
@@ -52,10 +53,10 @@ public class wwwLoadData {
 	public static IEnumerator LoadTexture(WWW www,Texture texture)
 	{
 		yield return www;
-		if(www.isDone)
+		if(www.isDone && string.IsNullOrEmpty(www.error))
 		{
-			// Assigns only the local parameter; the caller's reference does not change.
-			texture = www.texture;
+			// Fills the caller's own texture: a coroutine cannot hand back a new one.
+			((Texture2D)texture).LoadImage(www.bytes);
 		}
 	}
 	

@@ -112,6 +112,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACardWhoseAwardPictureFailsShowsNoMedal()
+        {
+            LogInWithBook();
+            DataApi.getInstance().ChangeMeta(1, 102, new[] { "level" }, new[] { "3" });    // no award: the default one, not in the award archive
+            Application.LoadLevel("StartPage");
+            Run("wait 3", "click 0Point1", "wait 1");
+            Assert.True(Active("StartChallenge/Forget_GameObj"));
+            Assert.False(Active("StartChallenge/Medallion_GameObj"));
+            Texture2D plain = new Texture2D();                                          // the overload for a plain texture fills it
+            Point("0Point1").StartCoroutine(wwwLoadData.LoadTexture(new WWW(Config.ServerUrl + "/files/cover1.png"), plain));
+            Run("wait 1");
+            Assert.Equal(1, plain.width);
+        }
+
+        [Fact]
         public void QuickReviewFromTheCardMarksThePointReviewed()
         {
             LogInWithBook();
