@@ -261,6 +261,8 @@ public class CacheManager {
 			byte[] Data = System.Text.Encoding.Default.GetBytes(CacheText); 
 			//写入数据 
 			File.WriteAllBytes(filePath,Data); 
+			//释放 
+			www.Dispose(); 
 		} 
 
 	}
