@@ -112,12 +112,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACardWhoseAwardPictureFailsShowsNoMedal()
+        {
+            LogInWithBook();
+            DataApi.getInstance().ChangeMeta(1, 102, new[] { "level" }, new[] { "3" });    // no award: the default one, not in the award archive
+            Application.LoadLevel("StartPage");
+            Run("wait 3", "click 0Point1", "wait 1");
+            Assert.True(Active("StartChallenge/Forget_GameObj"));
+            Assert.False(Active("StartChallenge/Medallion_GameObj"));
+            Texture2D plain = new Texture2D();                                          // the overload for a plain texture fills it
+            Point("0Point1").StartCoroutine(wwwLoadData.LoadTexture(new WWW(Config.ServerUrl + "/files/cover1.png"), plain));
+            Run("wait 1");
+            Assert.Equal(1, plain.width);
+        }
+
+        [Fact]
         public void QuickReviewFromTheCardMarksThePointReviewed()
         {
             LogInWithBook();
             Run("click 0Point0", "wait 1", "click StartChallenge/Button_Review", "wait 1");
             Assert.Equal("认识秒", Game.Find("QuickReview/titleLabel").GetComponent<UILabel>().text);
             Assert.Equal("1分=60秒", Game.Find("QuickReview/content").transform.GetChild(2).GetComponent<UILabel>().text);
+            ContentModel byValue = new ContentModel { value = Config.ServerUrl + "/files/cover1.png", w = 160, h = 160 };
+            UITexture picture = Tools.AddTexture(Game.Find("QuickReview/content").transform, byValue, "", 5, 1);
+            Run("wait 1");
+            Assert.Equal(1, picture.mainTexture.width);                 // the model's picture, not the no-picture texture
             Run("click QuickReview/content/0", "wait 1");
             Assert.True(Active("QuickReview/content/0/topic0"));
             Assert.Equal(1, Count("SELECT is_review FROM user_meta_info WHERE uid=1 AND metaid=101"));
