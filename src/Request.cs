@@ -34,6 +34,9 @@ public class Request {
 		WWW w = new WWW (url,form);
 
 		yield return w;
+		// The reply goes to this request's own handlers; one sent without any (Feedback sets its
+		// handler on another request after sending) answers through the request last fetched.
+		Request answer = onSuccess != null ? this : _instance;
 		
 		if (w.error != null ) {
 			
@@ -43,16 +46,16 @@ public class Request {
 			
 			GameUIManger.getInstance().showLoading(false,string.Empty);
 
-			if(_instance.onSuccess != null)
-				_instance.onSuccess (0, w.error);
+			if(answer.onSuccess != null)
+				answer.onSuccess (0, w.error);
 
 		}		
 		else if(w.isDone)
 		{
 			if(w.text == null )
 			{
-				if(_instance.onSuccess != null)
-					_instance.onSuccess (0,w.error);
+				if(answer.onSuccess != null)
+					answer.onSuccess (0,w.error);
 				
 			}
 			else
@@ -65,13 +68,13 @@ public class Request {
 
 					if((int)jd["result"] == 1)
 					{
-						if(_instance.onSuccess != null)
-							_instance.onSuccess (1,jd["data"].ToJson());
+						if(answer.onSuccess != null)
+							answer.onSuccess (1,jd["data"].ToJson());
 						
 					}else
 					{
-						if(_instance.onSuccess != null)
-							_instance.onSuccess (2,jd["desc"].ToString());
+						if(answer.onSuccess != null)
+							answer.onSuccess (2,jd["desc"].ToString());
 					}
 				}
 				catch(System.Exception e)
@@ -80,8 +83,8 @@ public class Request {
 					Debug.LogError("错误请求的URL: " + url);
 					Debug.LogError(e.Message );
 					
-					if(_instance.onSuccess != null)
-						_instance.onSuccess (0,w.error);
+					if(answer.onSuccess != null)
+						answer.onSuccess (0,w.error);
 				}
 
 
@@ -89,7 +92,7 @@ public class Request {
 			
 		}
 
-		init ();
+		answer.init ();
 
 	}
 

@@ -103,9 +103,14 @@ namespace Game.Tests
             Run("type Verify(Clone)/verifyInput 3.14", "click Verify(Clone)/NextButton", "wait 1");
             Phone("PhoneVerification(Clone)", "13800000001");
             Assert.Equal("此手机号码已注册", Alert);
-            Phone("PhoneVerification(Clone)", "13912345678");
-            Run("type SetAuthenticationcode(Clone)/VerificationcodeLabel 000000", "click SetAuthenticationcode(Clone)/NextButton", "wait 1");
+            Run("type PhoneVerification(Clone)/phoneInput 13912345678", "click PhoneVerification(Clone)/NextButton");
+            // Next pressed before the text message's reply is back: the screen's Start (which hooks the button) and that
+            // reply come in the same frame here, so its handler is sent by name, as Unity's SendMessage does
+            Game.Find("SetAuthenticationcode(Clone)/VerificationcodeLabel").GetComponent<UIInput>().value = "000000";
+            Game.Find("SetAuthenticationcode(Clone)").SendMessage("NextOnClick", Game.Find("SetAuthenticationcode(Clone)/NextButton"), SendMessageOptions.RequireReceiver);
+            Run("wait 1");
             Assert.Equal("验证码错误", Alert);
+            Assert.Null(Game.Find("SetParePassword(Clone)"));
             Run("type SetAuthenticationcode(Clone)/VerificationcodeLabel " + ServerHost.LastCode("13912345678"),
                 "click SetAuthenticationcode(Clone)/NextButton", "wait 1");
             Run("type SetParePassword(Clone)/FristLabe abc12", "type SetParePassword(Clone)/EndLabe abc12", "click SetParePassword(Clone)/NextButton");
