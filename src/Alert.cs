@@ -14,8 +14,8 @@ public class Alert : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 	/// <summary>
-	/// Empty title or button text keep the current labels; each call adds a click handler without
-	/// removing earlier ones.
+	/// Empty title or button text keep the current labels; each call sets the button's click handler
+	/// in place of earlier ones.
 	/// </summary>
 	public void alert(string text,string title="",string iknow="",UIEventListener.VoidDelegate vd=null)
 	{
@@ -30,11 +30,11 @@ public class Alert : MonoBehaviour
 		}
 		if(vd==null||vd.ToString()==string.Empty)
 		{
-			UIEventListener.Get(iknowLabel.gameObject).onClick+=new UIEventListener.VoidDelegate(IKnowLabeClick);
+			UIEventListener.Get(iknowLabel.gameObject).onClick=new UIEventListener.VoidDelegate(IKnowLabeClick);
 		}
 		else
 		{
-			UIEventListener.Get(iknowLabel.gameObject).onClick+=vd;
+			UIEventListener.Get(iknowLabel.gameObject).onClick=vd;
 		}
 		gameObject.SetActive(true);
 	}

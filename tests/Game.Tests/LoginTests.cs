@@ -101,6 +101,9 @@ namespace Game.Tests
             Run("wait 5", "click Login/RegisterButton", "type Verify(Clone)/verifyInput 3.15", "click Verify(Clone)/NextButton");
             Assert.Equal("答案错误，请让家长来帮忙", Alert);
             Run("type Verify(Clone)/verifyInput 3.14", "click Verify(Clone)/NextButton", "wait 1");
+            Phone("PhoneVerification(Clone)", "1380000");
+            Run("click Alert/iknowLabel");      // the wrong answer's callback (it empties the answer) is not run again
+            Assert.Equal("3.14", Game.Find("Verify(Clone)/verifyInput").GetComponent<UIInput>().value);
             Phone("PhoneVerification(Clone)", "13800000001");
             Assert.Equal("此手机号码已注册", Alert);
             Run("type PhoneVerification(Clone)/phoneInput 13912345678", "click PhoneVerification(Clone)/NextButton");
