@@ -9,6 +9,7 @@ public class Setinformation : MonoBehaviour {
     public string avatar;                                           //用户头像
     public string PhoneNum;                                         //手机号
 	void Start () {
+        avatar = "t01";
         foreach (Transform child in _UI.HeadList.transform)
         {                  
             UIEventListener.Get(child.gameObject).onClick += ChildOnClic;
@@ -53,7 +54,7 @@ public class Setinformation : MonoBehaviour {
     /// <param name="go"></param>
     void NextOnClick(GameObject go)
     {
-        // Name and nickname are required. avatar stays null if no picture was picked.
+        // Name and nickname are required. avatar stays "t01" if no picture was picked.
         if (_UI.TheName.value == string.Empty || _UI.Nickname.value == string.Empty)
         {
             GameUIManger.getInstance().showAlert(true, "请输入真实姓名和昵称", "", "", null);

@@ -123,6 +123,7 @@ namespace Game.Tests
             Assert.Equal("13912345678", Text("RegispraneTips(Clone)/PhoneLabel"));
             Run("click RegispraneTips(Clone)/NextButton", "wait 1",
                 "type Setinformation(Clone)/TheName 小明", "type Setinformation(Clone)/Nickname 明明", "click Setinformation(Clone)/NextButton", "wait 1");
+            Assert.Equal("t01", Game.Find("SetSonpassword(Clone)").GetComponent<SetSonpassword>()._avatar);   // no picture picked
             Pick("SetSonpassword(Clone)", "010203");
             Pick("SetSonpassword(Clone)", "010203");
             Run("wait 2", "click PromptWindow(Clone)/NextButton", "wait 2");
