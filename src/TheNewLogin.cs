@@ -130,6 +130,8 @@ public class TheNewLogin : MonoBehaviour {
         {
             GameUIManger.getInstance().showLoading(false, string.Empty);
             GameUIManger.getInstance().showAlert(true, Config.E_NO_WIFI, string.Empty, string.Empty, null);
+            _UI.PasswordWindows.close();
+            return;
         }
         RequestPort.getInstance().RequestLogin(phoneValue, passwordValue);
         Request.getInstance(Config.LOGIN_LOGIN).onSuccess = loginSuccess;
