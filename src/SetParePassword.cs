@@ -79,12 +79,12 @@ public class SetParePassword : MonoBehaviour {
         {
             // The handler is subscribed before the request is sent so it is in place for the
             // reply.
-            Request.getInstance(Config.LOGIN_FORGETPWD).onSuccess += LOGIN_FORGETPWD;
+            Request.getInstance(Config.LOGIN_FORGETPWD).onSuccess = LOGIN_FORGETPWD;
             RequestPort.getInstance().RequestForgetPassword(Phone, Password, Verificationcode);
         }
         else if (Statr == stateRegistered.Registered)
         {
-            Request.getInstance(Config.LOGIN_REGISTER).onSuccess += REQUESTREGISTER;
+            Request.getInstance(Config.LOGIN_REGISTER).onSuccess = REQUESTREGISTER;
             // Besides phone, password and code, this also sends AgreedTo and the platform name,
             // e.g. "Android".
             RequestPort.getInstance().RequestRegister(Phone,Password,Verificationcode,AgreedTo,Application.platform.ToString());

@@ -172,12 +172,12 @@ public class SetSonpassword : MonoBehaviour {
         if (Statr == stateRegistered.ForgotPassword)
         {
             
-            Request.getInstance(Config.LOGIN_CFORGETPWD).onSuccess += LOGIN_FORGETPWD;
+            Request.getInstance(Config.LOGIN_CFORGETPWD).onSuccess = LOGIN_FORGETPWD;
             RequestPort.getInstance().LOGINCFORGETPWD(_phonenum, _Password, _verifycode); 
         }
         else if (Statr == stateRegistered.Registered)
         {
-            Request.getInstance(Config.LOGIN_CREGISTER).onSuccess += LOGIN_CREGISTER;
+            Request.getInstance(Config.LOGIN_CREGISTER).onSuccess = LOGIN_CREGISTER;
 			RequestPort.getInstance().login_cregister(_phonenum, _Password, _verifycode,_name,_nickname,_avatar);
         }
 

@@ -104,9 +104,7 @@ public class Setting : MonoBehaviour
         string p_path = headPath;
 
         GameUIManger.getInstance().showLoading(true, "保存中");
-        // The handler is added on every save click and never removed, so repeated saves may call
-        // RequestSuccess more than once.
-        Request.getInstance(Config.USERINFO_UPDATE).onSuccess += this.RequestSuccess;
+        Request.getInstance(Config.USERINFO_UPDATE).onSuccess = this.RequestSuccess;
         RequestPort.getInstance().RequestUpdateUserInfo(p_path,p_name,string.Empty);
     }
 

@@ -139,7 +139,7 @@ public class VerifyTheUser : MonoBehaviour
         {
             // The handler is attached before the request is sent, so the reply goes to
             // ValidationSuccess.
-            Request.getInstance(Config.LOGIN_CHECKNEWPASSWORD).onSuccess += ValidationSuccess;
+            Request.getInstance(Config.LOGIN_CHECKNEWPASSWORD).onSuccess = ValidationSuccess;
             RequestPort.getInstance().DETERMINEOLDORNEW(_pnone);
             // The loading overlay stays up until ValidationSuccess hides it. It is hidden first
             // for every reply type.

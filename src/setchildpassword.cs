@@ -160,7 +160,7 @@ public class setchildpassword : MonoBehaviour
         Debug.Log("_name" + _name);
         Debug.Log("_nickname" + _nickname);
         Debug.Log("_avatar" + _avatar);
-        Request.getInstance(Config.LOGIN_CREGISTER).onSuccess += LOGINCREGISTER;
+        Request.getInstance(Config.LOGIN_CREGISTER).onSuccess = LOGINCREGISTER;
         RequestPort.getInstance().login_cregister(_phonenum, this._Password,
         string.Empty, _name,
         _nickname,
