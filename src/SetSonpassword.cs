@@ -23,7 +23,7 @@ public class SetSonpassword : MonoBehaviour {
     public int TheNumberOf = 0;                //第几次输入
     /// <summary>
     /// While true, closing the picker shows the "enter again" prompt. It is cleared after both
-    /// entries and on each reply.
+    /// entries and on each reply, and set again when a reply rejects the password.
     /// </summary>
     bool BoolTheSecond = true;                 //第二次相同密码提示判断
     /// <summary>
@@ -211,20 +211,23 @@ public class SetSonpassword : MonoBehaviour {
             _Password = "";
             FristLabe = "";
             EndLabe = "";
-            // Code 2 shakes the keypad, clears both entries and restarts at entry 0. Passwordclose
-            // then shows the prompt again because BoolTheSecond is true.
+            // Code 2 shakes the keypad, clears both entries and the picks and restarts at entry 0.
+            // Passwordclose then shows the prompt again because BoolTheSecond is true.
             _UI.keybodyAnimation.GetComponent<Animation>().Play();
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
             Invoke("Passwordclose", 1);
         }
         //其他异常错误
         else if (_type == 0)
         {
+            BoolTheSecond = true;
             _Password = "";
             FristLabe = "";
             EndLabe = "";
             GameUIManger.getInstance().showAlert(true, Config.E_APP, "", "", null);
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
             Invoke("Passwordclose", 1);
         }
     }
@@ -257,15 +260,18 @@ public class SetSonpassword : MonoBehaviour {
 			EndLabe = "";
 			_UI.keybodyAnimation.GetComponent<Animation>().Play();
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
         }
         //其他异常错误
         else if (_type == 0)
         {
+            BoolTheSecond = true;
 			_Password = "";
 			FristLabe = "";
 			EndLabe = "";
 			GameUIManger.getInstance().showAlert(true, Config.E_APP, "", "", null);
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
         }
     }
     void LOGIN_GETTOVERDUE(int _type, string _data)

@@ -211,13 +211,16 @@ public class setchildpassword : MonoBehaviour
             EndLabe = string.Empty;
             _UI.keybody.GetComponent<Animation>().Play();
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
         }
         else if (_type == 0)
         {
+            BoolTheSecond = true;
             FristLabe = string.Empty;
             EndLabe = string.Empty;
             GameUIManger.getInstance().showAlert(true, Config.E_APP, string.Empty, string.Empty, null);
             TheNumberOf = 0;
+            _UI.PasswordWindows.close();
         }
     }
     private void LOGINGETTOVERDUE(int _type, string _data)
