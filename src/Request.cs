@@ -23,6 +23,7 @@ public class Request {
 	}
 
 	public VoidDelegate onSuccess;
+	int waiting;	// replies this request still waits for
 	public IEnumerator url(string url,WWWForm form = null )
 	{
 		if(form == null)
@@ -33,10 +34,13 @@ public class Request {
 		Debug.Log("请求的URL: " + url);
 		WWW w = new WWW (url,form);
 
+		waiting++;
 		yield return w;
-		// The reply goes to this request's own handlers; one sent without any (Feedback sets its
-		// handler on another request after sending) answers through the request last fetched.
-		Request answer = onSuccess != null ? this : _instance;
+		waiting--;
+		// The reply goes to this request's own handlers. One sent without any (Feedback sets its handler on
+		// another request after sending) answers through the request last fetched, unless that one still
+		// waits for its own reply.
+		Request answer = onSuccess != null || _instance.waiting > 0 ? this : _instance;
 		
 		if (w.error != null ) {
 			

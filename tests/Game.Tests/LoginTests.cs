@@ -32,7 +32,10 @@ namespace Game.Tests
             Assert.Equal("手机号格式不正确", Alert);
             Phone("VerifyTheUser(Clone)", "13700000009");
             Assert.Equal("此手机号码未注册", Alert);
-            Phone("VerifyTheUser(Clone)", "13800000001");
+            Run("type VerifyTheUser(Clone)/phoneInput 13800000001");
+            Game.Find("Significance_Thread_CleanRam_Don't destroy").SendMessage("OnApplicationPause");   // its use log goes first
+            Run("click VerifyTheUser(Clone)/NextButton", "wait 1");
+            Assert.Equal("此手机号码未注册", Alert);      // the log's refusal (not logged in) is not taken as the number's reply
             Assert.NotNull(Game.Find("TheNewLogin(Clone)"));
             Run("click TheNewLogin(Clone)/BackButton", "wait 1");
             Phone("VerifyTheUser(Clone)", "13800000002");
