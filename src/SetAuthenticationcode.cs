@@ -183,7 +183,7 @@ public class SetAuthenticationcode : MonoBehaviour
             return;
         }
         GameUIManger.getInstance().showLoading(true,"验证中...");
-        Request.getInstance(Config.VERIFICATION_CODE).onSuccess += VERIFICATIONCODE;
+        Request.getInstance(Config.VERIFICATION_CODE).onSuccess = VERIFICATIONCODE;
         RequestPort.getInstance().Verificationcode(_UI.phoneLabel.text,_UI.VerificationcodeLabel.value);
     }
     void VERIFICATIONCODE(int _type, string _data)
