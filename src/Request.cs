@@ -23,6 +23,7 @@ public class Request {
 	}
 
 	public VoidDelegate onSuccess;
+	int waiting;	// replies this request still waits for
 	public IEnumerator url(string url,WWWForm form = null )
 	{
 		if(form == null)
@@ -33,7 +34,13 @@ public class Request {
 		Debug.Log("请求的URL: " + url);
 		WWW w = new WWW (url,form);
 
+		waiting++;
 		yield return w;
+		waiting--;
+		// The reply goes to this request's own handlers. One sent without any (Feedback sets its handler on
+		// another request after sending) answers through the request last fetched, unless that one still
+		// waits for its own reply.
+		Request answer = onSuccess != null || _instance.waiting > 0 ? this : _instance;
 		
 		if (w.error != null ) {
 			
@@ -43,16 +50,16 @@ public class Request {
 			
 			GameUIManger.getInstance().showLoading(false,string.Empty);
 
-			if(_instance.onSuccess != null)
-				_instance.onSuccess (0, w.error);
+			if(answer.onSuccess != null)
+				answer.onSuccess (0, w.error);
 
 		}		
 		else if(w.isDone)
 		{
 			if(w.text == null )
 			{
-				if(_instance.onSuccess != null)
-					_instance.onSuccess (0,w.error);
+				if(answer.onSuccess != null)
+					answer.onSuccess (0,w.error);
 				
 			}
 			else
@@ -65,13 +72,13 @@ public class Request {
 
 					if((int)jd["result"] == 1)
 					{
-						if(_instance.onSuccess != null)
-							_instance.onSuccess (1,jd["data"].ToJson());
+						if(answer.onSuccess != null)
+							answer.onSuccess (1,jd["data"].ToJson());
 						
 					}else
 					{
-						if(_instance.onSuccess != null)
-							_instance.onSuccess (2,jd["desc"].ToString());
+						if(answer.onSuccess != null)
+							answer.onSuccess (2,jd["desc"].ToString());
 					}
 				}
 				catch(System.Exception e)
@@ -80,8 +87,8 @@ public class Request {
 					Debug.LogError("错误请求的URL: " + url);
 					Debug.LogError(e.Message );
 					
-					if(_instance.onSuccess != null)
-						_instance.onSuccess (0,w.error);
+					if(answer.onSuccess != null)
+						answer.onSuccess (0,w.error);
 				}
 
 
@@ -89,7 +96,7 @@ public class Request {
 			
 		}
 
-		init ();
+		answer.init ();
 
 	}
 

@@ -32,7 +32,10 @@ namespace Game.Tests
             Assert.Equal("手机号格式不正确", Alert);
             Phone("VerifyTheUser(Clone)", "13700000009");
             Assert.Equal("此手机号码未注册", Alert);
-            Phone("VerifyTheUser(Clone)", "13800000001");
+            Run("type VerifyTheUser(Clone)/phoneInput 13800000001");
+            Game.Find("Significance_Thread_CleanRam_Don't destroy").SendMessage("OnApplicationPause");   // its use log goes first
+            Run("click VerifyTheUser(Clone)/NextButton", "wait 1");
+            Assert.Equal("此手机号码未注册", Alert);      // the log's refusal (not logged in) is not taken as the number's reply
             Assert.NotNull(Game.Find("TheNewLogin(Clone)"));
             Run("click TheNewLogin(Clone)/BackButton", "wait 1");
             Phone("VerifyTheUser(Clone)", "13800000002");
@@ -101,11 +104,19 @@ namespace Game.Tests
             Run("wait 5", "click Login/RegisterButton", "type Verify(Clone)/verifyInput 3.15", "click Verify(Clone)/NextButton");
             Assert.Equal("答案错误，请让家长来帮忙", Alert);
             Run("type Verify(Clone)/verifyInput 3.14", "click Verify(Clone)/NextButton", "wait 1");
+            Phone("PhoneVerification(Clone)", "1380000");
+            Run("click Alert/iknowLabel");      // the wrong answer's callback (it empties the answer) is not run again
+            Assert.Equal("3.14", Game.Find("Verify(Clone)/verifyInput").GetComponent<UIInput>().value);
             Phone("PhoneVerification(Clone)", "13800000001");
             Assert.Equal("此手机号码已注册", Alert);
-            Phone("PhoneVerification(Clone)", "13912345678");
-            Run("type SetAuthenticationcode(Clone)/VerificationcodeLabel 000000", "click SetAuthenticationcode(Clone)/NextButton", "wait 1");
+            Run("type PhoneVerification(Clone)/phoneInput 13912345678", "click PhoneVerification(Clone)/NextButton");
+            // Next pressed before the text message's reply is back: the screen's Start (which hooks the button) and that
+            // reply come in the same frame here, so its handler is sent by name, as Unity's SendMessage does
+            Game.Find("SetAuthenticationcode(Clone)/VerificationcodeLabel").GetComponent<UIInput>().value = "000000";
+            Game.Find("SetAuthenticationcode(Clone)").SendMessage("NextOnClick", Game.Find("SetAuthenticationcode(Clone)/NextButton"), SendMessageOptions.RequireReceiver);
+            Run("wait 1");
             Assert.Equal("验证码错误", Alert);
+            Assert.Null(Game.Find("SetParePassword(Clone)"));
             Run("type SetAuthenticationcode(Clone)/VerificationcodeLabel " + ServerHost.LastCode("13912345678"),
                 "click SetAuthenticationcode(Clone)/NextButton", "wait 1");
             Run("type SetParePassword(Clone)/FristLabe abc12", "type SetParePassword(Clone)/EndLabe abc12", "click SetParePassword(Clone)/NextButton");
@@ -115,6 +126,7 @@ namespace Game.Tests
             Assert.Equal("13912345678", Text("RegispraneTips(Clone)/PhoneLabel"));
             Run("click RegispraneTips(Clone)/NextButton", "wait 1",
                 "type Setinformation(Clone)/TheName 小明", "type Setinformation(Clone)/Nickname 明明", "click Setinformation(Clone)/NextButton", "wait 1");
+            Assert.Equal("t01", Game.Find("SetSonpassword(Clone)").GetComponent<SetSonpassword>()._avatar);   // no picture picked
             Pick("SetSonpassword(Clone)", "010203");
             Pick("SetSonpassword(Clone)", "010203");
             Run("wait 2", "click PromptWindow(Clone)/NextButton", "wait 2");
