@@ -136,9 +136,8 @@ public class HmoePage : MonoBehaviour {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             GameUIManger.getInstance().showAlert(true, "请您检查联网状态。", "暂无网络", "点击重试", null);
             Alert BOOKBOX = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
-            // The retry label's handler is removed before it is added, so repeated offline checks
-            // keep a single one.
-            UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick -= waitAndCheck;
+            // Showing the alert sets the retry label's handler anew, so repeated offline checks
+            // keep a single waitAndCheck.
             UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick += waitAndCheck;
         }else
             GetPortList();
