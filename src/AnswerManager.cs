@@ -249,6 +249,12 @@ public class AnswerManager : MonoBehaviour
                 // +2048.
                 GameUIManger.startTweenPositionX(centerTransform[index].gameObject, -1024 * 2, 0.0f, 0.3f);
             }
+            else
+            {
+                // Going back from the first question stays on it and restarts its timer.
+                index = 0;
+                setPageNumber(index);
+            }
             isUpAnswerIsFull();  
         }
         catch
@@ -711,7 +717,7 @@ public class AnswerManager : MonoBehaviour
             // 59:59. When seconds drop below 0, the minute is decremented and seconds restart at
             // 59. For example, 12:00 becomes 11:59.
             string timeMiaoStr = string.Empty + timeMiao;
-            string timeFenStr = string.Empty + timeFen;
+            string timeFenStr = (timeFen < 10 ? "0" : string.Empty) + timeFen;
             timeMiao--;
             if (timeMiao > 9)
             {

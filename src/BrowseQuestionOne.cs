@@ -29,8 +29,8 @@ public class BrowseQuestionOne : MonoBehaviour
     }
 
     /// <summary>
-    /// Accepts a whole or decimal number with an optional minus sign, but int.Parse below throws on
-    /// "3.5", so only integers actually get through.
+    /// Only an id that fits an int opens the question; any other input, such as "3.5" or a very
+    /// long digit string, shows the warning.
     /// </summary>
     public void OnQuestionBrowseoneOneStart()
     {
@@ -42,7 +42,8 @@ public class BrowseQuestionOne : MonoBehaviour
         //输入的内容
 
         string MatchingLabelStr = @"^-?\d+\.?\d*$";
-        bool MatchingLabel = Regex.IsMatch(browseInput.label.text, MatchingLabelStr);
+        int qid;
+        bool MatchingLabel = Regex.IsMatch(browseInput.label.text, MatchingLabelStr) && int.TryParse(browseInput.label.text, out qid);
         if (MatchingLabel)
         {
 

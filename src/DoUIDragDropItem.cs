@@ -85,7 +85,7 @@ public class DoUIDragDropItem : UIDragDropItem
 			UIDragDropContainer container = surface ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
 
 			// 当目标窗口为UIGrid，并且包含子物体的时候，重绘物体将自动还原。
-			if (container != null && container.reparentTarget.name.Equals("UIGrid") && container.reparentTarget.GetComponent<UIGrid>().GetChildList().Count > 0)
+			if (container != null && container.reparentTarget != null && container.reparentTarget.name.Equals("UIGrid") && container.reparentTarget.GetComponent<UIGrid>().GetChildList().Count > 0)
 			{
 				container = null;
 			}

@@ -101,6 +101,7 @@ public class MinKeyBoardNew : MonoBehaviour
     {
         if (Bool_ScoreWindows)
         {
+            int zs;
             if (Score_UIInput_Ga != null)
             {
                 Score_UIInput_Ga.transform.FindChild("fenzi").GetComponent<UIInput>().value = InputFZ.value;//分子
@@ -108,16 +109,16 @@ public class MinKeyBoardNew : MonoBehaviour
                 if (Score_UIInput_Ga.transform.FindChild("zhenshu"))
                 {
                     Score_UIInput_Ga.transform.FindChild("zhenshu").GetComponent<UIInput>().value = InputZS.value;//整数
-                    if (InputZS.value != "." && InputZS.value != "%" && InputZS.value != string.Empty)
+                    if (int.TryParse(InputZS.value, out zs))
                     {
                         // Shifts the preview right to make room for the whole part: x 95 for one
-                        // digit and x 115 for values above 9. int.Parse throws on any text other
-                        // than the skipped ".", "%" and empty.
-                        if (int.Parse(InputZS.value) > 0)
+                        // digit and x 115 for values above 9. A whole part that is no whole number
+                        // (empty, ".", "%", "3." or too long) leaves it in place.
+                        if (zs > 0)
                         {
                             Score_UIInput_Ga.transform.localPosition = new Vector3(95, -50, 0);
                         }
-                        if (int.Parse(InputZS.value) > 9)
+                        if (zs > 9)
                         {
                             Score_UIInput_Ga.transform.localPosition = new Vector3(115, -50, 0);
                         }
@@ -131,13 +132,13 @@ public class MinKeyBoardNew : MonoBehaviour
                 if (Score_Prefad.transform.FindChild("zhenshu"))
                 {
                     Score_Prefad.transform.FindChild("zhenshu").GetComponent<UIInput>().value = InputZS.value;//整数
-                    if (InputZS.value != "." && InputZS.value != "%" && InputZS.value != string.Empty)
+                    if (int.TryParse(InputZS.value, out zs))
                     {
-                        if (int.Parse(InputZS.value) > 0)
+                        if (zs > 0)
                         {
                             Score_Prefad.transform.localPosition = new Vector3(95, -50, 0);
                         }
-                        if (int.Parse(InputZS.value) > 9)
+                        if (zs > 9)
                         {
                             Score_Prefad.transform.localPosition = new Vector3(115, -50, 0);
                         }
@@ -607,16 +608,17 @@ public class MinKeyBoardNew : MonoBehaviour
                     // A non-empty LABEL holds a whole-number answer and wins. The fraction fields
                     // are read only when LABEL is empty.
                     string ZS = "0";
+                    int zs = 0;
                     if (InputZS.value.Length > 0)
                     {
                         ZS = InputZS.value;
-                        if (Score_Prefad != null && ZS != "." && ZS != "%")
+                        if (int.TryParse(ZS, out zs) && Score_Prefad != null)
                         {
-                            if (int.Parse(ZS) > 0)
+                            if (zs > 0)
                             {
                                 Score_Prefad.transform.localPosition = new Vector3(95, -50, 0);
                             }
-                            if (int.Parse(ZS) > 9)
+                            if (zs > 9)
                             {
                                 Score_Prefad.transform.localPosition = new Vector3(115, -50, 0);
                             }
@@ -625,10 +627,9 @@ public class MinKeyBoardNew : MonoBehaviour
 
                     if (InputFZ.value.Length > 0 && InputFM.value.Length > 0)
                     {
-                        // ZS defaults to "0", so a blank whole part takes the plain-fraction
-                        // branch. A non-numeric whole part other than "." or "%" makes int.Parse
-                        // throw here.
-                        if (int.Parse(ZS) > 0)
+                        // A blank whole part, or one that is no whole number (".", "%", "3." or
+                        // too long), takes the plain-fraction branch.
+                        if (zs > 0)
                         {
                             // Mixed numbers are stored as "#whole|num/den#". For example 2, 3 and
                             // 4 give "#2|3/4#", while whole 0 gives "#3/4#".

@@ -95,6 +95,21 @@ namespace Game.Tests
             Assert.Equal("#2|3/4#", blank.GetResultStr());
             Run("click KeyMini/DeleteKey");
             Assert.Equal("", blank.GetResultStr());
+            Run("type KeyMini/InputZS .", "type KeyMini/InputFM 40", "click KeyMini/DeleteKey");
+            Assert.Equal("#3/4#", blank.GetResultStr());        // a lone decimal point is no whole part
+        }
+
+        [Fact]
+        public void ADragItemDroppedOnAContainerWithoutItsOwnTargetGoesIntoTheContainer()
+        {
+            OpenChallenge();
+            Run("click topic0/ToggleB", "click DoAnswerWindow/nextBtn", "wait 1", "click DoAnswerWindow/nextBtn", "click DoAnswerWindow/nextBtn", "wait 1",
+                "click DoAnswerWindow/nextBtn", "wait 1");
+            var box = new GameObject("Box");
+            box.transform.parent = new GameObject("Holder").transform;
+            box.AddComponent<UIDragDropContainer>();        // its reparentTarget left unassigned
+            Assert.Equal("ok", Run("drag DragItem#1 Holder/Box").Trim());
+            Assert.Equal(box.transform, Game.Find("Holder/Box/DragItem").transform.parent);
         }
 
         [Fact]
@@ -140,6 +155,8 @@ namespace Game.Tests
             Run("type KnowledgeWindow/BrowseQuestionGroup 9999", "click BrowseQuestionGroup/BrowseButton", "wait 1");
             Assert.Equal("StartPage", Scene);
             Assert.Single(Game.Find("KnowledgeWindow/BrowseQuestionGroup").GetComponents<TweenPosition>());    // the warning slides in
+            Run("type KnowledgeWindow/BrowseQuestionGroup 3.5", "click BrowseQuestionGroup/BrowseButton");
+            Assert.True(Game.Find("KnowledgeWindow/BrowseQuestionGroup").GetComponent<TweenPosition>().enabled);  // and again for a decimal
             Run("type KnowledgeWindow/BrowseQuestionGroup 5003", "click BrowseQuestionGroup/BrowseButton", "wait 2");
             Assert.Equal("题序号:5003", Text("DoAnswerWindow/topicNumber"));
             Run("click DoAnswerWindow/showAnswerButton", "wait 1");
