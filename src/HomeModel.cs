@@ -1,5 +1,5 @@
 /// <summary>
-/// Figures of the learning evaluation as StructureLogic.cs and KnowledgeList1.cs read them:
+/// Figures of the learning evaluation as KnowledgeList1.cs reads them:
 /// wrong answers by cause (count and share of all), points by state, the assessment level
 /// (1 to 5 for D to A+), the page reached and the units. Nothing fills it yet.
 /// </summary>

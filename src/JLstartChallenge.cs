@@ -71,11 +71,13 @@ public class JLstartChallenge : MonoBehaviour {
         UIEventListener.Get(KnowLedge_Windows.Button_Review.gameObject).onClick = Event_Button_OnClick_Reciew;
         UIEventListener.Get(KnowLedge_Windows.Button_Review.gameObject).onClick += Event_Button_OnClick_BeganAudio;
         // Challenge is only wired when the point was reviewed or attempted at least once, matching
-        // the disabled state set in ButtonListAction; otherwise a click keeps whatever handler was
-        // there before.
+        // the disabled state set in ButtonListAction; otherwise the handler of an earlier point is
+        // removed.
         if (Meta.isReview >= 1 || Meta.taskNum >= 1) {
             UIEventListener.Get(KnowLedge_Windows.Button_Challenge.gameObject).onClick = Event_Buttion_OnClick_Challeng;
             UIEventListener.Get(KnowLedge_Windows.Button_Challenge.gameObject).onClick += Event_Button_OnClick_OpenAudio;
+        } else {
+            UIEventListener.Get(KnowLedge_Windows.Button_Challenge.gameObject).onClick = null;
         }
 
         // Coach is wired only when there are mistakes, the same rule ButtonListAction uses to grey
@@ -83,6 +85,8 @@ public class JLstartChallenge : MonoBehaviour {
         if (Meta.errProblemNum > 0) {
             UIEventListener.Get(KnowLedge_Windows.Button_Coach.gameObject).onClick = Event_Buttion_OnClick_Coach;
             UIEventListener.Get(KnowLedge_Windows.Button_Coach.gameObject).onClick += Event_Button_OnClick_OpenAudio;
+        } else {
+            UIEventListener.Get(KnowLedge_Windows.Button_Coach.gameObject).onClick = null;
         }
         // The browse button is kept only when Config.test is 1; in every other case it is hidden.
         if (KnowLedge_Windows.Button_Browse.gameObject != null) {
@@ -305,16 +309,16 @@ public class JLstartChallenge : MonoBehaviour {
     //设置知识点所具有的关联知识点
     public void KnowledgePoint_Contact(int num)
     {
-        // Any exception, including a null prefab or missing child, is swallowed silently, leaving
-        // the array partly filled.
+        // Any exception, including a null prefab or missing child, is logged, leaving the array
+        // partly filled.
         try
         {
             for (int a = 0; a < Topic_Windows.KnowledgePoint_Contact.Length; a++)
             {
                 Destroy(Topic_Windows.KnowledgePoint_Contact[a].Main_KnwledgePoint.gameObject);
             }
-            // Layouts exist for 0 to 5 linked points; above 5 the array is still sized to num but
-            // left empty, so later setters fail inside their own try blocks.
+            // Layouts exist for 0 to 5 linked points; above 5 the array is left empty, so later
+            // setters fail inside their own try blocks.
             Topic_Windows.KnowledgePoint_Contact = new TopicWindows.KnowledgePointContact[num];
             switch (num)
             {
@@ -359,11 +363,13 @@ public class JLstartChallenge : MonoBehaviour {
                     break;
                 default:
                     Debug.LogError("相关知识点超出数量" + num);
+                    Topic_Windows.KnowledgePoint_Contact = new TopicWindows.KnowledgePointContact[0];
                     break;
             }
         }
-        catch
+        catch (Exception e)
         {
+            Debug.LogError(e);
         }
     }
     //关闭
@@ -401,8 +407,9 @@ public class JLstartChallenge : MonoBehaviour {
             Topic_Windows.KnowledgePoint_Contact[_index].Knwledge_Title_Name.text = str;
             Topic_Windows.KnowledgePoint_Contact[_index].Knwledge_Title_Name.MakePixelPerfect();
         }
-        catch
+        catch (Exception e)
         {
+            Debug.LogError(e);
         }
     }
     //关联知识点获得积分
@@ -426,8 +433,9 @@ public class JLstartChallenge : MonoBehaviour {
             Topic_Windows.KnowledgePoint_Contact[_index].Knwledge_Attained.MakePixelPerfect();
             Level_Texture = null;
         }
-        catch
+        catch (Exception e)
         {
+            Debug.LogError(e);
         }
 
     }

@@ -188,9 +188,9 @@ public class KnowledgeManager : MonoBehaviour
 		{
 			Debug.Log(www.text);
 			JsonData jd = JsonMapper.ToObject(www.text);
-			// Assumes the response has integer "result" and a "data" field; anything else throws
-			// and the map never loads.
-			ParsingData((int)jd["result"],jd["data"].ToJson(),1);
+			// A reply without a "data" field (a failure status) still reaches ParsingData, which
+			// then loads the map as on a network error.
+			ParsingData((int)jd["result"],jd.ContainsKey("data")?jd["data"].ToJson():null,1);
 		}
 	}
 	void OnScreen(bool Updatetips , int newV)
@@ -228,6 +228,10 @@ public class KnowledgeManager : MonoBehaviour
 					return;
 				}
 			}
+			StartCoroutine(LoadBookKnowPoint());
+		}
+		else
+		{
 			StartCoroutine(LoadBookKnowPoint());
 		}
 		
@@ -554,8 +558,7 @@ public class KnowledgeManager : MonoBehaviour
 		}
 		else
 		{
-			// Stops at index 1, so the first point is never hidden here.
-			for(int i = animationKnowPoint.Count-1 ; i  >  0 ; i --)
+			for(int i = animationKnowPoint.Count-1 ; i  >=  0 ; i --)
 			{
 				if(_start>=int.Parse(animationKnowPoint[i].meta.beginpage)&&int.Parse(animationKnowPoint[i].meta.beginpage)>=_end)
 				{

@@ -143,9 +143,10 @@ public class StructureLogic : MonoBehaviour {
     private void unitTestClick(GameObject go)
     {
         // Only the last character of the name is read, so the test number must be a single digit
-        // from 1 to 9.
+        // from 1 to 9. The unit is the book's unit of that number.
         int unitID = System.Convert.ToInt32(go.name.Substring(go.name.Length - 1)) - 1;
-        UnitModel unit = homeModel.unitModelArr[unitID];
+        UnitModel unit = new UnitModel();
+        unit.unitMeta = ShareData.getInstance().unitMetaModel[unitID];
         unit.InitTask();
     }
 

@@ -63,9 +63,11 @@ public class WrongDetail : MonoBehaviour {
 
 		string strQd = _know.unitid;
 		if (string.IsNullOrEmpty (strQd)) {
-			leftChild.qdImage.gameObject.SetActive(false);		
+			leftChild.znyImage.gameObject.SetActive(false);		
+			leftChild.znyLabel.gameObject.SetActive(false);
 				} else {
-			leftChild.qdImage.gameObject.SetActive(true);		
+			leftChild.znyImage.gameObject.SetActive(true);		
+			leftChild.znyLabel.gameObject.SetActive(true);
 
 			leftChild.znyLabel.text = strQd;
 			leftChild.znyLabel.MakePixelPerfect ();

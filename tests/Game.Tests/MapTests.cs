@@ -85,6 +85,30 @@ namespace Game.Tests
             Run("slide KnowledgeWindow/ChangePage 0.5", "drag KnowledgeWindow/changeBtn KnowledgeWindow/changeBtn", "wait 1");
             Assert.Equal(15, DataApi.getInstance().ShowPage(1, 1));
             Assert.Equal(StateEnum.unstudied, Point("1Point0").TheCurrentState);
+            Run("slide KnowledgeWindow/ChangePage 0", "drag KnowledgeWindow/changeBtn KnowledgeWindow/changeBtn", "wait 1");
+            Assert.Equal(StateEnum.Invisible, Point("0Point0").TheCurrentState);      // back before the first point too
+        }
+
+        [Fact]
+        public void AVersionCheckThatFailsStillLoadsTheMap()
+        {
+            LogInWithBook();
+            ServerHost.Stop();
+            var busy = new System.Net.HttpListener();       // a server that answers every request with a failure status
+            busy.Prefixes.Add("http://127.0.0.1:8760/");
+            busy.Start();
+            new System.Threading.Thread(() =>
+            {
+                byte[] reply = System.Text.Encoding.UTF8.GetBytes("{\"result\":2,\"desc\":\"busy\"}");
+                try { while (true) { var c = busy.GetContext(); c.Response.OutputStream.Write(reply, 0, reply.Length); c.Response.Close(); } }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            KnowledgeManager.Landing = true;
+            Application.LoadLevel("StartPage");
+            Run("wait 3");
+            busy.Close();
+            ServerHost = Server.ServerHost.Start(8760, ServerDir);
+            Assert.Equal(StateEnum.unstudied, Point("0Point0").TheCurrentState);
         }
 
         [Fact]
@@ -106,9 +130,32 @@ namespace Game.Tests
             Assert.Equal("时间的计算", Game.Find("Prefabs_KnowledgePiont(Clone)/Label_Title_Nmae").GetComponent<UILabel>().text);
             Run("offline", "click StartChallenge/Button_Coach", "wait 1", "online");
             Assert.Equal(Config.E_NO_NETWORK, Game.Find("Alert/AlertText").GetComponent<UILabel>().text);
+            Run("click 0Point1", "wait 1", "click StartChallenge/Button_Challenge", "offline", "click StartChallenge/Button_Coach", "online", "wait 1");
+            Assert.Null(Game.Find("JL_Challenge_Tips(Clone)"));       // the locked buttons keep no handler of the point before
+            Assert.True(Active("StartChallenge"));
             Run("click 0Point0", "wait 1", "click StartChallenge/Button_Challenge", "wait 1");
             Assert.Equal(CurrentWindow.DOANSWER, AnswerManager.curr);
             Assert.NotNull(Game.Find("JL_Challenge_Tips(Clone)"));     // its prefab's own script leads on (none in a blank placeholder)
+        }
+
+        [Fact]
+        public void ACardWithMoreLinkedPointsThanItsLayoutsLeavesTheNextCardWorking()
+        {
+            LogInWithBook();
+            ShareData.getInstance().getMeta("101").higher = "102,103,102,103,102,103";
+            Run("click 0Point0", "wait 1", "click 0Point1", "wait 1");
+            Assert.Equal("时间的计算", Game.Find("StartChallenge/Label_Title_Name").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
+        public void AUnitTestButtonOfTheTreeOpensItsUnitsTest()
+        {
+            LogInWithBook();
+            var tree = new GameObject("Tree").AddComponent<StructureLogic>();
+            tree.closeBtn = new GameObject("Close");
+            tree.unitTestArr = new[] { new GameObject("ceyan2") };
+            Run("wait 0.1", "click ceyan2", "wait 1");
+            Assert.Equal("12", UnitTest.unitModel.id);
         }
 
         [Fact]
@@ -149,6 +196,9 @@ namespace Game.Tests
             Run("wait 1");
             Assert.Equal("认识秒", Game.Find("WrongDetail/titleName").GetComponent<UILabel>().text);
             Assert.Equal("知道1分=60秒，会读钟面上的秒。", Game.Find("WrongDetail/titleContent").GetComponent<UILabel>().text);
+            GameUIManger.getInstance().showWrongDetail(true, new DataModel.Meta { title = "认识秒", forgetLevel = 1 });    // no unit id
+            Assert.False(Active("WrongDetail/znyImage"));
+            Assert.True(Active("WrongDetail/qdImage"));
             Run("click WrongDetail/closeBtn", "wait 1");
             Assert.False(Active("WrongDetail"));
         }
