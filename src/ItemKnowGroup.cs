@@ -142,6 +142,10 @@ public class ItemKnowGroup : MonoBehaviour
             Request.getInstance(Config.USEREDUINFO_INIT).onSuccess += OnSuccerEduInfo;
             RequestPort.getInstance().RequestEduInfo();
         }
+        else
+        {
+            OnSuccessTime(_type, _data);
+        }
     }
     void OnSuccerEduInfo(int _type, string _data)
     {
@@ -165,6 +169,10 @@ public class ItemKnowGroup : MonoBehaviour
             Request.getInstance(Config.USELOG_INDEX).onSuccess += OnSuccessTime;
             RequestPort.getInstance().UseLogIndex(KnowledgeManager.BookID);
         }
+        else
+        {
+            OnSuccessTime(_type, _data);
+        }
     }
 
     void OnSuccessTime(int _type, string _data)
@@ -177,6 +185,8 @@ public class ItemKnowGroup : MonoBehaviour
         }
         else
         {
+            // A failure of any of the three requests ends here.
+            GameUIManger.getInstance().showLoading(false, string.Empty);
             GameUIManger.getInstance().showAlert(true, "老海狸，太忙了，请稍后重试", string.Empty, string.Empty);
             // On failure the view resets to the course tab, so NamePath no longer blocks a retry.
             showTabsWindow(0);

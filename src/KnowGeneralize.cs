@@ -60,12 +60,13 @@ public class KnowGeneralize : MonoBehaviour
 	public void getKnowledgeData()
 	{
 		learnInfo = ShareData.getInstance().learnInfoModel;
+		// The list is built anew on each call, so UpdateData does not append the same points again.
+		metaInfoList.Clear();
 		int i;
 		for (i = 0; i < ShareData.getInstance().unitMetaModel.Length; i++)
 		{
 			int j;
-			// Only points with a non-zero error count are listed. The list is never cleared, so
-			// each UpdateData call appends the same points again.
+			// Only points with a non-zero error count are listed.
 			for (j = 0; j < ShareData.getInstance().unitMetaModel[i].metaData.ToArray().Length; j++)
 			{
 				if (ShareData.getInstance().unitMetaModel[i].metaData[j].errProblemNum != 0)
@@ -80,10 +81,9 @@ public class KnowGeneralize : MonoBehaviour
 			// element 0 as the largest error count.
 			metaInfoList.Sort(new KnowCompare());
 			maxErrNum = metaInfoList[0].errProblemNum;
-			// Integer division: 750 / maxErrNum is computed in int before widening, so a max of 7
-			// gives 107, not 107.14. metaInfoList is sorted first so index 0 holds the largest
-			// count.
-			size = 750 / maxErrNum;
+			// A max of 7 gives 107.14 pixels per error. metaInfoList is sorted first so index 0
+			// holds the largest count.
+			size = 750f / maxErrNum;
 		}
 		// Scrolling is turned on only for more than five items.
 		if (metaInfoList.Count > 5)
@@ -98,6 +98,12 @@ public class KnowGeneralize : MonoBehaviour
 
 	private void creatKnowledgeWindow()
 	{
+		// The rows of an earlier call are removed before the list's rows are made again.
+		foreach (GeneraModel row in generaList)
+		{
+			Object.Destroy(row.knowIcon.transform.parent.gameObject);
+		}
+		generaList.Clear();
 		int i;
 		for (i = 0; i < metaInfoList.Count; i++)
 		{
@@ -149,7 +155,7 @@ public class KnowGeneralize : MonoBehaviour
 				generaList[i].errorNum.text = string.Empty + metaInfo.errProblemNum;
 				// The row with the largest count gets the full 750-pixel bar. Other rows scale by
 				// size, with a floor of 40 pixels so the number label still fits. For example,
-				// with size 107 and 2 errors the bar is 214 pixels.
+				// with size 107.14 and 2 errors the bar is 214 pixels.
 				if (metaInfo.errProblemNum == maxErrNum)
 				{
 					generaList[i].errorNum.transform.localPosition = new Vector3(-760f, 0f);
@@ -220,9 +226,9 @@ public class KnowGeneralize : MonoBehaviour
 			mapModel.dtmhImage.fillAmount = (float)num;
 			num -= learnInfo.uncarefulReadPrecent;
 			mapModel.jscwImage.fillAmount = (float)num;
-			num -= learnInfo.notUnderstandMeanPrecent;
+			num -= learnInfo.calculateErrorPrecent;
 			mapModel.bljImage.fillAmount = (float)num;
-			num -= learnInfo.notUnderstandMetaPrecent;
+			num -= learnInfo.notUnderstandMeanPrecent;
 			mapModel.mzwImage.fillAmount = (float)num;
 			mapModel.wfxLabel.text = "未分析： [666666]" + learnInfo.untreated + "[-]";
 			mapModel.mzwLabel.text = "没掌握知识点： [666666]" + learnInfo.notUnderstandMeta + "[-]";
@@ -318,9 +324,9 @@ public class KnowGeneralize : MonoBehaviour
 
 	private void Update()
 	{
-		// This runs every frame, toggling the summary and the no-data panel. learnInfo must be
-		// non-null by then, or it throws.
-		if (learnInfo.errProblemNum == 0)
+		// This runs every frame, toggling the summary and the no-data panel; without learn info
+		// the no-data panel shows.
+		if (learnInfo == null || learnInfo.errProblemNum == 0)
 		{
 			base.gameObject.transform.FindChild("showGeneralize").gameObject.SetActive(false);
 			NoDateUI.SetActive(true);

@@ -91,6 +91,10 @@ public class KnowStatistics : MonoBehaviour {
 	void Start () {
 		OnClickListener();
 		getKnowledgeData();
+		// Without learn info nothing is listed; Update shows the no-data panel.
+		if (learnInfo == null) {
+			return;
+		}
 		
 		//开始创建知识列表
 		int stanLineNum = ShareData.getInstance().learnInfoModel.complete + ShareData.getInstance().learnInfoModel.great;                 // 达标个数
@@ -171,10 +175,9 @@ public class KnowStatistics : MonoBehaviour {
 			metaInfoList.Sort(new KnowCompare());
 			
 			// The first entry after sorting is taken as the largest error count, and that entry
-			// gets the full 750-unit bar. size uses integer division before it becomes a float:
-			// with a maximum of 4, size is 750/4 = 187, not 187.5.
+			// gets the full 750-unit bar: with a maximum of 4, size is 750/4 = 187.5.
 			maxErrNum = metaInfoList[0].errProblemNum;
-			size = 750 / maxErrNum;
+			size = 750f / maxErrNum;
 		}
 		creatKnowledgeWindow();
 	}
@@ -306,7 +309,7 @@ public class KnowStatistics : MonoBehaviour {
 					generaList[i].errorImage.SetDimensions(750, 20);
 				}else {		
 					float length = 0f;
-					// Worked example: size 187 and 1 error give a 187-unit bar. Bars are never
+					// Worked example: size 187.5 and 1 error give a 187-unit bar. Bars are never
 					// drawn shorter than 40, so the number stays readable.
 					length = size * thisKnowInfo.errProblemNum;				
 					if (length < 40) {
@@ -511,11 +514,12 @@ public class KnowStatistics : MonoBehaviour {
 	
 	void Update()
 	{
-		// This runs every frame and reads learnInfo, so learnInfo must already be set in Start.
-		if(Mathf.RoundToInt((float)learnInfo.unDoPrecent * 100) == 100)
+		// This runs every frame: without learn info, or with every point untested, the no-data
+		// panel shows.
+		if(learnInfo == null || Mathf.RoundToInt((float)learnInfo.unDoPrecent * 100) == 100)
 		{
-			gameObject.transform.FindChild("showStatistics").gameObject.SetActive(true);
-			NoDateUI.SetActive(false);
+			gameObject.transform.FindChild("showStatistics").gameObject.SetActive(false);
+			NoDateUI.SetActive(true);
 		}
 		else
 		{

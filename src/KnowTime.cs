@@ -31,16 +31,16 @@ public class KnowTime : MonoBehaviour {
 		
 		OnClickListener();                     // 开始监听所有的UIButton事件
 		// showKnowTime loads staticTime, which must happen before curMonth is read on the next
-		// line.
+		// line; with no time statistics loaded yet nothing is drawn.
 		showKnowTime();                  // 绘制用户的时间
-		showDataTime(staticTime.curMonth); 
+		if (staticTime != null) showDataTime(staticTime.curMonth); 
 		showDataTimeLine();                 // 绘制用户的时间线
 	}
 
 	public void UpdateData()
 	{
 		showKnowTime();                  // 绘制用户的时间
-		showDataTime(staticTime.curMonth); 
+		if (staticTime != null) showDataTime(staticTime.curMonth); 
 		showDataTimeLine();                 // 绘制用户的时间线
 		
 	}

@@ -63,8 +63,38 @@ namespace Game.Tests
             Assert.Equal("没掌握知识点： [666666]1[-]", Text("KnowGeneralize/mzwLabel"));
             Assert.Equal("计算错误： [666666]1[-]", Text("KnowGeneralize/jscwLabel"));
             Assert.Equal("3", Text("KnowGeneralize/parentTrans/0/leftImage/toicpNum"));
+            Assert.Equal(0.5f, Game.Find("KnowGeneralize/bljImage").GetComponent<UISprite>().fillAmount);     // the miscalculated half shows under its own slice
+            var rows = Game.Find("KnowGeneralize/parentTrans").transform;
+            int count = rows.childCount;
+            Game.Find("KnowGeneralize").GetComponent<KnowGeneralize>().UpdateData();
+            Run("wait 1");
+            Assert.Equal(count, rows.childCount);
             Assert.Equal("10", Text("KnowTime/userTime"));
             Assert.Equal("全国平均每天使用10分钟", Text("KnowTime/userAllTime"));
+        }
+
+        [Fact]
+        public void TheWindowShownBeforeItsFiguresShowsNoDataAndThrowsNothing()
+        {
+            EnterWithBook();
+            ShareData.getInstance().learnInfoModel = null;
+            ShareData.getInstance().staticTime = null;
+            ShowEvaluation();
+            Run("wait 1");
+            Assert.True(Game.Find("KnowGeneralize/NoDateUI").activeSelf);
+            Assert.True(Game.Find("KnowStatistics/NoDateUI").activeSelf);
+            Assert.DoesNotContain(Game.Log, l => l.StartsWith("Exception") && l.Contains(" at Know"));
+        }
+
+        [Fact]
+        public void AFailedStatisticsRequestShowsTheAlert()
+        {
+            EnterWithBook();
+            ServerHost.Stop();
+            Toggle2();
+            Run("wait 3");
+            ServerHost = Server.ServerHost.Start(8760, ServerDir);
+            Assert.Equal("老海狸，太忙了，请稍后重试", Text("Alert/AlertText"));
         }
 
         [Fact]
