@@ -49,11 +49,11 @@ public class Feedback : MonoBehaviour {
     //意见反馈按钮事件
     private void Sendmessage()
     {
-        GameUIManger.getInstance().showFeedboxMange(true);
-            // An empty message closes the box but is still sent below.
+            // An empty message closes the box and is not sent.
             if (inputObj.value == string.Empty)
             {
                 GameUIManger.getInstance().showFeedbox(false, string.Empty);
+                return;
             }
             RequestPort.getInstance().Feedbackmessage(_pid, inputObj.value);
             // The callback is set on the Config.LOGIN_LOGIN request after the request has been
@@ -67,6 +67,8 @@ public class Feedback : MonoBehaviour {
         if (_type == 1)
         {
             Debug.Log("成功");
+            // The prompt tells of a feedback the server took.
+            GameUIManger.getInstance().showFeedboxMange(true);
         }
         else
         {

@@ -33,9 +33,9 @@ public class JLTimeDelete : MonoBehaviour {
 
     IEnumerator StartEffect() {
         yield return new WaitForSeconds(time-1f);
-        // Mirrors the destroy branch only when ScreenAction is false and ScreenName is empty; with
-        // time below 1 the delay is negative and the effect fires at once.
-        if (!ScreenAction && ScreenName == string.Empty) {
+        // Mirrors the destroy branch: ScreenAction false or ScreenName empty; with time below 1
+        // the delay is negative and the effect fires at once.
+        if (!ScreenAction || ScreenName == string.Empty) {
             Instantiate((GameObject)Resources.Load("Transitions/SMCartoonTransition"));
         }
     }

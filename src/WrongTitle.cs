@@ -145,15 +145,16 @@ public class WrongTitle : MonoBehaviour
             // Set before the lookup so that a cause chosen on the similar question is marked
             // through DataApi rather than the server request.
             ISTONGTI = true;
-            // int.Parse throws when questionID was never set; the empty catch then drops the
-            // click, with ISTONGTI already true.
+            // int.Parse throws when questionID was never set; the catch then logs it and clears
+            // ISTONGTI again.
             string str = DataApi.getInstance().GetquestionBytestid(KnowledgeManager.UID, KnowledgeManager.BookID, int.Parse(questionID));
             OnSuccessRecur(1, str);
             Debug.Log("题ID+"+model.qid);
         }
-        catch
+        catch (Exception e)
         {
-
+            ISTONGTI = false;
+            Debug.LogError(e);
         }
     }
     //意见反馈按钮事件

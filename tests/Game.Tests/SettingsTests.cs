@@ -88,17 +88,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FeedbackReachesTheServerAndAnEmptyOneClosesAtOnceButIsSent()
+        public void FeedbackReachesTheServerAndAnEmptyOneClosesAtOnceUnsent()
         {
             EnterWithBook();
             Run("click FeedBackground/button", "wait 1", "type Feedback/inputObj 题目太难", "click Feedback/commitBtn", "wait 2");
             Assert.Null(Game.Find("Feedback"));
             Assert.Equal("题目太难", (string)ServerState["notes"].Cast<LitJson.JsonData>().Last()["text"]);
+            Assert.NotNull(Game.Find("FeedBoxMange"));              // the prompt that the server took it
+            Run("click FeedBoxMange/KnowButton", "wait 1");
 
             Run("click FeedBackground/BUS", "wait 1", "click Feedback/commitBtn");
             Assert.Null(Game.Find("Feedback"));
             Run("wait 2");
-            Assert.Equal(2, Notes("feedback"));
+            Assert.Equal(1, Notes("feedback"));
+            Assert.Null(Game.Find("FeedBoxMange"));
+
+            ServerHost.Stop();
+            Run("click FeedBackground/button", "wait 1", "type Feedback/inputObj 题目太难", "click Feedback/commitBtn", "wait 2");
+            ServerHost = Server.ServerHost.Start(8760, ServerDir);
+            Assert.Null(Game.Find("FeedBoxMange"));                 // no prompt for a feedback the server did not take
             Run("click FeedBackground/CloseButton");
             Assert.Null(Game.Find("FeedBackground"));
         }
