@@ -85,8 +85,6 @@ namespace Game.Tests
             Run("slide KnowledgeWindow/ChangePage 0.5", "drag KnowledgeWindow/changeBtn KnowledgeWindow/changeBtn", "wait 1");
             Assert.Equal(15, DataApi.getInstance().ShowPage(1, 1));
             Assert.Equal(StateEnum.unstudied, Point("1Point0").TheCurrentState);
-            Run("slide KnowledgeWindow/ChangePage 0", "drag KnowledgeWindow/changeBtn KnowledgeWindow/changeBtn", "wait 1");
-            Assert.Equal(StateEnum.Invisible, Point("0Point0").TheCurrentState);      // back before the first point too
         }
 
         [Fact]

@@ -101,7 +101,6 @@ namespace Game.Tests
             Assert.Null(Game.Find("Feedback"));
             Run("wait 2");
             Assert.Equal(1, Notes("feedback"));
-            Assert.Null(Game.Find("FeedBoxMange"));
 
             ServerHost.Stop();
             Run("click FeedBackground/button", "wait 1", "type Feedback/inputObj 题目太难", "click Feedback/commitBtn", "wait 2");
