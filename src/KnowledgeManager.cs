@@ -133,7 +133,7 @@ public class KnowledgeManager : MonoBehaviour
 		}
 
 		GameUIManger.getInstance().showLoading(true,"请稍等...");
-		EselfClass = this.GetComponent<KnowledgeManager>();
+		EselfClass = this;
 		OnClickRegist ();
 		
 		#region 代码
@@ -434,16 +434,16 @@ public class KnowledgeManager : MonoBehaviour
 			DataModel.UnitMetaAll unitMon= unitMeta[i];
 			itemGroupList[i].InitItemGroup(unitMon);
 			itemGroupList[i].DisplayKnowPoint(true);
-			DataModel.Meta[] meta = new DataModel.Meta[ itemGroupList[i].knowPoint.Count];
+			DataModel.Meta[] metas = new DataModel.Meta[ itemGroupList[i].knowPoint.Count];
 			
 			// Copies as many metas as the group has point objects, which AddItemGrounp made one
 			// per metaData entry.
 			for(int n = 0 ; n < itemGroupList[i].knowPoint.Count; n ++)
 			{
-				meta[n]=new DataModel.Meta();
-				meta[n]=unitMeta[i].metaData[n];
+				metas[n]=new DataModel.Meta();
+				metas[n]=unitMeta[i].metaData[n];
 			}
-			itemGroupList[i].SetKnowPointData(meta);
+			itemGroupList[i].SetKnowPointData(metas);
 		}
 	}
 	
@@ -510,16 +510,15 @@ public class KnowledgeManager : MonoBehaviour
 		_konwpoint.SetStateEnum(_enum);
 	}
 	
-	public void KnowPointAnimation(int _start,int _end,bool lop)
+	public void KnowPointAnimation(int _start,int _end,bool forward)
 	{		
 		// Slider position comes from the stored page, not the drag, so the slider snaps to
 		// whatever DataApi saved.
-		float chanValue=(DataApi.getInstance().ShowPage(UID,BookID))/float.Parse( ShareData.getInstance().unitMetaModel[ShareData.getInstance().unitMetaModel.Length-1].endpage);
-		ChangePage.value = chanValue;
+		ChangePage.value=(DataApi.getInstance().ShowPage(UID,BookID))/float.Parse( ShareData.getInstance().unitMetaModel[ShareData.getInstance().unitMetaModel.Length-1].endpage);
 		ShareData.getInstance().userEduModel.curpage = DataApi.getInstance().ShowPage(UID,BookID);
 		
 		
-		if(lop)
+		if(forward)
 		{
 			
 			for(int i = 0 ; i  <  animationKnowPoint.Count ; i ++)
@@ -592,23 +591,19 @@ public class KnowledgeManager : MonoBehaviour
 	{
 		// Parses the digits after the first "t"; for "KnowPoint12" that is 12. Throws if none
 		// follow.
-		string v0 = _name.Substring(_name.IndexOf("t")+1);
-		return int.Parse(v0);
+		return int.Parse(_name.Substring(_name.IndexOf("t")+1));
 	}
 	//得到GROUP ID*
 	public int geitemGroupId(string _name)
 	{
 		// Parses the text before the first "P"; for "3Point" that is 3.
-		string v0 = _name.Substring(0,_name.IndexOf("P"));
-		
-		return int.Parse(v0);
+		return int.Parse(_name.Substring(0,_name.IndexOf("P")));
 	}
 	
 	//更新知识点状态*
 	public void UpdateKnowPoint()
 	{
-		float chanValue=(DataApi.getInstance().ShowPage(UID,BookID))/float.Parse( ShareData.getInstance().unitMetaModel[ShareData.getInstance().unitMetaModel.Length-1].endpage);
-		ChangePage.value = chanValue;
+		ChangePage.value=(DataApi.getInstance().ShowPage(UID,BookID))/float.Parse( ShareData.getInstance().unitMetaModel[ShareData.getInstance().unitMetaModel.Length-1].endpage);
 		ShareData.getInstance().userEduModel.curpage = DataApi.getInstance().ShowPage(UID,BookID);
 		
 		Know_ID=0;
@@ -627,13 +622,13 @@ public class KnowledgeManager : MonoBehaviour
 	{
 		int[] temp = new int[model.Length];
 		try{
-			int jh=0;
+			int rows=0;
 			for(int i = 0 ; i < model.Length; i ++)
 			{
 				// Each unit moves down by h per block of seven points plus 100 per earlier unit;
 				// with h -300, unit 0 has 9 points, so unit 1 sits at 2*-300-100 = -700.
-				temp[i] = ( jh*h +( (i*-100)));
-				jh+=model[i].metaData.ToArray().Length/7+1;
+				temp[i] = ( rows*h +( (i*-100)));
+				rows+=model[i].metaData.ToArray().Length/7+1;
 			}}
 		catch{
 		}
