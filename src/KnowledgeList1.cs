@@ -229,7 +229,7 @@ public class KnowledgeList1 : MonoBehaviour {
 	}
 	
     // 制造创建知识点UI
-	private KnowPoint AddItemPoint(Transform _parent, int _index, int index)
+	private KnowPoint AddItemPoint(Transform _parent, int itemIndex, int unitIndex)
 	{
 		if (homeModel == null)
 		{
@@ -238,7 +238,7 @@ public class KnowledgeList1 : MonoBehaviour {
 		GameObject itemPoint = GameObject.Instantiate(Resources.Load("Prefabs/ItemPoint/ItemPoint1")) as GameObject;
 		// Items are named "<unit>Point<item>", for example "3Point7". getUnitId reads the part
 		// before "P" (3), and getKnowledgeId reads the part after the first "t" (7).
-		itemPoint.name = index+"Point"+_index;
+		itemPoint.name = unitIndex+"Point"+itemIndex;
 		itemPoint.transform.parent = _parent;
 		itemPoint.transform.localPosition = Vector3.zero;
 		itemPoint.transform.localScale = Vector3.one;
@@ -277,7 +277,7 @@ public class KnowledgeList1 : MonoBehaviour {
 	{
 	}
 	
-	private UnitTestInfo AddItemUnitTest(Transform _parent, int _index, int index)
+	private UnitTestInfo AddItemUnitTest(Transform _parent, int itemIndex, int unitIndex)
 	{
 		
 		if (homeModel == null)
@@ -286,7 +286,7 @@ public class KnowledgeList1 : MonoBehaviour {
 		}
 		
 		GameObject itemPoint = GameObject.Instantiate(Resources.Load("Prefabs/ItemPoint/UnitTest")) as GameObject;
-		itemPoint.name = index+"Point"+_index;
+		itemPoint.name = unitIndex+"Point"+itemIndex;
 		itemPoint.transform.parent = _parent;
 		itemPoint.transform.localPosition = Vector3.zero;
 		itemPoint.transform.localScale = Vector3.one;
@@ -306,8 +306,7 @@ public class KnowledgeList1 : MonoBehaviour {
 	private void OnClickUnitTest(GameObject go)
 	{
 		int unitIndex = getUnitId(go.name);
-		UnitModel _metaListM = homeModel.unitModelArr[unitIndex];
-		_metaListM.InitTask();
+		homeModel.unitModelArr[unitIndex].InitTask();
 	}
 	
 	
@@ -324,34 +323,29 @@ public class KnowledgeList1 : MonoBehaviour {
 		
 		// The slider works in 0–1, so page 100 fills it. Whether this division keeps fractions
 		// depends on the type of currentPage.
-		float i = homeModel.currentPage / 100; 
-		ChangePage.value = i;
+		ChangePage.value = homeModel.currentPage / 100;
 		bookPage.text = "[999999]学到[-] [333333][b]"+ homeModel.currentPage +"[/b][-] [999999]页[-]";
 	}
 	
 	private int getKnowledgeId(string _name){
-		string name = _name.Substring((_name.IndexOf("t") + 1));
-		return  int.Parse(name);
+		return  int.Parse(_name.Substring((_name.IndexOf("t") + 1)));
 	}
 	
 	private int getUnitId(string _name){
 		// Throws unless the name has digits before a "P", as set when the item is created.
-		string name = _name.Substring(0,_name.IndexOf("P"));
-		return  int.Parse(name);
+		return  int.Parse(_name.Substring(0,_name.IndexOf("P")));
 	}
 	
 	public int getCenterX(int _x,int _w)
 	{
 		// This converts a left-edge x and width into a centre offset from x = 1024. Example: x 0,
 		// width 200 gives -924.
-		int result = _x+_w/2-1024;
-		return result;
+		return _x+_w/2-1024;
 	}
 	public int getCenterY(int _y,int _h)
 	{
 		// This converts a top-edge y and height into an upward offset from y = 768. Example: y 0,
 		// height 100 gives 718.
-		int result = 768 - (_y+_h/2);
-		return result;
+		return 768 - (_y+_h/2);
 	}	
 }
