@@ -292,7 +292,7 @@ public class JLstartChallenge : MonoBehaviour {
             Wrong_Topic_Guide_Tips _Guide = TipsCreation("Prefabs/Tips/JL_Wrong_Topic_Guide_Tips").GetComponent<Wrong_Topic_Guide_Tips>();
             // The same summary text is built twice, e.g. 2 new of 7 gives "新增2道错题，共7道错题".
             _Guide.StartInit(Meta.noSolveErrProblem, "新增" + Meta.noSolveErrProblem + "道错题，共" + Meta.errProblemNum + "道错题");
-            _Guide.GetComponent<Wrong_Topic_Guide_Tips>().GetData(KnowLedge_Windows.Texture_Title.mainTexture, KnowLedge_Windows.Texture_Attained.mainTexture, "新增" + Meta.noSolveErrProblem + "道错题，共" + Meta.errProblemNum + "道错题", Meta.id);
+            _Guide.GetData(KnowLedge_Windows.Texture_Title.mainTexture, KnowLedge_Windows.Texture_Attained.mainTexture, "新增" + Meta.noSolveErrProblem + "道错题，共" + Meta.errProblemNum + "道错题", Meta.id);
             Event_Button_OnClick_Close(go);
         }
     }
@@ -420,13 +420,13 @@ public class JLstartChallenge : MonoBehaviour {
             switch (_Mode.level)
             {
                 case 2:
-                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/fail") as Texture;
+                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/fail");
                     break;
                 case 3:
-                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/success") as Texture;
+                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/success");
                     break;
                 case 4:
-                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/five-star") as Texture;
+                    Level_Texture = (Texture)Resources.Load("JLStartChallenge/five-star");
                     break;
             }
             Topic_Windows.KnowledgePoint_Contact[_index].Knwledge_Attained.mainTexture = Level_Texture;
@@ -445,15 +445,14 @@ public class JLstartChallenge : MonoBehaviour {
         if (_know.higher != null && _know.higher.Length > 0) {
             // higher is a comma separated id list, e.g. "a,b" gives two linked points; an empty or
             // null string leaves no linked points.
-            string[] Mode_Str = _know.higher.Split(',');
-            KnowledgePoint_Contact(Mode_Str.Length);
-            for (int a = 0; a < Mode_Str.Length; a++) {
-                // This local Meta shadows the field, so the panel's own Meta is untouched.
-                DataModel.Meta Meta = ShareData.getInstance().getMeta(Mode_Str[a]);
-                Get_Title_KnowledgeContact(a, Meta); 
-                Get_Title_Nmae_KnowledgeContact(a, Meta);
-                Get_Attained_KnowledgeContact(a, Meta);
-                Meta = null;
+            string[] higherIds = _know.higher.Split(',');
+            KnowledgePoint_Contact(higherIds.Length);
+            for (int a = 0; a < higherIds.Length; a++) {
+                DataModel.Meta linkedMeta = ShareData.getInstance().getMeta(higherIds[a]);
+                Get_Title_KnowledgeContact(a, linkedMeta); 
+                Get_Title_Nmae_KnowledgeContact(a, linkedMeta);
+                Get_Attained_KnowledgeContact(a, linkedMeta);
+                linkedMeta = null;
             }
         }
     }
