@@ -125,9 +125,9 @@ public class Course_Class
         Name = name;
         if (name != null)
         {
-            GameObject bookModle = (GameObject)Resources.Load("Course");
-            CourseObj = JLToolClass.JL_NGUI_Instantiate(bookModle, null, name);            
-            bookModle = null;
+            GameObject coursePrefab = (GameObject)Resources.Load("Course");
+            CourseObj = JLToolClass.JL_NGUI_Instantiate(coursePrefab, null, name);            
+            coursePrefab = null;
             System.GC.Collect();
         }
     }
@@ -138,9 +138,9 @@ public class Course_Class
     /// <returns></returns>
     public BOOK_Class Add_ExistsBook(BOOK_Class Book)
     {
-        foreach (BOOK_Class BookList in BOOKlist)
+        foreach (BOOK_Class existing in BOOKlist)
         {
-            if (BookList.Name == Book.Name)
+            if (existing.Name == Book.Name)
             {
                 GameObject.Destroy(Book.BookObj);
                 return Get_Book(Book.Name);
@@ -240,9 +240,9 @@ public class Grade_Class
     /// <returns></returns>
     public Course_Class Add_ExistsCourse(Course_Class Course)
     {
-        foreach (Course_Class courseList in CourseList)
+        foreach (Course_Class existing in CourseList)
         {
-            if (Course.Name == courseList.Name)
+            if (Course.Name == existing.Name)
             {
                 GameObject.Destroy(Course.CourseObj);
                 return Get_CourseForName(Course.Name);
@@ -272,11 +272,11 @@ public class Grade_Class
     /// <returns></returns>
     public Course_Class Get_CourseForName(String name)
     {
-        foreach (Course_Class CourseList in CourseList)
+        foreach (Course_Class course in CourseList)
         {
-            if (CourseList.Name == name)
+            if (course.Name == name)
             {
-                return CourseList;
+                return course;
             }
         }
         return null;
@@ -318,9 +318,9 @@ public class Versions_Class
     /// <returns></returns>
     public Grade_Class Add_ExistsGreade(Grade_Class GradeTem)
     {
-        foreach (Grade_Class greadeList in GreadeList)
+        foreach (Grade_Class existing in GreadeList)
         {
-            if (greadeList.Name == GradeTem.Name)
+            if (existing.Name == GradeTem.Name)
             {
                 GameObject.Destroy(GradeTem.GradeObj);
                 return Get_GreadeForName(GradeTem.Name);
