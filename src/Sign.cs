@@ -51,8 +51,7 @@ public class Sign : MonoBehaviour {
 
         // 为叉号定位
         int offsetX = 130 + 234 * (signCount-1) - 1024 + 20;
-        Vector3 cloaseButtonPosition = new Vector3(offsetX, 300, 0);
-        closeBtn.transform.localPosition = cloaseButtonPosition;
+        closeBtn.transform.localPosition = new Vector3(offsetX, 300, 0);
 
         closeBtn.SetActive(true);
 
@@ -80,12 +79,12 @@ public class Sign : MonoBehaviour {
         }
         // 显示鱼
         day.spriteName = "d_0" + (index+1).ToString();
-        int isShowFish = index;
+        int fishToShow = index;
         for (int i = 0; i < 7; i++ )
         {
             // Turns on index + 1 fish; on days 5 and 6, slot 3 is skipped so the fish come from
             // the next slots instead.
-            if (isShowFish >= 0)// 显示index个鱼
+            if (fishToShow >= 0)// 显示index个鱼
             {
                 if ((index == 4 || index == 5) && i == 3)
                 {
@@ -94,7 +93,7 @@ public class Sign : MonoBehaviour {
                 else
                 {
                     fishArr[i].SetActive(true);
-                    isShowFish--;
+                    fishToShow--;
                 }
             }
         }
@@ -120,10 +119,10 @@ public class Sign : MonoBehaviour {
         }
         // 显示鱼
         day.spriteName = "lx_0" + (index + 1).ToString();
-        int isShowFish = index;
+        int fishToShow = index;
         for (int i = 0; i < 7; i++)
         {
-            if (isShowFish >= 0)// 显示index个鱼
+            if (fishToShow >= 0)// 显示index个鱼
             {
                 if ((index == 4 || index == 5) && i == 3)
                 {
@@ -132,7 +131,7 @@ public class Sign : MonoBehaviour {
                 else
                 {
                     fish[i].SetActive(true);
-                    isShowFish--;
+                    fishToShow--;
                 }
             }
         }
@@ -141,9 +140,8 @@ public class Sign : MonoBehaviour {
 
     void signClick(GameObject go)
     {
-        bool signIninfo=UserinfoApi.GetInstance().signIn();
         // The animation and the onSign listeners run only when the sign-in call succeeds.
-        if (!signIninfo) return;
+        if (!UserinfoApi.GetInstance().signIn()) return;
 		EventDelegate.Execute(onSign);
         StartCoroutine(signClickCoroutine());
     }
