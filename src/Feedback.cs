@@ -14,9 +14,9 @@ public class Feedback : MonoBehaviour {
         if (GameObject.Find("DoAnswerWindow/Label") != null)
         {
             //获取题的ID则思维题的名称p：5725
-            string name = (GameObject.Find("DoAnswerWindow").gameObject.transform.FindChild("Label")).GetComponent<UILabel>().text; 
+            string questionTitle = (GameObject.Find("DoAnswerWindow").gameObject.transform.FindChild("Label")).GetComponent<UILabel>().text; 
             //将：截取出来只要ID
-            _pid = name.Split(':')[1];
+            _pid = questionTitle.Split(':')[1];
         }
         onlistener();
         // With no question ID the input keeps its default text.
