@@ -180,12 +180,12 @@ public class MinKeyBoardNew : MonoBehaviour
         {
             // The fraction mode slides the whole window down by 185 local units, and integer mode
             // returns it to 0.
-            iTween.MoveTo(this.KeyWindows.gameObject, iTween.Hash("y", -185, "Time", 1, "islocal", true));
+            iTween.MoveTo(KeyWindows, iTween.Hash("y", -185, "Time", 1, "islocal", true));
             Debug.Log("10");
         }
         else if (StateKey == State._StateInteger)
         {
-            iTween.MoveTo(this.KeyWindows.gameObject, iTween.Hash("y", 0, "Time", 1, "islocal", true));
+            iTween.MoveTo(KeyWindows, iTween.Hash("y", 0, "Time", 1, "islocal", true));
             Debug.Log("11");
         }
         Debug.Log("12");
@@ -246,9 +246,9 @@ public class MinKeyBoardNew : MonoBehaviour
             AddTheAnswer();
             Destroy(gameObject);
         }
-        catch (Exception Message)
+        catch (Exception e)
         {
-            Debug.LogError("错误消息" + Message.Message);
+            Debug.LogError("错误消息" + e.Message);
         }
 
     }
@@ -276,7 +276,7 @@ public class MinKeyBoardNew : MonoBehaviour
         // Publishes the answer for the previous field and clears the fraction inputs before
         // retargeting. Reversing the order would write the old values into the new field.
         AddTheAnswer();
-        CloneNum();
+        ClearNum();
         UIInput_G = _UIInput_G;
         if (UIInput_G == null)
         {
@@ -363,8 +363,8 @@ public class MinKeyBoardNew : MonoBehaviour
     void ScoreKeyTabOnClick(GameObject go)
     {
         Debug.Log("1");
-        CloneNum();//清空分数数据
-        // CloneNum runs before the toggle, so switching modes always discards typed numerator,
+        ClearNum();//清空分数数据
+        // ClearNum runs before the toggle, so switching modes always discards typed numerator,
         // denominator and whole part.
         Bool_ScoreWindows = !Bool_ScoreWindows;
         if (Bool_ScoreWindows)
@@ -392,7 +392,7 @@ public class MinKeyBoardNew : MonoBehaviour
     }
 
     //清晰数据
-    private void CloneNum()
+    private void ClearNum()
     {
         InputFZ.value = string.Empty;
         InputFM.value = string.Empty;
@@ -412,7 +412,7 @@ public class MinKeyBoardNew : MonoBehaviour
         Debug.Log("7");
         Set_ScoreSelected(InputFM, true);
         Debug.Log("8");
-        Set_UIInputLabel(InputFM.GetComponent<UIInput>());//获取输入框
+        Set_UIInputLabel(InputFM);//获取输入框
         Debug.Log("9");
     }
 
