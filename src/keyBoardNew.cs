@@ -77,7 +77,7 @@ public class keyBoardNew : MonoBehaviour
 
     void Update()
     {
-        UpdateObject(); ;
+        UpdateObject();
         UpdateLabel(LABEL);
     }
     /// <summary>
@@ -105,13 +105,13 @@ public class keyBoardNew : MonoBehaviour
     /// <summary>
     /// 设置父物体
     /// </summary>
-    public void Set_UIInputObject(GameObject _UIInput_G)
+    public void Set_UIInputObject(GameObject _parent)
     {
         // Binding a parent field starts in the pad-driven mode with hardware-key tracking off,
         // until Set_UIInput is called.
         KeyBoadStart = false;
         KeyInput = false;
-        UIInput_G = _UIInput_G;
+        UIInput_G = _parent;
         if (UIInput_G == null)
         {
             return;
@@ -238,10 +238,10 @@ public class keyBoardNew : MonoBehaviour
 
     void DleteKeyOnClick(GameObject go)
     {
-        string sLength = LABEL.text;
-        if (sLength.Length > 0)
-            LABEL.text = sLength.Substring(0, sLength.Length - 1);
-        sLength = null;
+        string text = LABEL.text;
+        if (text.Length > 0)
+            LABEL.text = text.Substring(0, text.Length - 1);
+        text = null;
         AddTheAnswer();
     }
 
