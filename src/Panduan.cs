@@ -9,30 +9,30 @@ public class Panduan : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		UIEventListener.Get(thumb.gameObject).onPress += Thumb1OnClick;
+		UIEventListener.Get(thumb.gameObject).onPress += ThumbOnPress;
 
 	}
 		
-	void Thumb1OnClick(GameObject go, bool isPress)
+	void ThumbOnPress(GameObject go, bool isPress)
 	{
 		if (!isPress) {
-			float a = slider.value;
+			float value = slider.value;
 
 			// Below the midpoint snaps to the "对" side and records "true". Above it snaps to "错"
 			// and records "false".
-			if (a < 0.5f) {
+			if (value < 0.5f) {
 				labelTrue.text = "[f28200]对[-]";
 				labelFalse.text = "[a5a5a5]错[-]";
 				slider.value = 0;
 				gameObject.GetComponent<UserDataModel>().trueModel.result.SetResult("true");
 
-			} else if (a > 0.5f) {
+			} else if (value > 0.5f) {
 				labelTrue.text = "[a5a5a5]对[-]";
 				labelFalse.text = "[f28200]错[-]";
 				slider.value = 1;
 				gameObject.GetComponent<UserDataModel>().trueModel.result.SetResult("false");
 
-			} else if (a == 0.5f) {
+			} else if (value == 0.5f) {
 				labelTrue.text = "[f28200]对[-]";
 				labelFalse.text = "[a5a5a5]错[-]";
 				slider.value = 0;
