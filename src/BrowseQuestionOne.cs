@@ -43,8 +43,7 @@ public class BrowseQuestionOne : MonoBehaviour
 
         string MatchingLabelStr = @"^-?\d+\.?\d*$";
         int qid;
-        bool MatchingLabel = Regex.IsMatch(browseInput.label.text, MatchingLabelStr) && int.TryParse(browseInput.label.text, out qid);
-        if (MatchingLabel)
+        if (Regex.IsMatch(browseInput.label.text, MatchingLabelStr) && int.TryParse(browseInput.label.text, out qid))
         {
 
             QUESTION[] Browse_question = JsonMapper.ToObject<QUESTION[]>(DataApi.getInstance().Questiobyid(int.Parse(browseInput.label.text), KnowledgeManager.BookID, 1));
@@ -53,7 +52,7 @@ public class BrowseQuestionOne : MonoBehaviour
             if (Browse_question.Length >= 1)
             {
 
-                int TableQuestion = DataApi.getInstance().MetaByqid(int.Parse(browseInput.label.text), KnowledgeManager.BookID);
+                int metaId = DataApi.getInstance().MetaByqid(int.Parse(browseInput.label.text), KnowledgeManager.BookID);
 
                 // Scans every unit for the meta whose id matches the question's meta id; when
                 // several match, the last one wins, and none leaves the previous meta in place.
@@ -61,7 +60,7 @@ public class BrowseQuestionOne : MonoBehaviour
                 {
                     for (int j = 0; j < knowledegManager.unitMeta[i].metaData.Count; j++)
                     {
-                        if (TableQuestion.ToString() == knowledegManager.unitMeta[i].metaData[j].id)
+                        if (metaId.ToString() == knowledegManager.unitMeta[i].metaData[j].id)
                         {
                             KnowledgeManager.meta = knowledegManager.unitMeta[i].metaData[j];
                         }
