@@ -179,7 +179,7 @@ public class DoUIDragDropItem : UIDragDropItem
 	/// "UIGrid1" slots keep an array keyed by serial number together with position and size. Other
 	/// slots hold one serial number, and removing the item clears it to an empty string.
 	/// </summary>
-	void AddOrRemove(Transform _parent, Transform _chlid, bool _isAR) {
+	void AddOrRemove(Transform _parent, Transform _chlid, bool _isAdded) {
 		if (_parent.parent.GetComponent<UserDataModel>() != null) {
 			//题目模板级组件
 			UserDataModel parentModel = _parent.parent.GetComponent<UserDataModel>();
@@ -191,14 +191,14 @@ public class DoUIDragDropItem : UIDragDropItem
 			
 			//如果存在题目组件和单元组件，则执行条件判断
 			if(parentModel != null && chlidModel != null){
-				bool isRS = false;
+				bool isArraySlot = false;
 				if (_parent.name.Equals("UIGrid1")) {
-					isRS = true;
+					isArraySlot = true;
 				}
-				Debug.Log("Bool:"+isRS);
-				if (_isAR) {
+				Debug.Log("Bool:"+isArraySlot);
+				if (_isAdded) {
 					//如果item被拖进来了
-					if (isRS) {
+					if (isArraySlot) {
 						parentModel.collModel.result.SetResultArr(chlidModel.elementModel.SerialNum,(int)_chlid.localPosition.x, (int)_chlid.localPosition.y,(int)_chlid.GetComponent<BoxCollider>().size.x,
 							(int)_chlid.GetComponent<BoxCollider>().size.y);
 
@@ -211,7 +211,7 @@ public class DoUIDragDropItem : UIDragDropItem
 				}
 				else {
 					//如果item被拿出来了
-					if (isRS)
+					if (isArraySlot)
 					{
 						parentModel.collModel.result.RemoveResultArr(chlidModel.elementModel.SerialNum);
 						Debug.Log("RemoveResultArr:"+_parent.name+"  _model.elementModel.SerialNum:"+chlidModel.elementModel.SerialNum);
