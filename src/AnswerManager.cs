@@ -1212,20 +1212,20 @@ public class AnswerManager : MonoBehaviour
 	//创建单选 多选按钮
 	private void createSelect(SelectionBoxModel _model, Transform _parent)
 	{
-        UIToggle h = Tools.AddUIToggle(_parent, _model);
-        UIEventListener.Get(h.gameObject).onClick += OnClickToggle;
+        UIToggle toggle = Tools.AddUIToggle(_parent, _model);
+        UIEventListener.Get(toggle.gameObject).onClick += OnClickToggle;
         if (curr == CurrentWindow.WRONGTITLE)
         {
             //打勾操作
             if ((_model.result.GetResultStr()).Equals("true"))
             {
-                h.value = true;
+                toggle.value = true;
             }
             else
             {
-                h.value = false;
+                toggle.value = false;
             }
-            h.GetComponent<BoxCollider>().enabled = false;
+            toggle.GetComponent<BoxCollider>().enabled = false;
         }
 	}
 
@@ -1548,17 +1548,17 @@ public class AnswerManager : MonoBehaviour
 	}
 
     //填空题输入框分式
-    public void RestFraction(Transform parent, string zs, string fz, string fm)
+    public void RestFraction(Transform _blank, string zs, string fz, string fm)
     { 
-        int index = getShowFration(zs,fz,fm);
-        if (index < 0)
+        int layout = getShowFration(zs,fz,fm);
+        if (layout < 0)
             return;
         GameObject targetGo = null;
-        Debug.Log("getShowFration:" + index);
+        Debug.Log("getShowFration:" + layout);
         // The prefab is loaded as "KeyBoard/Script/Item" plus the layout number from
         // getShowFration. The Resources folder must hold an Item for each number it returns.
-        targetGo = Instantiate(Resources.Load("KeyBoard/Script/Item" + index)) as GameObject;
-        targetGo.transform.parent = parent;
+        targetGo = Instantiate(Resources.Load("KeyBoard/Script/Item" + layout)) as GameObject;
+        targetGo.transform.parent = _blank;
         targetGo.name = "Item" + 0;
         targetGo.transform.localPosition = new Vector3(90, -50);
         targetGo.transform.localScale = Vector3.one;
