@@ -198,8 +198,8 @@ public class AnswerManager : MonoBehaviour
 		}
         else if (fillmodel.keyType == 3)//分式方式
 		{
-			float x = go.transform.FindChild("Background").transform.position.x;
-			float y = go.transform.FindChild("Background").transform.position.y - 0.15f;
+			float x = go.transform.FindChild("Background").position.x;
+			float y = go.transform.FindChild("Background").position.y - 0.15f;
 			Vector3 pos = new Vector3(x, y, 0);
 			GameUIManger.getInstance().showKeyMini(true, pos);
 			x = GameUIManger.getInstance().KeyMini.transform.localPosition.x;
@@ -470,13 +470,11 @@ public class AnswerManager : MonoBehaviour
                 for (int i = 0; i < metaTaskBack.questionModel.Length; i++)
                 {
                     metaTaskBack.questionModel[i] = new DataModel.TopicModel();
-                    metaTaskBack.questionModel[i].questModel = new QuestionModel();
 
                     
 
                     //将单个题目数据进行封装
-                    QuestionModel quest = new QuestionModel();
-                    quest = finishTaskModel.questionModel[i];
+                    QuestionModel quest = finishTaskModel.questionModel[i];
                     metaTaskBack.questionModel[i].questModel = quest;
                     metaTaskBack.questionModel[i].id = finishTaskModel.questionModel[i].QID;
                     metaTaskBack.questionModel[i].typecode = finishTaskModel.questionModel[i].BaseType;
@@ -484,9 +482,6 @@ public class AnswerManager : MonoBehaviour
                     // must therefore be in the same order as finishTaskModel.questionModel.
                     metaTaskBack.questionModel[i].content = JsonMapper.ToJson(ShareData.getInstance().question[i]);
                     metaTaskBack.showQuestionModel[i] = new DataModel.ShowTopicModel();
-                    metaTaskBack.showQuestionModel[i].questionModel = new DataModel.TopicModel();
-                    metaTaskBack.showQuestionModel[i].questionModel.questModel = new QuestionModel();
-                    metaTaskBack.showQuestionModel[i].questModel = new QuestionModel();
                     
                     metaTaskBack.showQuestionModel[i].questionModel = metaTaskBack.questionModel[i];
                     metaTaskBack.showQuestionModel[i].questModel = metaTaskBack.questionModel[i].questModel;
@@ -918,15 +913,14 @@ public class AnswerManager : MonoBehaviour
 						string resultStr = collection.result.GetResultArr()[k];
                         int[] location = collection.result.GetLocation(resultStr);
 						ElementModel em = model.SerialNumToElement(collection.result.GetResultArr()[k]);
-                        ElementModel m = em;
-                        m.x = location[0];
-                        m.y = location[1];
-                        m.w = location[2];
-                        m.h = location[3];
-                        GameObject go = Tools.AddDragItem(grid.FindChild("UIGrid1"), m, true);
-                        if ((go.gameObject.GetComponent<UISprite>()))
+                        em.x = location[0];
+                        em.y = location[1];
+                        em.w = location[2];
+                        em.h = location[3];
+                        GameObject go = Tools.AddDragItem(grid.FindChild("UIGrid1"), em, true);
+                        if (go.GetComponent<UISprite>())
                         {
-                            go.gameObject.GetComponent<UISprite>().depth = dragItemTexturedeep;
+                            go.GetComponent<UISprite>().depth = dragItemTexturedeep;
                             dragItemTexturedeep += 2;
                         }
                         if (curr == CurrentWindow.WRONGTITLE)
@@ -950,9 +944,9 @@ public class AnswerManager : MonoBehaviour
 				{
                     Transform grid = creatElement(element, _parent, "block_bg_0");
                     GameObject go = Tools.AddDragItem(grid.FindChild("UIGrid"), element, true);
-                    if ((go.gameObject.GetComponent<UISprite>()))
+                    if (go.GetComponent<UISprite>())
                     {
-                        go.gameObject.GetComponent<UISprite>().depth = dragItemTexturedeep;
+                        go.GetComponent<UISprite>().depth = dragItemTexturedeep;
                         dragItemTexturedeep += 2;
                     }
                     if (curr == CurrentWindow.WRONGTITLE)
@@ -1007,7 +1001,7 @@ public class AnswerManager : MonoBehaviour
 				{
                     Transform grid = creatElement(element, _parent, "block_bg_0");
                     GameObject go = Tools.AddDragItem(grid.FindChild("UIGrid"), element, true);
-                    go.gameObject.GetComponent<UISprite>().depth = dragItemTexturedeep;
+                    go.GetComponent<UISprite>().depth = dragItemTexturedeep;
                     dragItemTexturedeep += 2;
                     if (curr == CurrentWindow.WRONGTITLE)
                     {
@@ -1217,7 +1211,7 @@ public class AnswerManager : MonoBehaviour
         if (curr == CurrentWindow.WRONGTITLE)
         {
             //打勾操作
-            if ((_model.result.GetResultStr()).Equals("true"))
+            if (_model.result.GetResultStr().Equals("true"))
             {
                 toggle.value = true;
             }
@@ -1246,8 +1240,7 @@ public class AnswerManager : MonoBehaviour
 		}
 		// The toggle's state after the click is written into the model as the text "true" or
 		// "false".
-		bool t = go.GetComponent<UIToggle>().value;
-		go.GetComponent<UserDataModel>().selectModel.result.SetResult(string.Empty + (t ? "true" : "false"));
+		go.GetComponent<UserDataModel>().selectModel.result.SetResult(go.GetComponent<UIToggle>().value ? "true" : "false");
 	}
 		
 	
@@ -1394,9 +1387,8 @@ public class AnswerManager : MonoBehaviour
 			// Progress for a unit test uses a 1-based position. For example, the 3rd of 10
 			// questions shows "3 / 10" and a slider value of 0.3.
 			float _cur = (_id + 1);
-			showGrid.FindChild("Slider/Label").GetComponent<UILabel>().text = _cur + "" + " / " + "" + qModelArr.Length;
-			float dataCount = _cur / qModelArr.Length;
-			showGrid.FindChild("Slider").GetComponent<UISlider>().value = dataCount;
+			showGrid.FindChild("Slider/Label").GetComponent<UILabel>().text = _cur + " / " + qModelArr.Length;
+			showGrid.FindChild("Slider").GetComponent<UISlider>().value = _cur / qModelArr.Length;
 		}
 		else
 		{
