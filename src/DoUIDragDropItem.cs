@@ -126,13 +126,13 @@ public class DoUIDragDropItem : UIDragDropItem
 			// For a "UIGrid1" slot the local position is cast to whole units and z is dropped. The
 			// values read from the slot's parent are not used.
 			if (mParent.name.Equals("UIGrid1")) {
-				int pX = (int)mParent.parent.transform.localPosition.x;
-				int pY = (int)mParent.parent.transform.localPosition.y;
+				int pX = (int)mParent.parent.localPosition.x;
+				int pY = (int)mParent.parent.localPosition.y;
 				int pW = (int)mParent.parent.GetComponent<BoxCollider>().size.x;
 				int pH = (int)mParent.parent.GetComponent<BoxCollider>().size.y;
 
-				int cX = (int)mTrans.transform.localPosition.x;
-				int cY = (int)mTrans.transform.localPosition.y;
+				int cX = (int)mTrans.localPosition.x;
+				int cY = (int)mTrans.localPosition.y;
 				int cW = (int)mTrans.GetComponent<BoxCollider>().size.x;
 				int cH = (int)mTrans.GetComponent<BoxCollider>().size.y;
 
