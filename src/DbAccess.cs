@@ -98,6 +98,3 @@ public class DbAccess
 		return Execute("SELECT " + string.Join(", ", items) + " FROM " + tableName + Where(col, operation, values, args), args);
 	}
 }
-
-// Imported by JLstartChallenge.cs; the database helper itself (DbAccess) is global, as DataApi.cs uses it.
-namespace SqliteDB { }
