@@ -295,8 +295,7 @@ public class DataApi :MonoBehaviour
 		SqliteConnection.ClearAllPools();
 		// The JSON is a list of units, and each unit carries its knowledge points in metaData, in
 		// sort order.
-		string finaldata = JsonMapper.ToJson (UNITLIST);
-				return finaldata;
+		return JsonMapper.ToJson (UNITLIST);
 	
 	}
 
@@ -636,7 +635,6 @@ public class DataApi :MonoBehaviour
 
 								QUESTION question= new QUESTION();
 								question.id=data3.GetInt32(data3.GetOrdinal("id"));
-								int id =data3.GetInt32(data3.GetOrdinal("id"));
 								question.typecode=data3.GetString(data3.GetOrdinal("typecode"));
 								question.easylevel=data3.GetInt32(data3.GetOrdinal("easylevel"));
 								question.answermode=data3.GetInt32(data3.GetOrdinal("answermode"));
@@ -686,7 +684,6 @@ public class DataApi :MonoBehaviour
 			while(questions2.Read ())
 			{
 				question.id=questions2.GetInt32(questions2.GetOrdinal("id"));
-				int id =questions2.GetInt32(questions2.GetOrdinal("id"));
 				question.typecode=questions2.GetString(questions2.GetOrdinal("typecode"));
 				question.easylevel=questions2.GetInt32(questions2.GetOrdinal("easylevel"));
 				question.answermode=questions2.GetInt32(questions2.GetOrdinal("answermode"));
@@ -981,7 +978,6 @@ public class DataApi :MonoBehaviour
 			{
 				QUESTION tmpquestion= new QUESTION();
 				tmpquestion.id=question.GetInt32(question.GetOrdinal("id"));
-				int id =question.GetInt32(question.GetOrdinal("id"));
 				tmpquestion.typecode=question.GetString(question.GetOrdinal("typecode"));
 				tmpquestion.easylevel=question.GetInt32(question.GetOrdinal("easylevel"));
 				tmpquestion.answermode=question.GetInt32(question.GetOrdinal("answermode"));
@@ -1079,7 +1075,7 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		int id = 0;
-		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type.ToString()});
+		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type});
 		while(userManger.Read ()){
 			id = userManger.GetInt32(userManger.GetOrdinal("id"));
 		}
@@ -1087,7 +1083,7 @@ public class DataApi :MonoBehaviour
 		if (id == 0) {
 			// The first check for a guide type records it and returns 0. Every later check returns
 			// the existing row id, which is above 0.
-			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type.ToString())+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
+			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type)+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
 		}
 		overallManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
@@ -1105,14 +1101,14 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		int id = 0;
-		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type.ToString()});
+		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type});
 		while(userManger.Read ()){
 			id = userManger.GetInt32(userManger.GetOrdinal("id"));
 		}
 		// This inserts the same row as CheckGuide when none exists; an existing row is left
 		// unchanged.
 		if (id == 0) {
-			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type.ToString())+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
+			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type)+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
 		}
 		userManger.Close();
 		overallManger.CloseSqlConnection();
@@ -1381,8 +1377,7 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		List<string> mHasGetAward =new List<string>();
-		string sql = String.Empty;
-		sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL AND award <> '' ";
+		string sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL AND award <> '' ";
 		Debug.Log (sql);
 		SqliteDataReader data = overallManger.ExecuteQuery(sql);
 		while(data.Read ())
@@ -1417,14 +1412,14 @@ public class DataApi :MonoBehaviour
 				}
 			}
 			if(AwardList.Count>0){
-				str = (String)AwardList[UnityEngine.Random.Range(0, AwardList.Count)];
+				str = AwardList[UnityEngine.Random.Range(0, AwardList.Count)];
 			}else{
-				str =  (String)AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
+				str =  AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
 			}
 			
 			
 		}else{
-			str =  (String)AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
+			str =  AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
 		}
 		overallManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
@@ -1479,7 +1474,6 @@ public class DataApi :MonoBehaviour
 						{
 							QUESTION tmpquestion= new QUESTION();
 							tmpquestion.id=questions.GetInt32(questions.GetOrdinal("id"));
-							int id =questions.GetInt32(questions.GetOrdinal("id"));
 							tmpquestion.typecode=questions.GetString(questions.GetOrdinal("typecode"));
 							tmpquestion.easylevel=questions.GetInt32(questions.GetOrdinal("easylevel"));
 							tmpquestion.answermode=questions.GetInt32(questions.GetOrdinal("answermode"));
@@ -1513,7 +1507,6 @@ public class DataApi :MonoBehaviour
 						{
 							QUESTION tmpquestion= new QUESTION();
 							tmpquestion.id=questions.GetInt32(questions.GetOrdinal("id"));
-							int id =questions.GetInt32(questions.GetOrdinal("id"));
 							tmpquestion.typecode=questions.GetString(questions.GetOrdinal("typecode"));
 							tmpquestion.easylevel=questions.GetInt32(questions.GetOrdinal("easylevel"));
 							tmpquestion.answermode=questions.GetInt32(questions.GetOrdinal("answermode"));
@@ -1573,7 +1566,7 @@ public class DataApi :MonoBehaviour
 		SqliteDataReader mid = bookManger.SelectWhere("meta", new string[]{"review"}, new string[]{"booksid","id"}, new string[]{"=","="}, new string[]{booksid.ToString(),metaid.ToString()});
 		while(mid.Read ())
 		{
-			data = mid.GetString( mid.GetOrdinal("review")).ToString();
+			data = mid.GetString( mid.GetOrdinal("review"));
 
 		}
 		mid.Close();
@@ -1710,8 +1703,7 @@ public class DataApi :MonoBehaviour
 			data2.Close ();
 		}
 		overallManger.CloseSqlConnection();
-		String sCount = acount+","+ecount+","+ocount;
-		return sCount;
+		return acount+","+ecount+","+ocount;
 	}
 
 }
