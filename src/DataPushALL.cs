@@ -361,7 +361,7 @@ public class DataPushALL
             JsonData jarr = JsonMapper.ToObject(www.text);
             // Throws if the reply has no version or it is not an integer. In that case every local
             // table is left unchanged.
-            int tmp = int.Parse(jarr["version"].ToString());
+            int serverVersion = int.Parse(jarr["version"].ToString());
             // A table is replaced only when the reply carries it as an array. A missing or
             // non-array key leaves that table untouched. An empty array clears the pupil's rows.
             if (jarr["USEREDUINFO"].IsArray && jarr["USEREDUINFO"] != null)
@@ -424,9 +424,9 @@ public class DataPushALL
             db.Delete("use_log", new string[] { "uid" }, new string[] { uid.ToString() });
             // The stored version is only raised, never lowered. A reply of 3 against a local 5
             // leaves 5 in place.
-            if (this.version < tmp)
+            if (this.version < serverVersion)
             {
-                db.UpdateInto("user_version", new string[] { "version" }, new string[] { tmp.ToString() }, "uid", uid.ToString());
+                db.UpdateInto("user_version", new string[] { "version" }, new string[] { serverVersion.ToString() }, "uid", uid.ToString());
             }
         }
         db.CloseSqlConnection();
@@ -621,7 +621,7 @@ public class DataPushALL
             yield break;
         }
         JsonData jarr = JsonMapper.ToObject(www.text);
-        int tmp = int.Parse(jarr["version"].ToString());
+        int serverVersion = int.Parse(jarr["version"].ToString());
         // As in DataPush, only tables returned as arrays are cleared and refilled from the reply.
         if (jarr["USEREDUINFO"].IsArray && jarr["USEREDUINFO"] != null)
         {
@@ -679,9 +679,9 @@ public class DataPushALL
         db.Delete("user_meta_task_log", new string[] { "uid" }, new string[] { uid.ToString() });
         db.Delete("use_log", new string[] { "uid" }, new string[] { uid.ToString() });
         // The version can only move forward.
-        if (this.version < tmp)
+        if (this.version < serverVersion)
         {
-            db.UpdateInto("user_version", new string[] { "version" }, new string[] { tmp.ToString() }, "uid", uid.ToString());
+            db.UpdateInto("user_version", new string[] { "version" }, new string[] { serverVersion.ToString() }, "uid", uid.ToString());
         }
         db.CloseSqlConnection();
         yield return 0;
