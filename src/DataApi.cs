@@ -1296,9 +1296,9 @@ public class DataApi :MonoBehaviour
 		JsonData jd=LitJson.JsonMapper.ToObject(FILEwww.text);
 
 		
-		DataModel.BookCaseInfo[]  BoookCaseMode =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
+		DataModel.BookCaseInfo[]  books =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
 		
-		foreach(DataModel.BookCaseInfo book in BoookCaseMode){
+		foreach(DataModel.BookCaseInfo book in books){
 			if(int.Parse( book.booksid)==booksid){
 				bookname.text="  <  "+book.publisher+book.subject+book.gradeName+book.bookName;
 			}
@@ -1323,9 +1323,9 @@ public class DataApi :MonoBehaviour
 			JsonData jd=LitJson.JsonMapper.ToObject(FILEwww.text);
 			
 			
-			DataModel.BookCaseInfo[]  BoookCaseMode =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
+			DataModel.BookCaseInfo[]  books =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
 			
-			foreach(DataModel.BookCaseInfo book in BoookCaseMode){
+			foreach(DataModel.BookCaseInfo book in books){
 				if(int.Parse( book.booksid)==booksid){
 					if(int.Parse(book.nversion)!=_nversion){
 						onSuccess(true,int.Parse(book.nversion));
