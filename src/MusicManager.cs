@@ -167,20 +167,20 @@ public class MusicManager :MonoBehaviour
 
         if (this.audioSource != null)
         {
-            string lcoal = string.Empty;
+            string path = string.Empty;
             // Android, iPhone and the OSX editor load from the mp3 folder. All other platforms
             // load from the ogg folder.
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXEditor)
             {
-                lcoal = "Assets/Sounds/" + KnowledgeManager.BookID + "/mp3/" + filename;
+                path = "Assets/Sounds/" + KnowledgeManager.BookID + "/mp3/" + filename;
             }
             else
             {
-                lcoal = "Assets/Sounds/" + KnowledgeManager.BookID + "/ogg/" + filename;
+                path = "Assets/Sounds/" + KnowledgeManager.BookID + "/ogg/" + filename;
             }
-            Debug.Log("加载本地的音频 " + lcoal);
+            Debug.Log("加载本地的音频 " + path);
 
-            audioSource.clip = (AudioClip)Resources.Load(lcoal);
+            audioSource.clip = (AudioClip)Resources.Load(path);
             audioSource.panLevel = 0f;
             audioSource.panLevel = -1f;
             if (isplay)

@@ -10,8 +10,8 @@ public class PlayAudio : MonoBehaviour
     public bool isPlay = false;
     public AudioClip _AudioClip;
     public string fileName;
-    private int ID = 0;
-    private string[] clip = new string[] { "icon_voice_0","icon_voice_1","icon_voice_2","icon_voice_3"};
+    private int frame = 0;
+    private string[] voiceSprites = new string[] { "icon_voice_0","icon_voice_1","icon_voice_2","icon_voice_3"};
     private string stopSprite = "icon_play"; 
     public float TimeRepea = 0.3f;
     public float InvokeTime = 0.3f;
@@ -104,18 +104,18 @@ public class PlayAudio : MonoBehaviour
         // When playback ends, the repeat is cancelled and the icon goes back to the play sprite.
         if (isPlay == false)
         { 
-            ID = 0;
+            frame = 0;
             CancelInvoke();
             Background.spriteName = stopSprite;
             return; 
         }
         // Wraps the frame index over the four icons: 0,1,2,3,0.
-        if (ID > clip.Length - 1)
+        if (frame > voiceSprites.Length - 1)
         { 
-            ID = 0; 
+            frame = 0; 
         }
-        Background.spriteName = clip[ID];
-        ID += 1; 
+        Background.spriteName = voiceSprites[frame];
+        frame += 1; 
         if (MusicManager.AudionAtPlay != null)
         {
             // Follows the shared audio source, so the icon stops once the clip ends or another
