@@ -7,7 +7,7 @@ using System.IO;
 /// </summary> 
 public class CacheManager { 
 	//单例模式 
-	private static CacheManager _CacheMabager; 
+	private static CacheManager instance; 
 
 	public Texture2D CacheTexture; 
 	public string CacheText; 
@@ -18,11 +18,11 @@ public class CacheManager {
 	} 
 
 	public static CacheManager GetInstance(){ 
-		if(_CacheMabager==null) 
+		if(instance==null) 
 		{ 
-            _CacheMabager = new CacheManager();
+            instance = new CacheManager();
 		} 
-		return _CacheMabager; 
+		return instance; 
 	} 
 
 	void Start () {
