@@ -20,8 +20,8 @@ public class ApplicationFocus : MonoBehaviour
             // Each pause callback toggles the flag, so uploads alternate "1" and "2" and assume
             // callbacks arrive in strict pairs.
             background = !background;
-            string _time = background ? "2" : "1";
-            RequestPort.getInstance().UseLogRecord(_time); //上传时间
+            string type = background ? "2" : "1";
+            RequestPort.getInstance().UseLogRecord(type); //上传时间
         }
     }
 }
