@@ -4,7 +4,7 @@ public class UITEXTURE : MonoBehaviour
 {
     private UITexture textureUI;
 
-    bool ent = true;
+    bool waitingForTexture = true;
 
     // Use this for initialization
     void Start()
@@ -17,14 +17,14 @@ public class UITEXTURE : MonoBehaviour
     {
         // Runs once, on the first frame a texture is present, then never again, so later texture
         // swaps keep their own settings.
-        if (ent)
+        if (waitingForTexture)
         {
             if (textureUI.mainTexture != null)
             {
                 textureUI.mainTexture.wrapMode = TextureWrapMode.Clamp;
                 textureUI.mainTexture.filterMode = FilterMode.Trilinear;
                 textureUI.mainTexture.anisoLevel = 9;
-                ent = false;
+                waitingForTexture = false;
             }
 
         }
