@@ -945,15 +945,13 @@ public class Tools : MonoBehaviour
         // Substring below reads up to index 7, so fewer than 8 characters would throw.
         if (color.Length < 8)
             return null;
-        string R = color.Substring(0, 2);
-        string G = color.Substring(2, 2);
-        int r = int.Parse(G, System.Globalization.NumberStyles.HexNumber);
-        string B = color.Substring(4, 2);
-        int g = int.Parse(B, System.Globalization.NumberStyles.HexNumber);
-        string A = color.Substring(6, 2);
-        int b = int.Parse(A, System.Globalization.NumberStyles.HexNumber);
-        int[] rgba = { r, g, b };
-        return rgba;
+        string redHex = color.Substring(2, 2);
+        int r = int.Parse(redHex, System.Globalization.NumberStyles.HexNumber);
+        string greenHex = color.Substring(4, 2);
+        int g = int.Parse(greenHex, System.Globalization.NumberStyles.HexNumber);
+        string blueHex = color.Substring(6, 2);
+        int b = int.Parse(blueHex, System.Globalization.NumberStyles.HexNumber);
+        return new int[] { r, g, b };
 
     }
 }
