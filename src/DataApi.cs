@@ -31,7 +31,6 @@ public class DataApi :MonoBehaviour
 		public int state;
 	}
 	public List<QUESTION> QUESTIONLIST = new List<QUESTION>();
-	string df = string.Empty;
 	public delegate void VoidDelegate(bool Updatetips,int newV);
 	List<string> AwardListsize=new List<string>();
 	List<string> AwardList=new List<string>();
@@ -59,7 +58,6 @@ public class DataApi :MonoBehaviour
 	/// <param name="bookid">Bookid.</param>
 	public string Home(int uid,int bookid)
 	{
-		int need = 0;
 		int count = 0;
 
 
@@ -142,7 +140,6 @@ public class DataApi :MonoBehaviour
 
 		string sql6 = String.Empty;
 		string sql7 = String.Empty;
-		string sql8 = String.Empty;
 
 
 
@@ -1346,7 +1343,6 @@ public class DataApi :MonoBehaviour
 	/// 获取header文件中的奖励图片 根据情况返回奖励
 	/// </summary>
 	private void AwardNameList(){
-		int  rcount=0;
 		AwardListsize.Clear();
 		// Every file name in the award folder counts as one available award image, except the
 		// archive award.zip that HmoePage downloads and unpacks there.
@@ -1356,7 +1352,6 @@ public class DataApi :MonoBehaviour
 				continue;
 			}
 			AwardListsize.Add(file.Name);
-			rcount++;
 		}
 		AwardList=new List<string>(AwardListsize);
 	}
