@@ -211,20 +211,20 @@ public class MusicManager :MonoBehaviour
     /// 播放 单一的 音频
     /// 特殊情况下
     /// </summary>
-    /// <param name="Source"></param>
-    /// <param name="_Destor"></param>
-    public void PlayAudion(AudioClip Source, bool _Destor = false)
+    /// <param name="clip"></param>
+    /// <param name="destroyWhenDone"></param>
+    public void PlayAudion(AudioClip clip, bool destroyWhenDone = false)
     {
         if (prefab_audio == null)
         {
             this.prefab_audio = GameUIManger.getInstance().getResource("Prefabs/Audio", true);
-            // _Destor only takes effect when the audio object is created. Later calls leave the
+            // destroyWhenDone only takes effect when the audio object is created. Later calls leave the
             // existing flag unchanged.
-            if (_Destor)
-                prefab_audio.GetComponent<DontDestroy>().destroy = _Destor;
+            if (destroyWhenDone)
+                prefab_audio.GetComponent<DontDestroy>().destroy = destroyWhenDone;
         }
 
-        prefab_audio.GetComponent<AudioSource>().clip = Source;
+        prefab_audio.GetComponent<AudioSource>().clip = clip;
         prefab_audio.GetComponent<AudioSource>().Play();
         AudionAtPlay = prefab_audio.GetComponent<AudioSource>();
     }
