@@ -33,10 +33,10 @@ public class CacheManager {
 	/// </summary> 
 	/// <param name="filePath">手机上的路径</param> 
 	/// <param name="URL">网络路径</param> 
-	/// <param name="Text">需要替换的贴图</param> 
+	/// <param name="texture">需要替换的贴图</param> 
 	/// <param name="mono">脚本</param>
 	/// <param name="contrast">是否使用缓存</param>
-	public Texture LoadImage(string filePath,string URL,UITexture Text,MonoBehaviour mono, bool contrast = true){ 
+	public Texture LoadImage(string filePath,string URL,UITexture texture,MonoBehaviour mono, bool contrast = true){ 
 		try {
 			if(URL == string.Empty){
 				Debug.LogError("错误地址" + filePath);
@@ -49,17 +49,17 @@ public class CacheManager {
                 if (File.Exists(filePath)) 
 				{ 
 					//如果存在开启携程使用本地 
-					mono.StartCoroutine(GetFileImage(filePath,Text));
+					mono.StartCoroutine(GetFileImage(filePath,texture));
 				} 
 				else 
 				{ 
 					//如果不存在开启携程重新下载图片 
-					mono.StartCoroutine(GetURLImage(filePath,URL,Text));
+					mono.StartCoroutine(GetURLImage(filePath,URL,texture));
 				} 
             }
             else
             {
-                mono.StartCoroutine(GetURLImage(filePath, URL, Text));
+                mono.StartCoroutine(GetURLImage(filePath, URL, texture));
 
             }
         }
@@ -69,7 +69,7 @@ public class CacheManager {
 		return CacheTexture; 
 	} 
 
-	public Texture LoadImage(string filePath,string URL,Texture Text,MonoBehaviour mono){ 
+	public Texture LoadImage(string filePath,string URL,Texture texture,MonoBehaviour mono){ 
 		try {
 			if(URL == string.Empty){
 				Debug.LogError("错误地址" + filePath);
@@ -77,12 +77,12 @@ public class CacheManager {
 			if (File.Exists(filePath)) 
 			{ 
 				//如果存在开启携程使用本地 
-				mono.StartCoroutine(GetFileImage(filePath,Text));
+				mono.StartCoroutine(GetFileImage(filePath,texture));
 			} 
 			else 
 			{ 
 				//如果不存在开启携程重新下载图片 
-				mono.StartCoroutine(GetURLImage(filePath,URL,Text));
+				mono.StartCoroutine(GetURLImage(filePath,URL,texture));
 			} 
 
 		}
@@ -93,7 +93,7 @@ public class CacheManager {
 	} 
 
 	//使用协程获取本地图片 
-	IEnumerator GetFileImage(string filePath,UITexture Text){ 
+	IEnumerator GetFileImage(string filePath,UITexture texture){ 
 		//创建www对象 
 		WWW www = new WWW("file:///"+filePath); 
 		//开启携程返回 
@@ -108,8 +108,8 @@ public class CacheManager {
 			CacheTexture.filterMode = FilterMode.Trilinear;
 			CacheTexture.anisoLevel = 9;  
 
-			if(Text!=null){ 
-				Text.mainTexture = CacheTexture; 
+			if(texture!=null){ 
+				texture.mainTexture = CacheTexture; 
 			} 
 			//释放www对象 
 			www.Dispose(); 
@@ -118,7 +118,7 @@ public class CacheManager {
 	} 
 
 	//使用协程获取本地图片 
-	IEnumerator GetFileImage(string filePath,Texture Text){ 
+	IEnumerator GetFileImage(string filePath,Texture texture){ 
 		//创建www对象 
 		WWW www = new WWW("file:///"+filePath); 
 		//开启携程返回 
@@ -133,9 +133,9 @@ public class CacheManager {
 			CacheTexture.filterMode = FilterMode.Trilinear;
 			CacheTexture.anisoLevel = 9;  
 
-			if(Text!=null){ 
+			if(texture!=null){ 
 				// fills the caller's own texture: a coroutine cannot hand back a new one
-				((Texture2D)Text).LoadImage(www.bytes); 
+				((Texture2D)texture).LoadImage(www.bytes); 
 			} 
 			//释放www对象 
 			www.Dispose(); 
@@ -144,7 +144,7 @@ public class CacheManager {
 	}
 
 	//使用协程获取网络图片 
-	IEnumerator GetURLImage(string filePath,string URL,UITexture Text){ 
+	IEnumerator GetURLImage(string filePath,string URL,UITexture texture){ 
 		//创建www对象 
 		WWW www = new WWW(URL); 
 		//开启携程返回 
@@ -164,9 +164,9 @@ public class CacheManager {
 
 			Debug.Log ("URL"+URL);
 
-            if (Text != null)
+            if (texture != null)
             {
-                Text.mainTexture = CacheTexture;
+                texture.mainTexture = CacheTexture;
             }
 
 			//创建一个2D图片转化成字节 
@@ -180,7 +180,7 @@ public class CacheManager {
 	} 
 
 	//使用协程获取网络图片 
-	IEnumerator GetURLImage(string filePath,string URL,Texture Text){ 
+	IEnumerator GetURLImage(string filePath,string URL,Texture texture){ 
 		//创建www对象 
 		WWW www = new WWW(URL); 
 		//开启携程返回 
@@ -200,9 +200,9 @@ public class CacheManager {
 
 			Debug.Log ("URL"+URL);
 
-			if(Text!=null){ 
+			if(texture!=null){ 
 				// fills the caller's own texture: a coroutine cannot hand back a new one
-				((Texture2D)Text).LoadImage(www.bytes); 
+				((Texture2D)texture).LoadImage(www.bytes); 
 			} 
 
 			//创建一个2D图片转化成字节 
@@ -289,29 +289,29 @@ public class CacheManager {
 	/// </summary> 
 	/// <param name="filePath">手机上的路径</param> 
 	/// <param name="URL">网络路径</param> 
-	/// <param name="Text">需要替换的音频</param> 
+	/// <param name="clip">需要替换的音频</param> 
 	/// <param name="mono">脚本</param> 
-	public AudioClip LoadAudio(string filePath,string URL,AudioClip Text,MonoBehaviour mono){ 
+	public AudioClip LoadAudio(string filePath,string URL,AudioClip clip,MonoBehaviour mono){ 
 		if (File.Exists(filePath)) 
 		{ 
 			//输出文件路径 
 			Debug.Log("文件已存在"); 
 			//如果存在开启携程使用本地 
-			mono.StartCoroutine(GetFileAudio(filePath,Text));
+			mono.StartCoroutine(GetFileAudio(filePath,clip));
 		} 
 		else 
 		{ 
 			//输出文件路径 
 			Debug.Log("文件开始下载"); 
 			//如果不存在开启携程重新下载音频 
-			mono.StartCoroutine(GetURLAudio(filePath,URL,Text));
+			mono.StartCoroutine(GetURLAudio(filePath,URL,clip));
 		} 
 
 		return CacheAudio; 
 	} 
 
 	//使用协程获取网络音频 
-	IEnumerator GetURLAudio(string filePath,string URL,AudioClip Text){ 
+	IEnumerator GetURLAudio(string filePath,string URL,AudioClip clip){ 
 		//创建www对象 
 		WWW www = new WWW(URL); 
 		//开启携程返回 
@@ -324,7 +324,7 @@ public class CacheManager {
 
 			//赋值音频 
 			CacheAudio = www.audioClip; 
-			Text = www.audioClip;
+			clip = www.audioClip;
 
 			//获取音频字节 
 			byte[] Data = www.bytes; 
@@ -335,7 +335,7 @@ public class CacheManager {
 	}
 
 	//使用协程获取本地音频 
-	IEnumerator GetFileAudio(string filePath,AudioClip Text){ 
+	IEnumerator GetFileAudio(string filePath,AudioClip clip){ 
 		//创建www对象 
 		WWW www = new WWW("file:"+filePath); 
 		//开启携程返回 
@@ -346,7 +346,7 @@ public class CacheManager {
 
 			//赋值音频 
 			CacheAudio = www.audioClip; 
-			Text = www.audioClip;
+			clip = www.audioClip;
 
 		} 
 	}
