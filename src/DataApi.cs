@@ -238,7 +238,6 @@ public class DataApi :MonoBehaviour
 								// 1 when the stored value is the '0000-00-00' placeholder, so a
 								// never-finished point gives forgetLevel 1 - 1/30, about 0.967.
 								int final = 1;
-								DateTime temp=DateTime.Now;
 								string theData=DateTime.Now.ToString("yyyy-MM-dd");
 
 								//获取两个时间之间相差的天数 
