@@ -31,7 +31,6 @@ public class DataApi :MonoBehaviour
 		public int state;
 	}
 	public List<QUESTION> QUESTIONLIST = new List<QUESTION>();
-	string df = string.Empty;
 	public delegate void VoidDelegate(bool Updatetips,int newV);
 	List<string> AwardListsize=new List<string>();
 	List<string> AwardList=new List<string>();
@@ -59,7 +58,6 @@ public class DataApi :MonoBehaviour
 	/// <param name="bookid">Bookid.</param>
 	public string Home(int uid,int bookid)
 	{
-		int need = 0;
 		int count = 0;
 
 
@@ -142,7 +140,6 @@ public class DataApi :MonoBehaviour
 
 		string sql6 = String.Empty;
 		string sql7 = String.Empty;
-		string sql8 = String.Empty;
 
 
 
@@ -241,7 +238,6 @@ public class DataApi :MonoBehaviour
 								// 1 when the stored value is the '0000-00-00' placeholder, so a
 								// never-finished point gives forgetLevel 1 - 1/30, about 0.967.
 								int final = 1;
-								DateTime temp=DateTime.Now;
 								string theData=DateTime.Now.ToString("yyyy-MM-dd");
 
 								//获取两个时间之间相差的天数 
@@ -295,8 +291,7 @@ public class DataApi :MonoBehaviour
 		SqliteConnection.ClearAllPools();
 		// The JSON is a list of units, and each unit carries its knowledge points in metaData, in
 		// sort order.
-		string finaldata = JsonMapper.ToJson (UNITLIST);
-				return finaldata;
+		return JsonMapper.ToJson (UNITLIST);
 	
 	}
 
@@ -636,7 +631,6 @@ public class DataApi :MonoBehaviour
 
 								QUESTION question= new QUESTION();
 								question.id=data3.GetInt32(data3.GetOrdinal("id"));
-								int id =data3.GetInt32(data3.GetOrdinal("id"));
 								question.typecode=data3.GetString(data3.GetOrdinal("typecode"));
 								question.easylevel=data3.GetInt32(data3.GetOrdinal("easylevel"));
 								question.answermode=data3.GetInt32(data3.GetOrdinal("answermode"));
@@ -686,7 +680,6 @@ public class DataApi :MonoBehaviour
 			while(questions2.Read ())
 			{
 				question.id=questions2.GetInt32(questions2.GetOrdinal("id"));
-				int id =questions2.GetInt32(questions2.GetOrdinal("id"));
 				question.typecode=questions2.GetString(questions2.GetOrdinal("typecode"));
 				question.easylevel=questions2.GetInt32(questions2.GetOrdinal("easylevel"));
 				question.answermode=questions2.GetInt32(questions2.GetOrdinal("answermode"));
@@ -981,7 +974,6 @@ public class DataApi :MonoBehaviour
 			{
 				QUESTION tmpquestion= new QUESTION();
 				tmpquestion.id=question.GetInt32(question.GetOrdinal("id"));
-				int id =question.GetInt32(question.GetOrdinal("id"));
 				tmpquestion.typecode=question.GetString(question.GetOrdinal("typecode"));
 				tmpquestion.easylevel=question.GetInt32(question.GetOrdinal("easylevel"));
 				tmpquestion.answermode=question.GetInt32(question.GetOrdinal("answermode"));
@@ -1079,7 +1071,7 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		int id = 0;
-		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type.ToString()});
+		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type});
 		while(userManger.Read ()){
 			id = userManger.GetInt32(userManger.GetOrdinal("id"));
 		}
@@ -1087,7 +1079,7 @@ public class DataApi :MonoBehaviour
 		if (id == 0) {
 			// The first check for a guide type records it and returns 0. Every later check returns
 			// the existing row id, which is above 0.
-			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type.ToString())+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
+			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type)+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
 		}
 		overallManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
@@ -1105,14 +1097,14 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		int id = 0;
-		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type.ToString()});
+		SqliteDataReader userManger=overallManger.SelectWhere("user_guide", new string[]{"id"}, new string[]{"uid","subject_type"}, new string[]{"=","="}, new string[]{uid.ToString(),type});
 		while(userManger.Read ()){
 			id = userManger.GetInt32(userManger.GetOrdinal("id"));
 		}
 		// This inserts the same row as CheckGuide when none exists; an existing row is left
 		// unchanged.
 		if (id == 0) {
-			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type.ToString())+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
+			overallManger.InsertInto("user_guide",new string[]{"null",uid.ToString(),"'"+EscapeSql(type)+"'","'"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'"});
 		}
 		userManger.Close();
 		overallManger.CloseSqlConnection();
@@ -1300,9 +1292,9 @@ public class DataApi :MonoBehaviour
 		JsonData jd=LitJson.JsonMapper.ToObject(FILEwww.text);
 
 		
-		DataModel.BookCaseInfo[]  BoookCaseMode =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
+		DataModel.BookCaseInfo[]  books =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
 		
-		foreach(DataModel.BookCaseInfo book in BoookCaseMode){
+		foreach(DataModel.BookCaseInfo book in books){
 			if(int.Parse( book.booksid)==booksid){
 				bookname.text="  <  "+book.publisher+book.subject+book.gradeName+book.bookName;
 			}
@@ -1327,9 +1319,9 @@ public class DataApi :MonoBehaviour
 			JsonData jd=LitJson.JsonMapper.ToObject(FILEwww.text);
 			
 			
-			DataModel.BookCaseInfo[]  BoookCaseMode =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
+			DataModel.BookCaseInfo[]  books =	LitJson.JsonMapper.ToObject<DataModel.BookCaseInfo[]>(jd["data"].ToJson ()); 
 			
-			foreach(DataModel.BookCaseInfo book in BoookCaseMode){
+			foreach(DataModel.BookCaseInfo book in books){
 				if(int.Parse( book.booksid)==booksid){
 					if(int.Parse(book.nversion)!=_nversion){
 						onSuccess(true,int.Parse(book.nversion));
@@ -1350,7 +1342,6 @@ public class DataApi :MonoBehaviour
 	/// 获取header文件中的奖励图片 根据情况返回奖励
 	/// </summary>
 	private void AwardNameList(){
-		int  rcount=0;
 		AwardListsize.Clear();
 		// Every file name in the award folder counts as one available award image, except the
 		// archive award.zip that HmoePage downloads and unpacks there.
@@ -1360,7 +1351,6 @@ public class DataApi :MonoBehaviour
 				continue;
 			}
 			AwardListsize.Add(file.Name);
-			rcount++;
 		}
 		AwardList=new List<string>(AwardListsize);
 	}
@@ -1381,8 +1371,7 @@ public class DataApi :MonoBehaviour
 		string userDBPath = Config.UserDbFile;
 		DbAccess overallManger = new DbAccess(PlatformPath+userDBPath);
 		List<string> mHasGetAward =new List<string>();
-		string sql = String.Empty;
-		sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL AND award <> '' ";
+		string sql = "SELECT award FROM user_meta_info where uid = "+uid+" AND booksid="+booksid+" AND award IS NOT NULL AND award <> '' ";
 		Debug.Log (sql);
 		SqliteDataReader data = overallManger.ExecuteQuery(sql);
 		while(data.Read ())
@@ -1417,14 +1406,14 @@ public class DataApi :MonoBehaviour
 				}
 			}
 			if(AwardList.Count>0){
-				str = (String)AwardList[UnityEngine.Random.Range(0, AwardList.Count)];
+				str = AwardList[UnityEngine.Random.Range(0, AwardList.Count)];
 			}else{
-				str =  (String)AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
+				str =  AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
 			}
 			
 			
 		}else{
-			str =  (String)AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
+			str =  AwardListsize[UnityEngine.Random.Range(0,AwardListsize.Count)];
 		}
 		overallManger.CloseSqlConnection();
 		SqliteConnection.ClearAllPools();
@@ -1479,7 +1468,6 @@ public class DataApi :MonoBehaviour
 						{
 							QUESTION tmpquestion= new QUESTION();
 							tmpquestion.id=questions.GetInt32(questions.GetOrdinal("id"));
-							int id =questions.GetInt32(questions.GetOrdinal("id"));
 							tmpquestion.typecode=questions.GetString(questions.GetOrdinal("typecode"));
 							tmpquestion.easylevel=questions.GetInt32(questions.GetOrdinal("easylevel"));
 							tmpquestion.answermode=questions.GetInt32(questions.GetOrdinal("answermode"));
@@ -1513,7 +1501,6 @@ public class DataApi :MonoBehaviour
 						{
 							QUESTION tmpquestion= new QUESTION();
 							tmpquestion.id=questions.GetInt32(questions.GetOrdinal("id"));
-							int id =questions.GetInt32(questions.GetOrdinal("id"));
 							tmpquestion.typecode=questions.GetString(questions.GetOrdinal("typecode"));
 							tmpquestion.easylevel=questions.GetInt32(questions.GetOrdinal("easylevel"));
 							tmpquestion.answermode=questions.GetInt32(questions.GetOrdinal("answermode"));
@@ -1573,7 +1560,7 @@ public class DataApi :MonoBehaviour
 		SqliteDataReader mid = bookManger.SelectWhere("meta", new string[]{"review"}, new string[]{"booksid","id"}, new string[]{"=","="}, new string[]{booksid.ToString(),metaid.ToString()});
 		while(mid.Read ())
 		{
-			data = mid.GetString( mid.GetOrdinal("review")).ToString();
+			data = mid.GetString( mid.GetOrdinal("review"));
 
 		}
 		mid.Close();
@@ -1710,8 +1697,7 @@ public class DataApi :MonoBehaviour
 			data2.Close ();
 		}
 		overallManger.CloseSqlConnection();
-		String sCount = acount+","+ecount+","+ocount;
-		return sCount;
+		return acount+","+ecount+","+ocount;
 	}
 
 }

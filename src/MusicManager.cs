@@ -167,20 +167,20 @@ public class MusicManager :MonoBehaviour
 
         if (this.audioSource != null)
         {
-            string lcoal = string.Empty;
+            string path = string.Empty;
             // Android, iPhone and the OSX editor load from the mp3 folder. All other platforms
             // load from the ogg folder.
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXEditor)
             {
-                lcoal = "Assets/Sounds/" + KnowledgeManager.BookID + "/mp3/" + filename;
+                path = "Assets/Sounds/" + KnowledgeManager.BookID + "/mp3/" + filename;
             }
             else
             {
-                lcoal = "Assets/Sounds/" + KnowledgeManager.BookID + "/ogg/" + filename;
+                path = "Assets/Sounds/" + KnowledgeManager.BookID + "/ogg/" + filename;
             }
-            Debug.Log("加载本地的音频 " + lcoal);
+            Debug.Log("加载本地的音频 " + path);
 
-            audioSource.clip = (AudioClip)Resources.Load(lcoal);
+            audioSource.clip = (AudioClip)Resources.Load(path);
             audioSource.panLevel = 0f;
             audioSource.panLevel = -1f;
             if (isplay)
@@ -211,20 +211,20 @@ public class MusicManager :MonoBehaviour
     /// 播放 单一的 音频
     /// 特殊情况下
     /// </summary>
-    /// <param name="Source"></param>
-    /// <param name="_Destor"></param>
-    public void PlayAudion(AudioClip Source, bool _Destor = false)
+    /// <param name="clip"></param>
+    /// <param name="destroyWhenDone"></param>
+    public void PlayAudion(AudioClip clip, bool destroyWhenDone = false)
     {
         if (prefab_audio == null)
         {
             this.prefab_audio = GameUIManger.getInstance().getResource("Prefabs/Audio", true);
-            // _Destor only takes effect when the audio object is created. Later calls leave the
+            // destroyWhenDone only takes effect when the audio object is created. Later calls leave the
             // existing flag unchanged.
-            if (_Destor)
-                prefab_audio.GetComponent<DontDestroy>().destroy = _Destor;
+            if (destroyWhenDone)
+                prefab_audio.GetComponent<DontDestroy>().destroy = destroyWhenDone;
         }
 
-        prefab_audio.GetComponent<AudioSource>().clip = Source;
+        prefab_audio.GetComponent<AudioSource>().clip = clip;
         prefab_audio.GetComponent<AudioSource>().Play();
         AudionAtPlay = prefab_audio.GetComponent<AudioSource>();
     }
