@@ -148,9 +148,9 @@ public class WindowsAnimtion : MonoBehaviour
     public static GameObject AddWindowZero(GameObject _parent, string _path)
     {
         GameObject gameObj = null;
-        GameObject flowItem = (GameObject)Resources.Load(_path) as GameObject;
+        GameObject flowItem = (GameObject)Resources.Load(_path);
 
-        gameObj = (GameObject)GameObject.Instantiate(flowItem) as GameObject;
+        gameObj = (GameObject)GameObject.Instantiate(flowItem);
         gameObj.transform.parent = _parent.transform;
 
         gameObj.transform.localPosition = new Vector3(0, 0, 0);
@@ -167,11 +167,11 @@ public class WindowsAnimtion : MonoBehaviour
     public static GameObject AddWindows(string _path)
     {
         GameObject gameObj = null;
-        GameObject flowItem =(GameObject) Resources.Load(_path) as GameObject;
+        GameObject flowItem =(GameObject) Resources.Load(_path);
 
         // No parent is set, so the object sits at the scene root and its local values equal world
         // values.
-        gameObj = (GameObject)GameObject.Instantiate(flowItem) as GameObject;
+        gameObj = (GameObject)GameObject.Instantiate(flowItem);
 
         gameObj.transform.localPosition = new Vector3(0, 0, 0);
 
