@@ -4,10 +4,10 @@ public class UpdateTip : MonoBehaviour {
     public GameObject KnowButton;
 	// Use this for initialization
 	void Start () {
-        UIEventListener.Get(KnowButton).onClick += colos;    
+        UIEventListener.Get(KnowButton).onClick += CloseOnClick;    
         
 	}
-    void colos(GameObject go)
+    void CloseOnClick(GameObject go)
     {
         Destroy(gameObject);
     }
