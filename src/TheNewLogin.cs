@@ -46,7 +46,7 @@ public class TheNewLogin : MonoBehaviour {
     }
     void Update()
     { 
-        LaunchProjectile();
+        CheckPasswordPicked();
     }
     void TabPhoneClick(GameObject go)
     {
@@ -105,7 +105,7 @@ public class TheNewLogin : MonoBehaviour {
     }
     
 
-    void LaunchProjectile()
+    void CheckPasswordPicked()
     {
 
 
