@@ -41,17 +41,17 @@ public class SetAuthenticationcode : MonoBehaviour
     /// Static, so it outlives this screen. Once any instance has sent a code, later SendCerifingca
     /// calls only update the phone label and PhoneNum without texting again.
     /// </summary>
-    public static bool SendMessage = false;
+    public static bool CodeSent = false;
     public void SendCerifingca(string _phone)
     {
         _UI.phoneLabel.text = _phone;
         PhoneNum = _phone;
-        if (!SendMessage)
+        if (!CodeSent)
         {
             SendVerificationCode();
             CaptchaTime();
         }
-        SendMessage = true;
+        CodeSent = true;
     }
     //重新发送
     void ResendOnClick(GameObject go)
@@ -123,8 +123,8 @@ public class SetAuthenticationcode : MonoBehaviour
         }
     }
     #region 验证倒计时
-    float timea;
-    float timeb;
+    float lastTick;
+    float now;
     public float time = 60;
 	void Update() {
         Timelost();
@@ -135,13 +135,13 @@ public class SetAuthenticationcode : MonoBehaviour
     /// </summary>
     void Timelost()
     {
-        if (SendMessage)
+        if (CodeSent)
         {
-            timeb = Time.time;
-            if (timea + 1 <= timeb)
+            now = Time.time;
+            if (lastTick + 1 <= now)
             {
                 countDown();
-                timea = timeb;
+                lastTick = now;
             }
         }
     }

@@ -65,7 +65,7 @@ namespace Game.Tests
             KnowledgeManager.Landing = true;
             QuickReview.quickType = QuickReview.QuickType.XUESHEN;
             Recur.isRecur = false;
-            SetAuthenticationcode.SendMessage = false;
+            SetAuthenticationcode.CodeSent = false;
             Request.instanceList.Clear();
             ShareData.getInstance().metaTaskBack = null;
             Game = Player.Game.Start(Path.Combine(Root, "player"), offline);
