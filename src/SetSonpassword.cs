@@ -30,7 +30,7 @@ public class SetSonpassword : MonoBehaviour {
     /// Makes sure a finished pick (ID 3) is read only once. Passwordclose sets it back one second
     /// later.
     /// </summary>
-    bool ent = true;
+    bool canReadPick = true;
     private void CloseMessage()
     {
         _UI.KeybodyMessage.GetComponent<UILabel>().text = "";
@@ -61,7 +61,7 @@ public class SetSonpassword : MonoBehaviour {
         {
             _UI.PasswordWindows.close();
         }
-        ent = true;
+        canReadPick = true;
     }
     void TheSecond()
     {
@@ -78,9 +78,9 @@ public class SetSonpassword : MonoBehaviour {
 	void Update () {
         // ID 3 is taken as the point where three items are picked. They are read from
         // password[0..2].
-        if (ent && _UI.PasswordWindows.ID == 3)
+        if (canReadPick && _UI.PasswordWindows.ID == 3)
         {            
-			ent = false;                   
+			canReadPick = false;                   
             if (TheNumberOf == 0)
             {
                  // The three picks are joined in order. Only this string is compared with the
@@ -91,7 +91,7 @@ public class SetSonpassword : MonoBehaviour {
             {
                 EndLabe =  _UI.PasswordWindows.password[0] + _UI.PasswordWindows.password[1] + _UI.PasswordWindows.password[2];
             }
-            // The picker closes one second later. ent stays false until then, so the same ID 3 is
+            // The picker closes one second later. canReadPick stays false until then, so the same ID 3 is
             // not read again.
             Invoke("Passwordclose", 1);
             TheNumberOf ++;          

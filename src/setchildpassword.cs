@@ -29,7 +29,7 @@ public class setchildpassword : MonoBehaviour
     /// <summary>
     /// Lets Update read a finished pick (ID == 3) only once. Passwordclose sets it back.
     /// </summary>
-    bool ent = true;
+    bool canReadPick = true;
     [System.Serializable]
     public class UI
     {
@@ -88,14 +88,14 @@ public class setchildpassword : MonoBehaviour
         {
             _UI.PasswordWindows.close();
         }
-        ent = true;
+        canReadPick = true;
     }
     // 介绍:实时监听(调试)
     void Update()
     {
-        if (ent&&_UI.PasswordWindows.ID == 3)
+        if (canReadPick&&_UI.PasswordWindows.ID == 3)
         {
-            ent = false;
+            canReadPick = false;
             if (TheNumberOf == 0)
             {
                 // The three picks are joined in the order they were picked.
@@ -105,7 +105,7 @@ public class setchildpassword : MonoBehaviour
             {
                 EndLabe = _UI.PasswordWindows.password[0] + _UI.PasswordWindows.password[1] + _UI.PasswordWindows.password[2];
             }
-            // Passwordclose runs 1 s later, and only then is ent reset. An ID still at 3 in the
+            // Passwordclose runs 1 s later, and only then is canReadPick reset. An ID still at 3 in the
             // meantime is not read again.
             Invoke("Passwordclose",1);
            
