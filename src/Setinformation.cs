@@ -28,8 +28,8 @@ public class Setinformation : MonoBehaviour {
         // Avatar objects are named as one leading character plus a 1-based number. For example
         // "a3" gives "3" and texture index 2. A name with no number after the first character
         // makes int.Parse throw.
-        string _String = go.name.Substring(1, go.name.Length - 1);
-        _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(_String) - 1];
+        string number = go.name.Substring(1, go.name.Length - 1);
+        _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(number) - 1];
         _UI.HeadWindowsList.gameObject.SetActive(false);
         // The background is destroyed after a pick. Unity then reports it as null, so
         // HeadPortraitOnClick creates a new one.

@@ -80,8 +80,8 @@ public class SetinformationOLd : MonoBehaviour
     {
         Debug.Log("头像");
         avatar = go.name;
-        string  name = go.name.Substring(1, go.name.Length - 1);
-        _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(name) - 1];
+        string  number = go.name.Substring(1, go.name.Length - 1);
+        _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(number) - 1];
         _UI.HeadWindowsList.gameObject.SetActive(false);
         Destroy(_UI.Backgroud.gameObject);
     }
@@ -103,8 +103,8 @@ public class SetinformationOLd : MonoBehaviour
         {
             _UI.Nickname.value = ShareData.getInstance().UesrInfoLoginModel.uinfo.nickname;
             avatar = ShareData.getInstance().UesrInfoLoginModel.uinfo.avatar;
-            string name = avatar.Substring(1, avatar.Length - 1);
-            _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(name) - 1];
+            string number = avatar.Substring(1, avatar.Length - 1);
+            _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(number) - 1];
         }   
     }
 }
