@@ -26,7 +26,7 @@ public class Setting : MonoBehaviour
     private string headPath = string.Empty;
     public Texture[] HeadList;
 
-    KnowledgeManager knoeledgeList;
+    KnowledgeManager knowledgeManager;
     void Start()
     {
 
@@ -41,7 +41,7 @@ public class Setting : MonoBehaviour
         // null check below can help.
         GameObject KnowledgeWindow = transform.parent.FindChild("KnowledgeWindow").gameObject;
         if (KnowledgeWindow != null) {
-            knoeledgeList = KnowledgeWindow.GetComponent<KnowledgeManager>();
+            knowledgeManager = KnowledgeWindow.GetComponent<KnowledgeManager>();
         }
 
        
@@ -123,8 +123,8 @@ public class Setting : MonoBehaviour
             // The reply body replaces the cached user info, so the knowledge screen is refreshed
             // from the new data.
             ShareData.getInstance().UesrInfoLoginModel.uinfo = JsonMapper.ToObject<UesrInfoLogin.UserInfo>(_data);
-            if (knoeledgeList != null) {
-                knoeledgeList.refreshUserInfo(ShareData.getInstance().UesrInfoLoginModel);
+            if (knowledgeManager != null) {
+                knowledgeManager.refreshUserInfo(ShareData.getInstance().UesrInfoLoginModel);
             }
         }
 
