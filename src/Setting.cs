@@ -100,12 +100,9 @@ public class Setting : MonoBehaviour
     /**保存设置*/
     void SaveSetOnClickListener(GameObject go)
     {
-        string p_name = playerName.text;
-        string p_path = headPath;
-
         GameUIManger.getInstance().showLoading(true, "保存中");
         Request.getInstance(Config.USERINFO_UPDATE).onSuccess = this.RequestSuccess;
-        RequestPort.getInstance().RequestUpdateUserInfo(p_path,p_name,string.Empty);
+        RequestPort.getInstance().RequestUpdateUserInfo(headPath,playerName.text,string.Empty);
     }
 
     /// <summary>
