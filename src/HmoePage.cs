@@ -135,10 +135,10 @@ public class HmoePage : MonoBehaviour {
     public void checkNet() {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             GameUIManger.getInstance().showAlert(true, "请您检查联网状态。", "暂无网络", "点击重试", null);
-            Alert BOOKBOX = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
+            Alert alert = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
             // Showing the alert sets the retry label's handler anew, so repeated offline checks
             // keep a single waitAndCheck.
-            UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick += waitAndCheck;
+            UIEventListener.Get(alert.iknowLabel.gameObject).onClick += waitAndCheck;
         }else
             GetPortList();
     }
@@ -185,10 +185,10 @@ public class HmoePage : MonoBehaviour {
             // loads do not wait for them.
             UserApiInitialize();
             if (BackDrop_URL != string.Empty) {
-                LoadText(BackDrop, BackDrop_URL);
+                LoadTexture(BackDrop, BackDrop_URL);
             }
             if (Product_URL != string.Empty) {
-                LoadText(Product, Product_URL);
+                LoadTexture(Product, Product_URL);
             }
             GameUIManger.getInstance().showAlert(false, string.Empty, string.Empty, string.Empty, null);
         } else {
@@ -199,14 +199,14 @@ public class HmoePage : MonoBehaviour {
         }
     }
 
-    private void LoadText(UITexture Text, string url) {
-        if (url == string.Empty || Text == null) {
+    private void LoadTexture(UITexture texture, string url) {
+        if (url == string.Empty || texture == null) {
             return;
         }
         CacheManager cache = new CacheManager();
         // The cache file is named by the MD5 of the URL, so the same URL always maps to the same
         // cached image.
-        cache.LoadImage(Config.ImageAssestPath + Encryption.GetMd5(url), url, Text, this, true);
+        cache.LoadImage(Config.ImageAssestPath + Encryption.GetMd5(url), url, texture, this, true);
     }
 
     public void loginSuccess(int _type, string data){
