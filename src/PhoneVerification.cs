@@ -44,11 +44,11 @@ public class PhoneVerification : MonoBehaviour {
 
     void NextOnClick(GameObject go)
     {
-        string[] _datastr = UserinfoApi.GetInstance().checkPhoneInput(_UI.phoneInput.value);
-        if (_datastr[0] == "false")
+        string[] checkResult = UserinfoApi.GetInstance().checkPhoneInput(_UI.phoneInput.value);
+        if (checkResult[0] == "false")
         {
             _UI.phoneInput.value = string.Empty;
-            GameUIManger.getInstance().showAlert(true, _datastr[1], string.Empty, string.Empty, null);
+            GameUIManger.getInstance().showAlert(true, checkResult[1], string.Empty, string.Empty, null);
             return;
         }
         GameUIManger.getInstance().showLoading(true, "验证中...");

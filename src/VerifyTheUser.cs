@@ -124,23 +124,23 @@ public class VerifyTheUser : MonoBehaviour
     /// <summary>
     /// 判断登录窗口
     /// </summary>
-    /// <param name="_pnone"></param>
-    private void Validation(string _pnone)
+    /// <param name="_phone"></param>
+    private void Validation(string _phone)
     {
         // Element 0 is "false" when the input is rejected, and element 1 then holds the message
         // shown to the user.
-        string[] _datastr = UserinfoApi.GetInstance().checkPhoneInput(_pnone);
-        if (_datastr[0] == "false")
+        string[] checkResult = UserinfoApi.GetInstance().checkPhoneInput(_phone);
+        if (checkResult[0] == "false")
         {
             this._UI.phoneInput.value = string.Empty;
-            GameUIManger.getInstance().showAlert(true, _datastr[1], string.Empty, string.Empty, null);
+            GameUIManger.getInstance().showAlert(true, checkResult[1], string.Empty, string.Empty, null);
         }
         else
         {
             // The handler is attached before the request is sent, so the reply goes to
             // ValidationSuccess.
             Request.getInstance(Config.LOGIN_CHECKNEWPASSWORD).onSuccess = ValidationSuccess;
-            RequestPort.getInstance().DETERMINEOLDORNEW(_pnone);
+            RequestPort.getInstance().DETERMINEOLDORNEW(_phone);
             // The loading overlay stays up until ValidationSuccess hides it. It is hidden first
             // for every reply type.
             GameUIManger.getInstance().showLoading(true, "验证中...");
