@@ -28,6 +28,3 @@ public class LoadingAnima : MonoBehaviour
 		GetComponent<UILabel>().text = text + new string('.', dots);
 	}
 }
-
-// Imported by setchildpassword.cs; the login helpers it uses are global, as the other screens use them.
-namespace Control { }

@@ -3,7 +3,6 @@ using DataModel;
 using LitJson;
 using System;
 using System.Security.Cryptography;
-using Control;
 
 /// <summary>
 /// Child password screen. Three zodiac pictures are picked on the RotaryTable twice, and matching
