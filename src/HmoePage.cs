@@ -17,7 +17,7 @@ public class HmoePage : MonoBehaviour {
     public float DelayTime = 2.0f;
     public string appDownloadUrl = string.Empty;
 
-    void LoadLoadAward() {
+    void CheckAward() {
         // An empty award folder means no award images yet, so the archive is always downloaded and
         // its version stored.
         string[] strArry = Directory.GetFiles(Config.AwardAssestPath);
@@ -57,7 +57,7 @@ public class HmoePage : MonoBehaviour {
         // downloaded first, and nothing runs when the server gives no userapi address.
         if (Config.hasUserapiDB()) {
             Debug.Log("有");
-            LoadLoadAward();
+            CheckAward();
         } else if (ShareData.getInstance().protModel.start.userapi != string.Empty) {
             Debug.Log("没有");
             StartCoroutine(LoadUserDB(ShareData.getInstance().protModel.start.userapi));
@@ -111,7 +111,7 @@ public class HmoePage : MonoBehaviour {
             // The bytes are written and the award step runs only when the request carried no
             // error; otherwise the error alert is shown and no database file is made.
             File.WriteAllBytes(Config.UserDbFile, www.bytes);
-            LoadLoadAward();
+            CheckAward();
         }
         if (!string.IsNullOrEmpty(www.error)) {
             GameUIManger.getInstance().showAlert(true, Config.E_SERVER, string.Empty, string.Empty, null);
