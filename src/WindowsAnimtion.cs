@@ -30,7 +30,7 @@ public class WindowsAnimtion : MonoBehaviour
             }
         }
         TweenPosition.Begin(Login.LoginObject, 0.5f, new Vector3(0, 0, 0));
-        TweenPosition.Begin(_thisobject.gameObject, 0.5f, new Vector3(2048, 0, 0));
+        TweenPosition.Begin(_thisobject, 0.5f, new Vector3(2048, 0, 0));
         // The coroutine is hosted by _thisobject, which therefore needs a MonoBehaviour. It ends
         // by destroying its own host after 0.5 s, once the tween has finished.
         _thisobject.GetComponent<MonoBehaviour>().StartCoroutine(DeleteObject(_thisobject));
@@ -62,7 +62,7 @@ public class WindowsAnimtion : MonoBehaviour
         _object.SetActive(true);
         // When the grandparent panel sits above y 0, NextAnimation delays the slide by 0.5 s.
         // Otherwise the slide starts now.
-        if (_thisobject.transform.parent.parent.transform.localPosition.y>0)
+        if (_thisobject.transform.parent.parent.localPosition.y>0)
         {
             _thisobject.GetComponent<MonoBehaviour>().StartCoroutine(NextAnimation(_object, _thisobject));
         }
@@ -73,7 +73,7 @@ public class WindowsAnimtion : MonoBehaviour
             // right edge whatever AddWindows left.
             _object.transform.localPosition = new Vector3(2048, 0, 0);
             TweenPosition.Begin(_object, 0.5f, new Vector3(0, 0, 0));
-            TweenPosition.Begin(_thisobject.gameObject, 0.5f, new Vector3(-2048, 0, 0));
+            TweenPosition.Begin(_thisobject, 0.5f, new Vector3(-2048, 0, 0));
         }
     }
 
@@ -86,7 +86,7 @@ public class WindowsAnimtion : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         _object.SetActive(true);
-        TweenPosition.Begin(_thisobject.gameObject, 0.5f, new Vector3(-2048, 0, 0));
+        TweenPosition.Begin(_thisobject, 0.5f, new Vector3(-2048, 0, 0));
         _object.transform.localPosition = new Vector3(2048, 0, 0);
         TweenPosition.Begin(_object, 0.5f, new Vector3(0, 0, 0));
     }
@@ -105,7 +105,7 @@ public class WindowsAnimtion : MonoBehaviour
         }
 
 
-        TweenPosition.Begin(_thisobject.gameObject, 0.5f, new Vector3(2048, 0, 0));
+        TweenPosition.Begin(_thisobject, 0.5f, new Vector3(2048, 0, 0));
         _thisobject.GetComponent<MonoBehaviour>().StartCoroutine(DeleteObject(_thisobject));
     }
     /// <summary>
