@@ -33,7 +33,7 @@ public class SetSonpassword : MonoBehaviour {
     bool canReadPick = true;
     private void CloseMessage()
     {
-        _UI.KeybodyMessage.GetComponent<UILabel>().text = "";
+        _UI.KeybodyMessage.text = "";
     }
     /// <summary>
     /// 初始化

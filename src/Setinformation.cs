@@ -30,7 +30,7 @@ public class Setinformation : MonoBehaviour {
         // makes int.Parse throw.
         string number = go.name.Substring(1, go.name.Length - 1);
         _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(number) - 1];
-        _UI.HeadWindowsList.gameObject.SetActive(false);
+        _UI.HeadWindowsList.SetActive(false);
         // The background is destroyed after a pick. Unity then reports it as null, so
         // HeadPortraitOnClick creates a new one.
         Destroy(_UI.Backgroud.gameObject);
@@ -41,7 +41,7 @@ public class Setinformation : MonoBehaviour {
     /// <param name="go"></param>
     void HeadPortraitOnClick(GameObject go)
     {
-        _UI.HeadWindowsList.gameObject.SetActive(true);
+        _UI.HeadWindowsList.SetActive(true);
         if (_UI.Backgroud == null)
         {
             _UI.Backgroud = WindowsAnimtion.AddWindowZero(transform.parent.parent.parent.parent.gameObject, "Prefabs/Login/background");

@@ -82,12 +82,12 @@ public class SetinformationOLd : MonoBehaviour
         avatar = go.name;
         string  number = go.name.Substring(1, go.name.Length - 1);
         _UI.HeadTexture.mainTexture = _UI.HeadTextureList[int.Parse(number) - 1];
-        _UI.HeadWindowsList.gameObject.SetActive(false);
+        _UI.HeadWindowsList.SetActive(false);
         Destroy(_UI.Backgroud.gameObject);
     }
     void HeadPortraitOnClick(GameObject go)
     {
-        _UI.HeadWindowsList.gameObject.SetActive(true);
+        _UI.HeadWindowsList.SetActive(true);
            if (_UI.Backgroud == null)
            {
                _UI.Backgroud = WindowsAnimtion.AddWindowZero(transform.parent.parent.parent.parent.gameObject, "Prefabs/Login/background");

@@ -63,7 +63,7 @@ public class setchildpassword : MonoBehaviour
     }
     void CloseMessage()
     {
-        this._UI.KeybodyMessage.GetComponent<UILabel>().text=string.Empty;
+        this._UI.KeybodyMessage.text=string.Empty;
     }
     // 介绍:实现初始化操作
     void Start()
