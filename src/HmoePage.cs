@@ -17,7 +17,7 @@ public class HmoePage : MonoBehaviour {
     public float DelayTime = 2.0f;
     public string appDownloadUrl = string.Empty;
 
-    void LoadLoadAward() {
+    void CheckAward() {
         // An empty award folder means no award images yet, so the archive is always downloaded and
         // its version stored.
         string[] strArry = Directory.GetFiles(Config.AwardAssestPath);
@@ -57,7 +57,7 @@ public class HmoePage : MonoBehaviour {
         // downloaded first, and nothing runs when the server gives no userapi address.
         if (Config.hasUserapiDB()) {
             Debug.Log("有");
-            LoadLoadAward();
+            CheckAward();
         } else if (ShareData.getInstance().protModel.start.userapi != string.Empty) {
             Debug.Log("没有");
             StartCoroutine(LoadUserDB(ShareData.getInstance().protModel.start.userapi));
@@ -111,7 +111,7 @@ public class HmoePage : MonoBehaviour {
             // The bytes are written and the award step runs only when the request carried no
             // error; otherwise the error alert is shown and no database file is made.
             File.WriteAllBytes(Config.UserDbFile, www.bytes);
-            LoadLoadAward();
+            CheckAward();
         }
         if (!string.IsNullOrEmpty(www.error)) {
             GameUIManger.getInstance().showAlert(true, Config.E_SERVER, string.Empty, string.Empty, null);
@@ -135,10 +135,10 @@ public class HmoePage : MonoBehaviour {
     public void checkNet() {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             GameUIManger.getInstance().showAlert(true, "请您检查联网状态。", "暂无网络", "点击重试", null);
-            Alert BOOKBOX = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
+            Alert alert = GameUIManger.getInstance().getAlert().GetComponent<Alert>();
             // Showing the alert sets the retry label's handler anew, so repeated offline checks
             // keep a single waitAndCheck.
-            UIEventListener.Get(BOOKBOX.iknowLabel.gameObject).onClick += waitAndCheck;
+            UIEventListener.Get(alert.iknowLabel.gameObject).onClick += waitAndCheck;
         }else
             GetPortList();
     }
@@ -185,10 +185,10 @@ public class HmoePage : MonoBehaviour {
             // loads do not wait for them.
             UserApiInitialize();
             if (BackDrop_URL != string.Empty) {
-                LoadText(BackDrop, BackDrop_URL);
+                LoadTexture(BackDrop, BackDrop_URL);
             }
             if (Product_URL != string.Empty) {
-                LoadText(Product, Product_URL);
+                LoadTexture(Product, Product_URL);
             }
             GameUIManger.getInstance().showAlert(false, string.Empty, string.Empty, string.Empty, null);
         } else {
@@ -199,14 +199,14 @@ public class HmoePage : MonoBehaviour {
         }
     }
 
-    private void LoadText(UITexture Text, string url) {
-        if (url == string.Empty || Text == null) {
+    private void LoadTexture(UITexture texture, string url) {
+        if (url == string.Empty || texture == null) {
             return;
         }
         CacheManager cache = new CacheManager();
         // The cache file is named by the MD5 of the URL, so the same URL always maps to the same
         // cached image.
-        cache.LoadImage(Config.ImageAssestPath + Encryption.GetMd5(url), url, Text, this, true);
+        cache.LoadImage(Config.ImageAssestPath + Encryption.GetMd5(url), url, texture, this, true);
     }
 
     public void loginSuccess(int _type, string data){
