@@ -28,7 +28,7 @@ public class Recur : MonoBehaviour {
     {
         public List<Transform> childList = new List<Transform>();
     }
-    QuestionModel qModelArr;
+    QuestionModel questModel;
     TaskModel taskModel;
     int index = 0;
 
@@ -75,10 +75,10 @@ public class Recur : MonoBehaviour {
     /// <summary>
     /// 复材
     /// </summary>
-    /// <param name="_tyype"></param>
+    /// <param name="_type"></param>
     /// <param name="_data"></param>
-    void OnSuccessRecur(int _tyype, string _data) {
-        if(_tyype == 1)
+    void OnSuccessRecur(int _type, string _data) {
+        if(_type == 1)
         {
             ShareData.getInstance().topic = JsonMapper.ToObject<TopicModel>(_data);
             ShareData.getInstance().ConvertedToQuestModel();
@@ -134,7 +134,7 @@ public class Recur : MonoBehaviour {
     void UpAnswerBtnOnClick(GameObject go)
     {
         HideKeyBoard();
-        qModelArr.Stop();
+        questModel.Stop();
     }
     /// <summary>
     /// Each open keyboard first gets EntonClick so the pending input is committed, then its
@@ -162,7 +162,7 @@ public class Recur : MonoBehaviour {
     public void NextTopic()
     {
         // Stop is called before logging, so IsTrueOrFalse is read from the finished attempt.
-        qModelArr.Stop();
+        questModel.Stop();
 
         OnSuccessWrongQ(1, string.Empty);
     }
@@ -185,14 +185,14 @@ public class Recur : MonoBehaviour {
             usetimebool = false;
             int _muid = KnowledgeManager.UID;
             int _bookID = KnowledgeManager.BookID;
-            string _type1 = qModelArr.BaseType;
+            string _type1 = questModel.BaseType;
             // int.Parse throws if the meta id or QID is not numeric, so the log call is not
             // reached.
             int _metaID = int.Parse(KnowledgeManager.meta.id);
-            int _qid = int.Parse(qModelArr.QID);
+            int _qid = int.Parse(questModel.QID);
             // Truncates toward zero, e.g. 12.9 seconds is logged as 12.
             int _time = (int)UseTime;
-            int _status = qModelArr.IsTrueOrFalse ? 1 : 0;
+            int _status = questModel.IsTrueOrFalse ? 1 : 0;
           
             string answer = ShareData.getInstance().showTopic.answer;
             string   _questionData = SaveQuestionApi.GetInstance().QuestionModelToJsonStr(ShareData.getInstance().topic.questModel);
@@ -208,43 +208,42 @@ public class Recur : MonoBehaviour {
     {
         SendDataModel.MetaTaskModel[] metaTaskModel = new SendDataModel.MetaTaskModel[1];
         metaTaskModel[0] = new SendDataModel.MetaTaskModel();
-        QuestionModel qModelArr = this.qModelArr;
         string answer = string.Empty;
         // Only these base types give an answer; any other type sends an empty answer string.
-        switch (qModelArr.BaseType)
+        switch (questModel.BaseType)
         {
             case "A1":
-                A1Model _a1 = (A1Model)qModelArr;
+                A1Model _a1 = (A1Model)questModel;
                 answer = _a1.GetResult();
                 break;
             case "A2":
-                A2Model _a2 = (A2Model)qModelArr;
+                A2Model _a2 = (A2Model)questModel;
                 answer = _a2.GetResult();
                 break;
             case "B1":
-                B1Model _b1 = (B1Model)qModelArr;
+                B1Model _b1 = (B1Model)questModel;
 
                 answer = _b1.GetResult();
                 break;
             case "B2":
-                B2Model _b2 = (B2Model)qModelArr;
+                B2Model _b2 = (B2Model)questModel;
 
                 answer = _b2.GetResult();
                 break;
             case "D1":
-                D1Model _d1 = (D1Model)qModelArr;
+                D1Model _d1 = (D1Model)questModel;
                 answer = _d1.GetResult();
                 break;
             case "E1":
-                E1Model _e1 = (E1Model)qModelArr;
+                E1Model _e1 = (E1Model)questModel;
                 answer = _e1.GetResult();
                 break;
             case "E2":
-                E2Model _e2 = (E2Model)qModelArr;
+                E2Model _e2 = (E2Model)questModel;
                 answer = _e2.GetResult();
                 break;
             case "F1":
-                F1Model _f1 = (F1Model)qModelArr;
+                F1Model _f1 = (F1Model)questModel;
                 answer = _f1.GetResult();
                 break;
         }
@@ -252,9 +251,9 @@ public class Recur : MonoBehaviour {
         {
             Debug.Log("metaTaskModel:" + metaTaskModel.Length + "   " + 0 + "    " + ShareData.getInstance().topic.id);
             metaTaskModel[0].qid = ShareData.getInstance().topic.id;
-            metaTaskModel[0].consume = string.Empty + qModelArr.LastTime;
+            metaTaskModel[0].consume = string.Empty + questModel.LastTime;
             metaTaskModel[0].answer = answer;
-            metaTaskModel[0].answerData = SaveQuestionApi.GetInstance().QuestionModelToJsonStr(qModelArr);
+            metaTaskModel[0].answerData = SaveQuestionApi.GetInstance().QuestionModelToJsonStr(questModel);
             Debug.Log(metaTaskModel[0].answerData);
         }
         RequestPort.getInstance().QuestionWrongQ(JsonMapper.ToJson(metaTaskModel));
@@ -267,16 +266,16 @@ public class Recur : MonoBehaviour {
     public void getData(ref string notQid) {
         usetimebool = true;
         UseTime = 0;
-        qModelArr = ShareData.getInstance().topic.questModel;
-        if (qModelArr == null)
+        questModel = ShareData.getInstance().topic.questModel;
+        if (questModel == null)
             return;
         notQid = notQid+ShareData.getInstance().topic.id + ",";
         Debug.Log(notQid + "          aaaaaaaaaaaaaa ");
         // The model is started before the widgets are built, and the old widgets are destroyed
         // before the new ones are added.
-        qModelArr.Start();
+        questModel.Start();
         DestroyGameObject();
-        createCenter(qModelArr);
+        createCenter(questModel);
         HideKeyBoard();
     }
 
@@ -554,9 +553,9 @@ public class Recur : MonoBehaviour {
     void OnClickToggle(GameObject go) {
         // A1 is single choice: every box is reset to false before the clicked box's value is
         // written.
-        if (qModelArr.BaseType.Equals("A1"))
+        if (questModel.BaseType.Equals("A1"))
         {
-            A1Model qModel = (A1Model)qModelArr;
+            A1Model qModel = (A1Model)questModel;
 
             for (int i = 0; i < qModel.SelectionBox.Length; i++)
             {

@@ -170,27 +170,27 @@ public class WrongTitle : MonoBehaviour
 
     //再做一题回调
     public string notQid=string.Empty;
-    void OnSuccessRecur(int _tyype, string _data)
+    void OnSuccessRecur(int _type, string _data)
     {
-        if (_tyype == 1)
+        if (_type == 1)
         {
             if (_data != null)
             {
                 // The payload is a JSON array; only the first question is used, and an empty array
                 // leaves the screen unchanged.
-                DataModel.QUESTION[] singeQuestion = JsonMapper.ToObject<DataModel.QUESTION[]>(_data);
+                DataModel.QUESTION[] questions = JsonMapper.ToObject<DataModel.QUESTION[]>(_data);
                 //这里判断后台是不是已经没题了
                 //获取相关题目
-                if(singeQuestion.Length>0)
+                if(questions.Length>0)
                 {
-                    ShareData.getInstance().singleQuestion = singeQuestion[0];
+                    ShareData.getInstance().singleQuestion = questions[0];
                     //将上面获取的题目转换为科目中使用的MODEL
                     ShareData.getInstance().ConvertedToQuestModel();
                     GameUIManger.getInstance().showRecur(true);
                     // notQid is passed by ref so that Recur can update it.
                     GameUIManger.getInstance().Recur.GetComponent<Recur>().getData(ref notQid);
                     GameUIManger.getInstance().showRecurQuestion(true);
-                    GameUIManger.getInstance().Recur.GetComponent<Recur>().showQid(singeQuestion[0].id);
+                    GameUIManger.getInstance().Recur.GetComponent<Recur>().showQid(questions[0].id);
                 }
             }
             else
