@@ -62,12 +62,10 @@ public class KnowGeneralize : MonoBehaviour
 		learnInfo = ShareData.getInstance().learnInfoModel;
 		// The list is built anew on each call, so UpdateData does not append the same points again.
 		metaInfoList.Clear();
-		int i;
-		for (i = 0; i < ShareData.getInstance().unitMetaModel.Length; i++)
+		for (int i = 0; i < ShareData.getInstance().unitMetaModel.Length; i++)
 		{
-			int j;
 			// Only points with a non-zero error count are listed.
-			for (j = 0; j < ShareData.getInstance().unitMetaModel[i].metaData.ToArray().Length; j++)
+			for (int j = 0; j < ShareData.getInstance().unitMetaModel[i].metaData.ToArray().Length; j++)
 			{
 				if (ShareData.getInstance().unitMetaModel[i].metaData[j].errProblemNum != 0)
 				{
@@ -104,8 +102,7 @@ public class KnowGeneralize : MonoBehaviour
 			Object.Destroy(row.knowIcon.transform.parent.gameObject);
 		}
 		generaList.Clear();
-		int i;
-		for (i = 0; i < metaInfoList.Count; i++)
+		for (int i = 0; i < metaInfoList.Count; i++)
 		{
 			AddItemPoint(parentTrans, 0, i, metaInfoList[i]);
 		}
@@ -163,14 +160,13 @@ public class KnowGeneralize : MonoBehaviour
 				}
 				else
 				{
-					float num = 0f;
-					num = size * (float)metaInfo.errProblemNum;
-					if (num < 40f)
+					float length = size * metaInfo.errProblemNum;
+					if (length < 40f)
 					{
-						num = 40f;
+						length = 40f;
 					}
-					generaList[i].errorNum.transform.localPosition = new Vector3(-1f * num, 0f);
-					generaList[i].errorImage.SetDimensions((int)num, 20);
+					generaList[i].errorNum.transform.localPosition = new Vector3(-1f * length, 0f);
+					generaList[i].errorImage.SetDimensions((int)length, 20);
 				}
 			}
 			else
@@ -220,16 +216,16 @@ public class KnowGeneralize : MonoBehaviour
 			// Each pie slice's fill is 1 minus the percentages of the slices drawn before it. The
 			// layers are stacked so every smaller fill covers the one beneath. The percentages are
 			// expected to be fractions between 0 and 1.
-			double num = 1.0;
-			mapModel.wfxImage.fillAmount = (float)num;
-			num -= learnInfo.untreatedPrecent;
-			mapModel.dtmhImage.fillAmount = (float)num;
-			num -= learnInfo.uncarefulReadPrecent;
-			mapModel.jscwImage.fillAmount = (float)num;
-			num -= learnInfo.calculateErrorPrecent;
-			mapModel.bljImage.fillAmount = (float)num;
-			num -= learnInfo.notUnderstandMeanPrecent;
-			mapModel.mzwImage.fillAmount = (float)num;
+			double fill = 1.0;
+			mapModel.wfxImage.fillAmount = (float)fill;
+			fill -= learnInfo.untreatedPrecent;
+			mapModel.dtmhImage.fillAmount = (float)fill;
+			fill -= learnInfo.uncarefulReadPrecent;
+			mapModel.jscwImage.fillAmount = (float)fill;
+			fill -= learnInfo.calculateErrorPrecent;
+			mapModel.bljImage.fillAmount = (float)fill;
+			fill -= learnInfo.notUnderstandMeanPrecent;
+			mapModel.mzwImage.fillAmount = (float)fill;
 			mapModel.wfxLabel.text = "未分析： [666666]" + learnInfo.untreated + "[-]";
 			mapModel.mzwLabel.text = "没掌握知识点： [666666]" + learnInfo.notUnderstandMeta + "[-]";
 			mapModel.bljLabel.text = "不理解题意： [666666]" + learnInfo.notUnderstandMean + "[-]";
@@ -251,27 +247,21 @@ public class KnowGeneralize : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = Object.Instantiate(Resources.Load("Prefabs/ItemPoint/ItemKnow")) as GameObject;
+		GameObject itemPoint = Object.Instantiate(Resources.Load("Prefabs/ItemPoint/ItemKnow")) as GameObject;
 		// The item is named after its list position. OnClickPoint parses that name back into an
 		// index into metaInfoList, so the two must stay in step.
-		gameObject.name = string.Empty + index;
-		gameObject.transform.parent = _parent;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		itemPoint.name = string.Empty + index;
+		itemPoint.transform.parent = _parent;
+		itemPoint.transform.localPosition = Vector3.zero;
+		itemPoint.transform.localScale = Vector3.one;
 		GeneraModel generaModel = new GeneraModel();
-		UITexture component = gameObject.transform.FindChild("Icon").GetComponent<UITexture>();
-		generaModel.knowIcon = component;
+		generaModel.knowIcon = itemPoint.transform.FindChild("Icon").GetComponent<UITexture>();
 		UIEventListener.Get(generaModel.knowIcon.gameObject).onClick += OnClickPoint;
-		UISprite component2 = gameObject.transform.FindChild("leftImage/Foreground").GetComponent<UISprite>();
-		generaModel.errorImage = component2;
-		UILabel component3 = gameObject.transform.FindChild("leftImage/toicpNum").GetComponent<UILabel>();
-		generaModel.errorNum = component3;
-		UISprite component4 = gameObject.transform.FindChild("rightImage/Foreground").GetComponent<UISprite>();
-		generaModel.strengthImage = component4;
-		UILabel component5 = gameObject.transform.FindChild("rightImage/knowName").GetComponent<UILabel>();
-		generaModel.knowName = component5;
-		UISlider component6 = gameObject.transform.FindChild("rightImage").GetComponent<UISlider>();
-		generaModel.strengSlider = component6;
+		generaModel.errorImage = itemPoint.transform.FindChild("leftImage/Foreground").GetComponent<UISprite>();
+		generaModel.errorNum = itemPoint.transform.FindChild("leftImage/toicpNum").GetComponent<UILabel>();
+		generaModel.strengthImage = itemPoint.transform.FindChild("rightImage/Foreground").GetComponent<UISprite>();
+		generaModel.knowName = itemPoint.transform.FindChild("rightImage/knowName").GetComponent<UILabel>();
+		generaModel.strengSlider = itemPoint.transform.FindChild("rightImage").GetComponent<UISlider>();
 		generaModel.metaInfo = _know;
 		generaList.Add(generaModel);
 	}
