@@ -151,12 +151,12 @@ public class KnowStatistics : MonoBehaviour {
 		// The weak-point section is moved below the last grid row.
 		KnowItemPointListPart.transform.localPosition = new Vector3(0, pointY * -100, 0);
 
-		getKnowlistledgeData();
+		getWeakPointData();
 	}
 
 	public List<DataModel.Meta> metaInfoList = new List<DataModel.Meta>();
 
-	public void getKnowlistledgeData()
+	public void getWeakPointData()
 	{
 		learnInfo = ShareData.getInstance().learnInfoModel;
 		for(int i=0;i<ShareData.getInstance().unitMetaModel.Length;i++)
@@ -308,10 +308,9 @@ public class KnowStatistics : MonoBehaviour {
 					generaList[i].errorNum.transform.localPosition = new Vector3(-760, 0, 0);
 					generaList[i].errorImage.SetDimensions(750, 20);
 				}else {		
-					float length = 0f;
 					// Worked example: size 187.5 and 1 error give a 187-unit bar. Bars are never
 					// drawn shorter than 40, so the number stays readable.
-					length = size * thisKnowInfo.errProblemNum;				
+					float length = size * thisKnowInfo.errProblemNum;				
 					if (length < 40) {
 						length = 40;
 					}
@@ -433,7 +432,7 @@ public class KnowStatistics : MonoBehaviour {
 			// character, or Substring throws.
 			string name = tmpModel.title.Substring(1,tmpModel.title.Length-1);
 			// Unit i is shown as the Chinese numeral for i+1.
-			statisList[i].unitName.text = "第"+getMaxNumber(i)+"单元\n"+name;
+			statisList[i].unitName.text = "第"+getChineseNumeral(i)+"单元\n"+name;
 			statisList[i].unitName.MakePixelPerfect();
 		}
 	}
@@ -473,15 +472,15 @@ public class KnowStatistics : MonoBehaviour {
 		}
 	}
 	
-	private string getMaxNumber(int i)
+	private string getChineseNumeral(int i)
 	{		
 		// Only 19 numerals exist (indices 0–18). Higher units get no number.
 		if (i > 18) {
 			return string.Empty;
 		}
 		
-		string[] myArray = new string[]{"一", "二", "三", "四", "五", "六", "七", "八", "九", "十","十一","十二","十三","十四","十五","十六","十七","十八","十九"};
-		return myArray[i];	
+		string[] numerals = new string[]{"一", "二", "三", "四", "五", "六", "七", "八", "九", "十","十一","十二","十三","十四","十五","十六","十七","十八","十九"};
+		return numerals[i];	
 	}
 	
 	private string getImagePath(int _index)
