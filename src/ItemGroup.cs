@@ -25,10 +25,10 @@ public class ItemGroup : MonoBehaviour
         unitPage.MakePixelPerfect();
     }
 
-    public void CreateItemPoint(KnowledgeManager knowledgeManager, int _index, int index)
+    public void CreateItemPoint(KnowledgeManager knowledgeManager, int pointIndex, int unitIndex)
     {
         GameObject gmObj = Instantiate(Resources.Load("Prefabs/ItemPoint/ItemPoint")) as GameObject;
-        gmObj.name = index + "Point" + _index;
+        gmObj.name = unitIndex + "Point" + pointIndex;
         gmObj.transform.parent = grid.transform;
         gmObj.transform.localPosition = Vector3.zero;
         gmObj.transform.localScale = Vector3.one;//重置大小为(1,1,1)
@@ -98,10 +98,10 @@ public class ItemGroup : MonoBehaviour
         }
     }
 
-    public void CreateItemUnitTest(int _index, int index)
+    public void CreateItemUnitTest(int pointIndex, int unitIndex)
     {
         GameObject gmObj = Instantiate(Resources.Load("Prefabs/ItemPoint/UnitTest")) as GameObject;
-        gmObj.name = index + "Point" + _index;
+        gmObj.name = unitIndex + "Point" + pointIndex;
         gmObj.transform.parent = grid.transform;
         if (gmObj.GetComponent<UnitObject>())
         {
@@ -138,8 +138,8 @@ public class ItemGroup : MonoBehaviour
         // The unit index is taken from the object name given at creation, so renaming the object
         // breaks this lookup.
         int id = knowledgeManager.geitemGroupId(go.name);
-        DataModel.UnitMetaAll unitTest = knowledgeManager.unitMeta[id];
-        GameUIManger.getInstance().showUnitTest(true,unitTest);
+        DataModel.UnitMetaAll unitMeta = knowledgeManager.unitMeta[id];
+        GameUIManger.getInstance().showUnitTest(true,unitMeta);
    
     }
 }

@@ -111,7 +111,7 @@ public class ItemKnowGroup : MonoBehaviour
                 GameUIManger.getInstance().showLoading(true, "请稍等...");
                 // Three requests are chained: statistics, then education info, then the time log,
                 // and only the last one opens the evaluation tab.
-                Request.getInstance(Config.USERINFO_STATISTICS).onSuccess += OnSuccerStatiscs;
+                Request.getInstance(Config.USERINFO_STATISTICS).onSuccess += OnSuccessStatistics;
                 RequestPort.getInstance().RequestUesrStateInfo(KnowledgeManager.UID, KnowledgeManager.BookID);
             }
 
@@ -132,14 +132,14 @@ public class ItemKnowGroup : MonoBehaviour
         }
     }
 
-    void OnSuccerStatiscs(int _type, string _data)
+    void OnSuccessStatistics(int _type, string _data)
     {
         Debug.Log(_data);
 
         if (_type == 1)
         {
             ShareData.getInstance().learnInfoModel = JsonMapper.ToObject<LearnStateInfo>(_data);
-            Request.getInstance(Config.USEREDUINFO_INIT).onSuccess += OnSuccerEduInfo;
+            Request.getInstance(Config.USEREDUINFO_INIT).onSuccess += OnSuccessEduInfo;
             RequestPort.getInstance().RequestEduInfo();
         }
         else
@@ -147,7 +147,7 @@ public class ItemKnowGroup : MonoBehaviour
             OnSuccessTime(_type, _data);
         }
     }
-    void OnSuccerEduInfo(int _type, string _data)
+    void OnSuccessEduInfo(int _type, string _data)
     {
         if (_type == 1)
         {

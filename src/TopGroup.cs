@@ -34,12 +34,12 @@ public class TopGroup : MonoBehaviour {
 			}
 			else
 			{
-				UpDataSuccerStatiscs();
+				ShowStatistics();
 			}
 		}
 	}
 	//点积分按钮
-	void UpDataSuccerStatiscs()
+	void ShowStatistics()
 	{
 		Debug.Log("获得数据");
 		SetShowWindows(1);
