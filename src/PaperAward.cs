@@ -41,21 +41,19 @@ public class PaperAward : MonoBehaviour {
         
     }
 	//初始化卡片
-	void InstantiateCrad () {
+	void InstantiateCards () {
 		// The three cards are spaced 500 units apart along x, centred on zero.
-		Vector3[] Vector3_Crad ={new Vector3 (-500,50,0),new Vector3 (0,50,0),new Vector3 (500,50,0)};
+		Vector3[] cardPositions ={new Vector3 (-500,50,0),new Vector3 (0,50,0),new Vector3 (500,50,0)};
 		for (int i=0;i<3;i++)
 		{
-			GameObject G_TabObject;
-			
-			G_TabObject = Instantiate (P_Card) as GameObject;
-            _UI.Card[i] = G_TabObject.GetComponent<PapeCard>();
+			GameObject card = Instantiate (P_Card) as GameObject;
+            _UI.Card[i] = card.GetComponent<PapeCard>();
             // Each card starts 0.1 s after the one before: 0.5, 0.6 and 0.7 s.
             _UI.Card[i].Delay_time = 0.5f + i * 0.1f;
             _UI.Card[i].metaTask = metaTask;
-            G_TabObject.transform.parent = _UI.G_Card.transform;
-            G_TabObject.transform.localPosition = Vector3_Crad[i];
-            G_TabObject.transform.localScale = Vector3.one;
+            card.transform.parent = _UI.G_Card.transform;
+            card.transform.localPosition = cardPositions[i];
+            card.transform.localScale = Vector3.one;
 		}
 	}
 	
@@ -137,7 +135,7 @@ public class PaperAward : MonoBehaviour {
 	void Start () {
 		LeavesPS.SetActive (false);
         Init();
-        InstantiateCrad();
+        InstantiateCards();
     }
 
     // Update is called once per frame

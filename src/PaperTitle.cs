@@ -105,31 +105,31 @@ public class PaperTitle : MonoBehaviour {
         
         // time_pre scales the bar between 300 and 810 wide when it lies in 0..1. Example: 0.5
         // gives 555.
-        int intNumber = (int)(510.0 * _quest.time_pre) + 300;
-        CreatItem.UI.topicState1.SetDimensions(intNumber,70);
+        int barWidth = (int)(510.0 * _quest.time_pre) + 300;
+        CreatItem.UI.topicState1.SetDimensions(barWidth,70);
 
 
-        string _str = string.Empty;
+        string timeText = string.Empty;
 
         // Example: 125 seconds shows 2分5秒; 600 or more shows a fixed label.
         if(int.Parse(_quest.consume) >= 60)
         {
             if(int.Parse(_quest.consume) >= 600)
             {
-                _str = "10分钟以上";
+                timeText = "10分钟以上";
             }
             else
             {
-                _str = (int.Parse(_quest.consume)/60) + "分" + int.Parse(_quest.consume) % 60 + "秒";
+                timeText = (int.Parse(_quest.consume)/60) + "分" + int.Parse(_quest.consume) % 60 + "秒";
             }
             
         }
         else
         {
-            _str = _quest.consume + "秒";
+            timeText = _quest.consume + "秒";
             
         }
-        CreatItem.UI.topicTime.text = _str;    //消耗时间显示
+        CreatItem.UI.topicTime.text = timeText;    //消耗时间显示
 
 
         // The click is on topicState1, so the index comes from its parent, the item.

@@ -138,17 +138,17 @@ public class TheTranscript : MonoBehaviour
         this.UI.UI_PaperAward.metaTask = this.metaTask;
 
         // The award needs every question right; an empty list also counts as all right.
-        bool _trueFalse = true;
+        bool allRight = true;
         for (int i = 0; i < metaTask.questionModel.Length; i++)
         {
             if (!metaTask.questionModel[i].questModel.IsTrueOrFalse)
             {
-                _trueFalse = false;
+                allRight = false;
 
                 break;
             }
         }
-        if (_trueFalse)
+        if (allRight)
         {
             // Levels 0 to 2 rise to gold "3", level 3 rises to "4"; other levels keep finsh_level
             // as it was.
@@ -219,7 +219,7 @@ public class TheTranscript : MonoBehaviour
                 metaTask.showQuestionModel[i].creakMarkID = DataApi.getInstance().AddQuestionlog(UID, BookID, BaseType, _creakMarkID, QID, consume, right, answer, answerData);
 
                 // A failed task keeps the last great time.
-                DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), _trueFalse ? new string[] { "level", "last_great_time" } : new string[] { "level" }, _trueFalse ? new string[] { metaTask.finsh_level, metaTask.ctime } : new string[] { metaTask.finsh_level });
+                DataApi.getInstance().ChangeMeta(KnowledgeManager.UID, int.Parse(KnowledgeManager.meta.id), allRight ? new string[] { "level", "last_great_time" } : new string[] { "level" }, allRight ? new string[] { metaTask.finsh_level, metaTask.ctime } : new string[] { metaTask.finsh_level });
             }
             catch(System.Exception _e)
             {
