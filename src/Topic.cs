@@ -54,14 +54,14 @@ public class Topic : MonoBehaviour {
     public void GetData(TopicProperty _Property)
     {
         Property = _Property;
-        Perty(Property);
+        ShowProperty(Property);
     }
 
     /// <summary>
     /// 跟据属性设置UI
     /// </summary>
     /// <param name="_Property"></param>
-    public void Perty(TopicProperty _Property)
+    public void ShowProperty(TopicProperty _Property)
     {
         TimeLabel.text = Property.Time;
         // For example, time_pre 0.5 gives a width of 300 + 255 = 555; the 300 minimum keeps short

@@ -57,23 +57,22 @@ public class WrongDetail : MonoBehaviour {
 
 		// The icon field is used as a Resources path; if nothing loads, the texture is set to
 		// null.
-		Texture tem  = (Texture)Resources.Load(_know.icon) ;
-		leftChild.backIcon.mainTexture = tem;
+		leftChild.backIcon.mainTexture = (Texture)Resources.Load(_know.icon);
 		leftChild.backIcon.MakePixelPerfect();
 
-		string strQd = _know.unitid;
-		if (string.IsNullOrEmpty (strQd)) {
+		string unitId = _know.unitid;
+		if (string.IsNullOrEmpty (unitId)) {
 			leftChild.znyImage.gameObject.SetActive(false);		
 			leftChild.znyLabel.gameObject.SetActive(false);
 				} else {
 			leftChild.znyImage.gameObject.SetActive(true);		
 			leftChild.znyLabel.gameObject.SetActive(true);
 
-			leftChild.znyLabel.text = strQd;
+			leftChild.znyLabel.text = unitId;
 			leftChild.znyLabel.MakePixelPerfect ();
 			// The label's background width grows with the text, e.g. 5 characters give 5*18+20 =
 			// 110 by 30.
-			leftChild.znyImage.SetDimensions (strQd.Length * 18 + 20, 30);
+			leftChild.znyImage.SetDimensions (unitId.Length * 18 + 20, 30);
 			leftChild.znyImage.MakePixelPerfect ();
 		}
 		string titlecontent = _know.title;
@@ -90,9 +89,9 @@ public class WrongDetail : MonoBehaviour {
 		// empty name.
 		for (int i = 0; i < leftChild.status.Length; i++) {
 			if(_know.level ==i){				
-				leftChild.status[i].spriteName = getSpriteNamed(i);
+				leftChild.status[i].spriteName = getHighlightSpriteName(i);
 				}else{				
-				leftChild.status[i].spriteName = getSpriteNamex(i);
+				leftChild.status[i].spriteName = getSpriteName(i);
 			}
 			leftChild.status[i].MakePixelPerfect ();
 		}
@@ -123,7 +122,7 @@ public class WrongDetail : MonoBehaviour {
 
 	}
 
-	string getSpriteNamed(int _index){
+	string getHighlightSpriteName(int _index){
 		string spriteName = string.Empty;
 		switch (_index) {
 		case 0:
@@ -144,7 +143,7 @@ public class WrongDetail : MonoBehaviour {
 		}
 		return spriteName;
 	}
-	string getSpriteNamex(int _index){
+	string getSpriteName(int _index){
 		string spriteName = string.Empty;
 		switch (_index) {
 		case 0:
